@@ -1,0 +1,6 @@
+namespace FullInspector {
+    /// <summary>
+    /// Fixes the serializer to FullSerializer so subclasses need no type argument.
+    /// </summary>
+    public abstract class BaseScriptableObject : BaseScriptableObject<FullSerializerSerializer> { }
+}

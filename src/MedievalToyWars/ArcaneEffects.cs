@@ -1,0 +1,8 @@
+namespace peldador.MedievalToyWars {
+	/// <summary>
+	/// There is only one member, and its value is 0.
+	/// </summary>
+	public enum ArcaneEffects {
+		ArcaneNormal
+	}
+}

@@ -1,0 +1,11 @@
+namespace peldador.NewToyWars.Store {
+	/// <summary>
+	/// A <see cref="IStoreItem"/> containing a sprite id.
+	/// </summary>
+	public interface ISpriteItem {
+		/// <summary>
+		/// Gets the id of the associated sprite.
+		/// </summary>
+		int SpriteId { get; }
+	}
+}

@@ -1,0 +1,71 @@
+using System;
+using UnityEngine;
+
+namespace peldador.Utils.Animations
+{
+    /// <summary>
+    /// Offsets each GameObject from the position it had at activation instead of setting an
+    /// absolute position.
+    /// </summary>
+    public class GameobjectPositionIncrementAnimation : AbstractCodeAnimation
+    {
+        private GameObject[] mGameobjects;
+        private Vector3[] mOriginalPositions;
+
+        public GameobjectPositionIncrementAnimation(float[] keyTimes, System.ValueType[] keyValues, System.ValueType initialValue, bool loop) : base(keyTimes, keyValues, initialValue, loop) { }
+
+        #region implemented abstract members of AbstractCodeAnimation
+
+        protected override void Lerp(System.ValueType fromValue, System.ValueType toValue, float normalizedTime)
+        {
+            Vector3 originalVector = (Vector3)fromValue;
+            Vector3 targetVector = (Vector3)toValue;
+            
+            Vector3 resultVector = Vector3.Lerp(originalVector, targetVector, normalizedTime);
+            
+            if (!float.IsNaN(resultVector.x) && !float.IsNaN(resultVector.y) && !float.IsNaN(resultVector.z))
+            {
+                for (int i = 0; i < mGameobjects.Length; i++)
+                {
+                    float newX = mGameobjects[i].transform.position.x;
+                    float newY = mGameobjects[i].transform.position.y;
+                    float newZ = mGameobjects[i].transform.position.z;
+
+                    // A zero component leaves that axis at its current position, so the animation
+                    // cannot move an axis back to exactly its original value.
+                    if (resultVector.x != 0)
+                    {
+                        // Offset is from the activation position, not the current one, so offsets
+                        // never accumulate across frames. Example: original x 2, result x 0.5
+                        // gives x 2.5.
+                        newX = mOriginalPositions[i].x + resultVector.x;
+                    }
+                    
+                    if (resultVector.y != 0)
+                    {
+                        newY = mOriginalPositions[i].y + resultVector.y;
+                    }
+                    
+                    if (resultVector.z != 0)
+                    {
+                        newZ = mOriginalPositions[i].z + resultVector.z;
+                    }
+                    
+                    mGameobjects[i].transform.position = new Vector3(newX, newY, newZ);
+                }
+            }
+        }
+        
+        /// <summary>
+        /// Positions are captured here, so moving objects before activation changes the base the
+        /// offsets apply to.
+        /// </summary>
+        protected override void OnActivateAnimation(params object[] objs)
+        {
+            mGameobjects = objs.Select(obj => obj as GameObject).ToArray();
+            mOriginalPositions = mGameobjects.Select(gameObj => gameObj.transform.position).ToArray();
+        }
+
+        #endregion
+    }
+}
