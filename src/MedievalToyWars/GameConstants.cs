@@ -5,8 +5,6 @@ using peldador.MedievalToyWars.Levels.Elements.Ammunitions;
 using peldador.Utils;
 using peldador.MedievalToyWars.Levels;
 using peldador.MedievalToyWars.Levels.Elements.Traps;
-using peldador.MedievalToyWars.Levels.SaveSystem;
-using peldador.Utils.AnimationHandlers.Elements;
 
 namespace peldador.MedievalToyWars
 {

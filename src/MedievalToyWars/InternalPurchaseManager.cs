@@ -4,7 +4,6 @@ using peldador.Purchasing;
 using peldador.Utils.LayerSystem;
 using peldador.Utils;
 using peldador.NewToyWars.Finance.Shopping;
-using peldador.NewToyWars.Finance.Shopping.Informations;
 using peldador.MedievalToyWars.Views;
 
 namespace peldador.MedievalToyWars

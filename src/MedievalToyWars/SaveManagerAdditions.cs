@@ -3,7 +3,7 @@ namespace peldador.MedievalToyWars
     using peldador.MedievalToyWars.Databases;
     using peldador.NewToyWars.Levels;
     using peldador.NewToyWars.Levels.Identification;
-    using peldador.NewToyWars.PersistenceBridge;
+    using static peldador.NewToyWars.PersistenceBridge;
     using System;
 
     /// <summary>

@@ -1,3 +1,4 @@
+using System.Linq;
 namespace peldador.Utils
 {
 	public static class PoolDatabase

@@ -7,7 +7,6 @@ using peldador.Utils.Typing;
 using peldador.Utils;
 using peldador.Utils.Animations;
 using peldador.tk2d;
-using peldador.tk2d.Animations;
 
 namespace peldador.MedievalToyWars.InterfaceElements
 {

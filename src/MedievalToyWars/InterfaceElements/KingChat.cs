@@ -9,7 +9,6 @@ using peldador.Utils.LayerSystem;
 using peldador.Utils.Text;
 using peldador.Utils.Typing;
 using peldador.tk2d;
-using peldador.tk2d.Selectors;
 using UnityEngine;
 namespace peldador.MedievalToyWars.InterfaceElements
 {

@@ -6,7 +6,6 @@ using peldador.NewToyWars.Levels;
 using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Serializables;
 using peldador.tk2d;
-using peldador.tk2d.Animations;
 using peldador.Utils;
 
 namespace peldador.MedievalToyWars.InterfaceElements

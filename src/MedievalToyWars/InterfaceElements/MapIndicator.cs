@@ -1,12 +1,10 @@
+using System.Linq;
 using UnityEngine;
 using peldador.NewToyWars.Destroyer;
 using System.Collections.Generic;
 using System;
 using peldador.Utils;
 using peldador.Utils.Animations;
-using peldador.tk2d.Selectors;
-using peldador.Utils.Adapter.ValueType;
-using peldador.NewToyWars.Layers;
 using peldador.tk2d;
 
 namespace peldador.MedievalToyWars.InterfaceElements

@@ -2,7 +2,6 @@ using peldador.MedievalToyWars.Serializables;
 using peldador.NewToyWars;
 using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Serializables;
-using peldador.tk2d.Selectors;
 using peldador.tk2d;
 using peldador.Utils;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using peldador.tk2d.Selectors;
 using peldador.tk2d;
 using peldador.Utils;
 using UnityEngine;

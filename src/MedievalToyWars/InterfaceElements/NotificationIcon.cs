@@ -1,6 +1,5 @@
 using peldador.NewToyWars.Serializables;
 using peldador.Utils.Animations;
-using peldador.Utils.Timers;
 using UnityEngine;
 
 namespace peldador.MedievalToyWars.InterfaceElements

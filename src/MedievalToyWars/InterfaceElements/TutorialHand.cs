@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 
 using peldador.tk2d;
-using peldador.tk2d.Animations;
 using peldador.Utils;
 
 namespace peldador.MedievalToyWars.InterfaceElements

@@ -3,7 +3,6 @@ using UnityEngine;
 using peldador.Utils;
 using peldador.Utils.Animations;
 using peldador.tk2d;
-using peldador.tk2d.Animations;
 
 namespace peldador.MedievalToyWars.InterfaceElements
 {

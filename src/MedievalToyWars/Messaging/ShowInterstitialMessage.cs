@@ -2,7 +2,6 @@ namespace peldador.MedievalToyWars.Messaging
 {
 	using System;
 	using peldador.NewToyWars.Messaging;
-	using peldador.Utils.AdsManager.Interstitial.ToKick;
 	using peldador.MedievalToyWars.Analytics.Events;
 	using peldador.MedievalToyWars.Analytics;
 

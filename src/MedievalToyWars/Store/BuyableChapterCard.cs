@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using System;
-using Assets._Project.Scripts.Rendering;
 using peldador.Ads;
 using peldador.MedievalToyWars.Analytics;
 using peldador.MedievalToyWars.Analytics.Events;
@@ -10,6 +9,7 @@ using peldador.MedievalToyWars.Finance.Shopping.Durables;
 using peldador.MedievalToyWars.Views;
 using peldador.NewToyWars.Finance;
 using peldador.NewToyWars.Finance.Shopping;
+using peldador.MedievalToyWars.Finance.Shopping;
 using peldador.Purchasing;
 using peldador.tk2d;
 using peldador.Utils;

@@ -2,7 +2,6 @@ using peldador.Ads;
 using peldador.MedievalToyWars.Analytics;
 using peldador.MedievalToyWars.Finance.Shopping.Consumables;
 using peldador.MedievalToyWars.Skins;
-using peldador.MedievalToyWars.StoreItems;
 using peldador.MedievalToyWars.Views;
 using peldador.NewToyWars.Finance.Shopping;
 using peldador.Purchasing;

@@ -1,4 +1,5 @@
-using peldador.NewToyWars.Folders;
+using peldador.NewToyWars;
+using static peldador.NewToyWars.Folders;
 using peldador.NewToyWars.Store;
 using peldador.Utils;
 

@@ -1,12 +1,10 @@
 using peldador.MedievalToyWars.Analytics;
 using peldador.MedievalToyWars.Analytics.Events;
-using peldador.MedievalToyWars.Localization;
 using peldador.MedievalToyWars.InterfaceElements;
 using peldador.NewToyWars.Attributes;
 using peldador.Utils.LayerSystem;
 using peldador.Utils.Review;
 using UnityEngine;
-using peldador.Utils.Sound;
 
 namespace peldador.MedievalToyWars.Views
 {

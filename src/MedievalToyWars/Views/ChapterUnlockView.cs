@@ -4,7 +4,6 @@ using peldador.NewToyWars.Attributes;
 using peldador.NewToyWars.Levels.Identification;
 using peldador.Utils;
 using peldador.Utils.LayerSystem;
-using peldador.Utils.Sound;
 using System;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using peldador.NewToyWars.Loot;
 
 namespace peldador.MedievalToyWars.Views
 {

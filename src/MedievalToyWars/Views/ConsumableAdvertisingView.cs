@@ -1,3 +1,4 @@
+using System.Linq;
 using peldador.Utils.LayerSystem;
 using peldador.Ads;
 using peldador.NewToyWars.Attributes;
@@ -5,7 +6,6 @@ using peldador.NewToyWars.Finance.Shopping;
 using peldador.Utils;
 using UnityEngine;
 using peldador.MedievalToyWars.Analytics;
-using peldador.NewToyWars.Loot;
 using peldador.NewToyWars.Levels.Identification;
 using peldador.Utils.Pause;
 using peldador.MedievalToyWars.Analytics.Events;

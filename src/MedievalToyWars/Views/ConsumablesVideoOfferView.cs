@@ -1,3 +1,4 @@
+using System.Linq;
 using peldador.Utils.LayerSystem;
 using peldador.Ads;
 using peldador.MedievalToyWars.Analytics;

@@ -4,12 +4,10 @@ using peldador.MedievalToyWars.InterfaceElements;
 using peldador.MedievalToyWars.Store;
 using peldador.NewToyWars.Attributes;
 using peldador.NewToyWars.Finance;
-using peldador.NewToyWars.GuiEvents;
 using peldador.tk2d;
 using peldador.Utils;
 using peldador.Utils.LayerSystem;
 using peldador.Utils.Text;
-using peldador.Utils.Sound;
 using UnityEngine;
 
 namespace peldador.MedievalToyWars.Views

@@ -1,3 +1,4 @@
+using System.Linq;
 using System;
 using peldador.MedievalToyWars.Analytics;
 using peldador.MedievalToyWars.Levels;
@@ -16,7 +17,6 @@ using peldador.NewToyWars.Serializables.Actions;
 using peldador.Utils;
 using peldador.Utils.LayerSystem;
 using peldador.Utils.Pause;
-using peldador.Utils.Sound;
 using UnityEngine;
 
 namespace peldador.MedievalToyWars.Views

@@ -1,3 +1,4 @@
+using System.Linq;
 using peldador.MedievalToyWars.Analytics;
 using peldador.MedievalToyWars.Analytics.Events;
 using peldador.MedievalToyWars.Effects;
@@ -12,7 +13,6 @@ using peldador.NewToyWars.Levels.Elements;
 using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Loading;
 using peldador.tk2d;
-using peldador.tk2d.Animations;
 using peldador.Utils;
 using peldador.Utils.Animations;
 using peldador.Utils.LayerSystem;

@@ -1,9 +1,5 @@
 using peldador.MedievalToyWars.InterfaceElements;
-using peldador.MedievalToyWars.Narrative;
-using peldador.MedievalToyWars.ViewModels;
 using peldador.NewToyWars.Attributes;
-using peldador.NewToyWars.GameScreens;
-using peldador.NewToyWars.MultiScene;
 using peldador.Utils;
 using peldador.Utils.LayerSystem;
 using System;

@@ -8,7 +8,6 @@ using peldador.Utils.LayerSystem;
 using peldador.Utils.Pause;
 using peldador.Utils.Text;
 using peldador.tk2d;
-using peldador.tk2d.Animations;
 using UnityEngine;
 
 namespace peldador.MedievalToyWars.Views {

@@ -1,7 +1,6 @@
 using System;
 using peldador.NewToyWars.Attributes;
 using peldador.tk2d;
-using peldador.tk2d.Animations;
 using peldador.Utils;
 using peldador.Utils.Animations;
 using UnityEngine;

@@ -1,4 +1,4 @@
-using peldador.FSM.EventSystem;
+using System.Linq;
 using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Serializables;
 using peldador.Utils;

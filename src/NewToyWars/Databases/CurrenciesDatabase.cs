@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using peldador.FSM.EventSystem;
 using peldador.NewToyWars.Finance;
 using peldador.NewToyWars.Serializables;
 using peldador.Utils;

@@ -1,4 +1,3 @@
-using peldador.NewToyWars.Patterns;
 
 namespace peldador.NewToyWars.Databases {
     public static class DatabasesInitializer {

@@ -1,5 +1,3 @@
-using peldador.FSM.EventSystem;
-using peldador.NewToyWars.Factions;
 using peldador.NewToyWars.Serializables;
 using peldador.Utils;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using peldador.FSM.EventSystem;
 using peldador.NewToyWars.Map;
 using peldador.NewToyWars.Serializables;
 using peldador.Utils;

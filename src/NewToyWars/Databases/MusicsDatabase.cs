@@ -1,5 +1,4 @@
 using peldador;
-using peldador.FSM.EventSystem;
 using peldador.NewToyWars.Serializables;
 using peldador.Utils;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using peldador;
-using peldador.FSM.EventSystem;
 
 namespace peldador.NewToyWars.Destroyer {
 	/// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using peldador;
-using peldador.FSM.EventSystem;
 using peldador.Utils;
 
 namespace peldador.NewToyWars.Destroyer {

@@ -1,6 +1,6 @@
+using System.Linq;
 using UnityEngine;
 using peldador;
-using peldador.FSM.EventSystem;
 using peldador.NewToyWars.Effects;
 using peldador.NewToyWars.Destroyer;
 using peldador.Utils;

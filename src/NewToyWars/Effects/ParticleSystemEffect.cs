@@ -1,6 +1,5 @@
 using UnityEngine;
 using peldador;
-using peldador.FSM.EventSystem;
 using peldador.NewToyWars.Effects;
 
 namespace peldador.NewToyWars.Effects {

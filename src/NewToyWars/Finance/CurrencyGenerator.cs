@@ -1,6 +1,4 @@
 using FullInspector;
-using peldador.FSM.EventSystem;
-using peldador.FSM.EventSystem.Management;
 using peldador.NewToyWars.Attributes;
 using peldador.NewToyWars.Map;
 using peldador.Utils;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using peldador.NewToyWars.Management;
-using peldador.FSM.EventSystem;
 using peldador.NewToyWars.Databases;
 using peldador.NewToyWars.Levels.Identification;
 

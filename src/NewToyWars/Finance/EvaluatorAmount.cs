@@ -1,4 +1,3 @@
-using peldador.FSM.EventSystem;
 using UnityEngine;
 
 namespace peldador.NewToyWars.Finance {

@@ -13,7 +13,7 @@ namespace peldador.NewToyWars.Levels
 		{
 			// Every collider touching the sphere is returned, so one object can appear several
 			// times.
-			var inExplosionRange = Physics.OverlapSphere(position, radius);
+			var inExplosionRange = UnityEngine.Physics.OverlapSphere(position, radius);
 
 			var alreadyExploded = new HashSet<Elements.ExplosionReceiver>();
 			foreach (var collider in inExplosionRange)

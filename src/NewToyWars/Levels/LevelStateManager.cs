@@ -1,6 +1,6 @@
 using peldador.NewToyWars.Levels.Identification;
 using UnityEngine;
-using PersistenceBridge;
+using static peldador.NewToyWars.PersistenceBridge;
 using peldador.NewToyWars.Finance;
 
 namespace peldador.NewToyWars.Levels {

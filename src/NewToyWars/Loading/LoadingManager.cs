@@ -6,7 +6,7 @@ using peldador.NewToyWars;
 using peldador.Utils.Pause;
 using peldador.Utils.LayerSystem;
 using peldador.NewToyWars.Loading;
-using PersistenceBridge;
+using static peldador.NewToyWars.PersistenceBridge;
 
 namespace peldador.NewToyWars.Loading
 {

@@ -1,3 +1,4 @@
+using System.Linq;
 using System;
 using System.Collections.Generic;
 using peldador.NewToyWars.Levels;
@@ -5,7 +6,6 @@ using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Loading;
 using peldador.NewToyWars.Map;
 using peldador.NewToyWars.Messaging;
-using peldador.NewToyWars.Tracking;
 using peldador.Utils;
 using peldador.Utils.LayerSystem;
 using UnityEngine;

@@ -121,7 +121,7 @@ namespace peldador.Utils.LayerSystem
                                    out GameObject scrollObj,
                                    out ScrollingArea scrollScript)
     {
-      hitInfo = Physics.RaycastAll(GetComponent<Camera>().ScreenPointToRay(position));
+      hitInfo = UnityEngine.Physics.RaycastAll(GetComponent<Camera>().ScreenPointToRay(position));
       // Enumerable.First throws when nothing matches rather than returning null. So the null
       // checks below only apply if this call is changed to FirstOrDefault.
       buttonObj = hitInfo.Select((RaycastHit info) => info.collider.gameObject).First((GameObject gameObj) => gameObj.GetComponent<ITouchable>() != null);

@@ -1,9 +1,9 @@
+using System.Linq;
 using System;
 using System.Collections.Generic;
 using peldador.MedievalToyWars.Views;
 using peldador.NewToyWars.Finance;
 using peldador.NewToyWars.Finance.Shopping;
-using peldador.NewToyWars.Views.Hud;
 using peldador.Utils;
 using peldador.Utils.LayerSystem;
 using UnityEngine;

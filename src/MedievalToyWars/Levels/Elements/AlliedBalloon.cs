@@ -6,7 +6,6 @@ using System;
 using peldador.Utils;
 using peldador.NewToyWars.Levels.Elements;
 using peldador.NewToyWars.Levels.Elements.Pieces;
-using peldador.MedievalToyWars.Levels.Elements.Medals;
 using peldador.tk2d;
 
 namespace peldador.MedievalToyWars.Levels.Elements

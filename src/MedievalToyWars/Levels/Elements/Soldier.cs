@@ -1,3 +1,4 @@
+using peldador.NewToyWars;
 using peldador.NewToyWars.Levels;
 using peldador.NewToyWars.Levels.Elements;
 using peldador.NewToyWars.Levels.Elements.Pieces;

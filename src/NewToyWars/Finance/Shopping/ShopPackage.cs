@@ -1,7 +1,5 @@
 using FullInspector;
-using peldador.FSM.EventSystem;
 using peldador.NewToyWars.Attributes;
-using peldador.NewToyWars.Pointing;
 using peldador.Utils;
 using System;
 using UnityEngine;

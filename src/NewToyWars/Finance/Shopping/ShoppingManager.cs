@@ -1,6 +1,6 @@
+using System.Linq;
 using System;
 using System.Collections.Generic;
-using peldador.Databases;
 using peldador.NewToyWars;
 using peldador.NewToyWars.Databases;
 using peldador.Utils;

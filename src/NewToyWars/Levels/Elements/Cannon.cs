@@ -1,5 +1,4 @@
 using peldador.NewToyWars.Helpers;
-using peldador.NewToyWars.Optimisations;
 using peldador.NewToyWars.Serializables;
 using peldador.Physics;
 using peldador.Utils;

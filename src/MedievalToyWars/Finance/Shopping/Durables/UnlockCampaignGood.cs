@@ -1,7 +1,6 @@
 using System;
 using peldador.MedievalToyWars.Analytics;
 using peldador.MedievalToyWars.Analytics.Events;
-using peldador.MedievalToyWars.Levels.Pools;
 using peldador.MedievalToyWars.Map;
 using peldador.MedievalToyWars.Messaging;
 using peldador.NewToyWars;
@@ -9,7 +8,6 @@ using peldador.NewToyWars.Attributes;
 using peldador.NewToyWars.Finance;
 using peldador.NewToyWars.Finance.Shopping;
 using peldador.NewToyWars.Levels.Identification;
-using peldador.NewToyWars.Levels.Identification.Campaign;
 using peldador.NewToyWars.Messaging;
 using peldador.Utils;
 using UnityEngine;
