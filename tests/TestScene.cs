@@ -9,7 +9,8 @@ using Xunit;
 namespace peldador.Tests
 {
 	/// <summary>
-	/// Starts each test on an empty scene, with PlayerPrefs and Resources in temporary folders.
+	/// Starts each test on an empty scene, with PlayerPrefs in a temporary folder and Resources
+	/// beside the built game.
 	/// </summary>
 	public static class TestScene
 	{
@@ -18,6 +19,7 @@ namespace peldador.Tests
 			string folder = Path.Combine(Path.GetTempPath(), "peldador-tests", Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(folder);
 			PlayerPrefs.Folder = folder;
+			Resources.RootFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
 			return folder;
 		}
 	}

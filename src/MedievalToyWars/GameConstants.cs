@@ -4,7 +4,6 @@ using UnityEngine;
 using peldador.MedievalToyWars.Levels.Elements.Ammunitions;
 using peldador.Utils;
 using peldador.MedievalToyWars.Levels;
-using peldador.MedievalToyWars.Levels.Elements.Traps;
 
 namespace peldador.MedievalToyWars
 {

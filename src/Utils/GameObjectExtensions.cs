@@ -8,7 +8,7 @@ namespace peldador.Utils
         /// <summary>
         /// Size of the combined bounds of the object and, if recursive, its children.
         /// </summary>
-        public static Vector3 GetSize(this GameObject obj, bool recursive, bool includeInactive)
+        public static Vector3 GetSize(this GameObject obj, bool recursive = false, bool includeInactive = false)
         {
             var transforms = recursive
                 ? obj.GetComponentsInChildren<Transform>(includeInactive)

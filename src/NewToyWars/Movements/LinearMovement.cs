@@ -19,7 +19,7 @@ namespace peldador.NewToyWars.Movements {
 
             // In the other mode the value is a duration: the full span divided by it gives speed.
             // Example: limits -2 and 4 with 3 seconds gives 2 units per second.
-            if(_velocityMode == LinearVelocityMode.ActualVelocity) {
+            if(_velocityMode == LinearVelocityMode.PixelPerSecond) {
                 mVelocity = Mathf.Abs(_velocityPerSecond);
             }
             else {

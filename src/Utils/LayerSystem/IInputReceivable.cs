@@ -122,13 +122,12 @@ namespace peldador.Utils.LayerSystem
                                    out ScrollingArea scrollScript)
     {
       hitInfo = UnityEngine.Physics.RaycastAll(GetComponent<Camera>().ScreenPointToRay(position));
-      // Enumerable.First throws when nothing matches rather than returning null. So the null
-      // checks below only apply if this call is changed to FirstOrDefault.
-      buttonObj = hitInfo.Select((RaycastHit info) => info.collider.gameObject).First((GameObject gameObj) => gameObj.GetComponent<ITouchable>() != null);
+      // FirstOrDefault gives null when nothing matches, as the null checks below expect.
+      buttonObj = hitInfo.Select((RaycastHit info) => info.collider.gameObject).FirstOrDefault((GameObject gameObj) => gameObj.GetComponent<ITouchable>() != null);
 
       buttonScript = buttonObj == null ? null : buttonObj.GetComponent<ITouchable>();
 
-      scrollObj = hitInfo.Select((RaycastHit info) => info.collider.gameObject).First((GameObject gameObj) => gameObj.GetComponent<ScrollingArea>() != null);
+      scrollObj = hitInfo.Select((RaycastHit info) => info.collider.gameObject).FirstOrDefault((GameObject gameObj) => gameObj.GetComponent<ScrollingArea>() != null);
 
       scrollScript = scrollObj == null ? null : scrollObj.GetComponent<ScrollingArea>();
     }

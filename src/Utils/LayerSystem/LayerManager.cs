@@ -283,7 +283,7 @@ namespace peldador.Utils.LayerSystem
 		/// Skips all effects. It also drops any pending transition entries and queued removal, so
 		/// Update never touches the layer again.
 		/// </summary>
-		public void RemoveLayerInstantly (GameObject layer, bool removeAndDestroy)
+		public void RemoveLayerInstantly (GameObject layer, bool removeAndDestroy = false)
 		{
 			IInputReceivable layerReceivable = layer.GetComponent<IInputReceivable> ();
 			((Component)layerReceivable).GetComponent<Camera> ().enabled = false;
