@@ -180,7 +180,7 @@ namespace peldador.NewToyWars.Serializables
 
                 // Stops at the first level that cannot be accessed, so accessible levels after a
                 // locked one are never considered.
-                if (levelState.LevelState <= LevelStates.NotPossibleToAccess)
+                if (levelState.LevelState <= LevelStates.Blocked)
                 {
                     return availableLevelIdentification;
                 }
