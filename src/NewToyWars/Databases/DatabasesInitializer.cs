@@ -1,3 +1,4 @@
+using peldador.MedievalToyWars.Databases;
 
 namespace peldador.NewToyWars.Databases {
     public static class DatabasesInitializer {
@@ -16,6 +17,8 @@ namespace peldador.NewToyWars.Databases {
             ShopItemsDatabase.Initialize();
             MusicsDatabase.Initialize();
             BundleIdentifierDatabase.Initialize();
+            HatsDatabase.Initialize();
+            CannonsDatabase.Initialize();
         }
 
         #endregion

@@ -37,12 +37,12 @@ namespace peldador.NewToyWars.Effects {
 		private void LateUpdate() {
 			bool spriteAnimatorIsAlive = false;
 			if (mSpriteAnimators != null) {
-				spriteAnimatorIsAlive = mSpriteAnimators.First(spriteAnimator => spriteAnimator.Playing) != null;
+				spriteAnimatorIsAlive = mSpriteAnimators.FirstOrDefault(spriteAnimator => spriteAnimator.Playing) != null;
 			}
 
 			bool particleSystemIsAlive = false;
 			if (mParticleSystems != null) {
-				particleSystemIsAlive = mParticleSystems.First(particleSystem => particleSystem.IsAlive()) != null;
+				particleSystemIsAlive = mParticleSystems.FirstOrDefault(particleSystem => particleSystem.IsAlive()) != null;
 			}
 			
 			// Checked every frame after Update, so removal fires the first frame nothing is

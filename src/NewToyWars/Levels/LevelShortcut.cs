@@ -2,6 +2,7 @@ using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Map;
 using peldador.Utils;
 using System;
+using System.Linq;
 using UnityEngine;
 using peldador.NewToyWars.Databases;
 using peldador.NewToyWars.Finance;

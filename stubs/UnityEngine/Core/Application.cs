@@ -12,6 +12,15 @@ namespace UnityEngine
 		// so the host or a test can build what the scene would hold (no scene files exist).
 		public static event Action<string> LevelLoaded;
 
+		// Raised for each message the game logs, as Unity does; the host counts exceptions through it.
+		public static event Action<string, string, LogType> logMessageReceived;
+
+		internal static void RaiseLogMessage(string condition, string stackTrace, LogType type) {
+			if (logMessageReceived != null) {
+				logMessageReceived(condition, stackTrace, type);
+			}
+		}
+
 		// Settable, so the host can name the first scene.
 		public static string loadedLevelName { get; set; } = string.Empty;
 
@@ -71,6 +80,7 @@ namespace UnityEngine
 		internal static void Reset() {
 			sPendingLoads.Clear();
 			LevelLoaded = null;
+			logMessageReceived = null;
 			loadedLevelName = string.Empty;
 			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		}

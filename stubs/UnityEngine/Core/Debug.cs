@@ -3,6 +3,8 @@ using System;
 
 namespace UnityEngine
 {
+	public enum LogType { Error, Assert, Warning, Log, Exception }
+
 	public static class Debug
 	{
 		public static void Log(object message) {
@@ -19,6 +21,7 @@ namespace UnityEngine
 
 		public static void LogException(Exception exception) {
 			Console.Error.WriteLine("Exception: " + exception);
+			Application.RaiseLogMessage(exception.Message, exception.StackTrace, LogType.Exception);
 		}
 	}
 }

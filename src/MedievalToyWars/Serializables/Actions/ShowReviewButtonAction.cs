@@ -10,7 +10,7 @@ namespace peldador.MedievalToyWars.Serializables.Actions
             LevelFinishResult levelFinishResult)
         {
             // Only victories can raise the review button flag.
-            if (levelFinishResult == LevelFinishResult.Victory)
+            if (levelFinishResult == LevelFinishResult.Accomplish)
             {
                 // Skipped when the player opted out of reviews or the button is already pending.
                 if (!SaveManagerAdditions.ShouldNeverOfferReview() &&

@@ -10,7 +10,7 @@ namespace peldador.MedievalToyWars.Serializables.Actions
             LevelFinishResult levelFinishResult)
         {
             // Only victories unlock the video reward; the flag is set, never cleared here.
-            if (levelFinishResult == LevelFinishResult.Victory)
+            if (levelFinishResult == LevelFinishResult.Accomplish)
             {
                 SaveManagerAdditions.SetCanShowVideoReward(true);
             }
