@@ -22,6 +22,7 @@ namespace peldador.Player
 			int exceptions = 0;
 			Application.logMessageReceived += (condition, stackTrace, type) => exceptions += type == LogType.Exception ? 1 : 0;
 
+			Prefabs.Register();
 			Application.loadedLevelName = Scenes.Boot.ToString();
 			new GameObject(typeof(Main).Name).AddComponent<Main>();
 			int framesRun = Engine.RunFrames(frames, 1f / 60f);

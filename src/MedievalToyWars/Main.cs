@@ -35,6 +35,9 @@ namespace peldador.MedievalToyWars
 
 			// Persistence first: every save read goes through it.
 			PersistenceBridge.Initialize(GameConstants.SAVE_KEY, GameConstants.SAVE_VECTOR, GameConstants.SAVE_SALT);
+			if (!SaveManagerAdditions.HasFirstTimeOpenedGameKey()) {
+				SaveManagerAdditions.SetFirstTimeOpenedGame(System.DateTime.Now.Ticks);
+			}
 			DatabasesInitializer.InitializeAllDatabases();
 			ChaptersDatabase.LoadAll();
 			CurrencyManager.Initialize();
@@ -51,6 +54,7 @@ namespace peldador.MedievalToyWars
 			ExplosionEffectGenerator.Initialize();
 			ConsumableAdvertisingManager.InitiateAdvertisingLogic();
 			SocialNetwork.Initialize();
+			SocialNetwork.Authenticate(null);
 			tk2dUITime.Init();
 		}
 

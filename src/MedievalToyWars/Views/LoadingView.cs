@@ -39,10 +39,12 @@ namespace peldador.MedievalToyWars.Views
 
 		/// <summary>
 		/// The factory given to LoadingManager.Initialize: a new view, already on top of the layers.
+		/// Like every layer it holds one slice; the slice has no effect, so it shows at once.
 		/// </summary>
 		public static ILoadingView Create()
 		{
 			var loadingView = new GameObject(typeof(LoadingView).Name, typeof(Camera)).AddComponent<LoadingView>();
+			new GameObject(typeof(LayerSlice).Name, typeof(LayerSlice)).transform.parent = loadingView.transform;
 			DontDestroyOnLoad(loadingView.gameObject);
 			LayerManager.Instance.AddLayerOnTop(loadingView.gameObject, true);
 			return loadingView;
