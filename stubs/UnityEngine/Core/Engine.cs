@@ -65,7 +65,7 @@ namespace UnityEngine
 			}
 		}
 
-		// Between tests: destroys every object at once (scripts get OnDisable and OnDestroy), and clears the scene,
+		// Between tests: destroys every object but the prefabs at once (scripts get OnDisable and OnDestroy), and clears the scene,
 		// coroutines, time, input, screen, reachability, level name and LevelLoaded handlers, the random sequence,
 		// registered and cached resources, physics contacts and the quit flag. PlayerPrefs and folders are kept.
 		public static void Reset() {

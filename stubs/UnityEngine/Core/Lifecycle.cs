@@ -380,14 +380,19 @@ namespace UnityEngine
 		}
 
 		// Destroys every object at once (scripts get OnDisable and OnDestroy) and forgets all pending work.
+		// Prefabs (registered asset roots) are assets, not scene objects: they stay whole, so a pool
+		// made from one before the reset can still copy it.
 		internal static void Reset() {
 			foreach (Object obj in Object.sLiveObjects.ToArray()) {
 				GameObject gameObject = obj as GameObject;
-				if (!(gameObject is null) && gameObject.transform.mParent is null) {
+				if (!(gameObject is null) && gameObject.transform.mParent is null && !gameObject.mIsAssetRoot) {
 					DestroyNow(gameObject);
 				}
 			}
 			foreach (Object obj in Object.sLiveObjects.ToArray()) {
+				if (IsPartOfAsset(obj)) {
+					continue;
+				}
 				DestroyNow(obj);
 				obj.mIsDestroyed = true;
 			}
@@ -396,6 +401,15 @@ namespace UnityEngine
 			sStartQueue.Clear();
 			sQueued.Clear();
 			sPendingDestroys.Clear();
+		}
+
+		private static bool IsPartOfAsset(Object obj) {
+			GameObject gameObject = obj as GameObject;
+			Component component = obj as Component;
+			if (!(component is null)) {
+				gameObject = component.gameObject;
+			}
+			return !(gameObject is null) && gameObject.IsAsset;
 		}
 	}
 }
