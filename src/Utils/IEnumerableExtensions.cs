@@ -43,5 +43,33 @@ namespace peldador.Utils
         {
             return source.OrderBy(keySelector);
         }
+
+        /// <summary>
+        /// Zero-based position of the first element equal to the value, by Equals; -1 when there is
+        /// none.
+        /// </summary>
+        public static int IndexOf<T>(this IEnumerable<T> source, T value)
+        {
+            int index = 0;
+            foreach (T element in source)
+            {
+                if (EqualityComparer<T>.Default.Equals(element, value))
+                {
+                    return index;
+                }
+
+                index++;
+            }
+
+            return -1;
+        }
+
+        /// <summary>
+        /// A sequence with no elements.
+        /// </summary>
+        public static IEnumerable<T> Empty<T>()
+        {
+            return Enumerable.Empty<T>();
+        }
     }
 }

@@ -38,7 +38,7 @@ namespace peldador.Utils
 			// An empty extension or addition leaves the path unchanged; they are compared with the
 			// empty string, so null counts as present.
 			if (extension != string.Empty) {
-				completePath = Path.ChangeExtension(completePath, extension);
+				completePath = completePath.WithExtension(extension);
 			}
 			
 			if (addition != string.Empty) {

@@ -54,6 +54,32 @@ namespace peldador.Utils
         }
 
         /// <summary>
+        /// Mirrors the transform on the given axes: their scale is made negative when flipped and
+        /// positive when not, keeping its size, so calling it again with the same value changes
+        /// nothing.
+        /// </summary>
+        public static void Flip(this Transform transform, Coordinate3D coordinates, bool flipped)
+        {
+            Vector3 scale = transform.localScale;
+            float sign = flipped ? -1f : 1f;
+
+            if ((coordinates & Coordinate3D.X) != 0)
+            {
+                scale.x = sign * Mathf.Abs(scale.x);
+            }
+            if ((coordinates & Coordinate3D.Y) != 0)
+            {
+                scale.y = sign * Mathf.Abs(scale.y);
+            }
+            if ((coordinates & Coordinate3D.Z) != 0)
+            {
+                scale.z = sign * Mathf.Abs(scale.z);
+            }
+
+            transform.localScale = scale;
+        }
+
+        /// <summary>
         /// World bounds of the renderers on the given transforms, one per renderer; transforms that
         /// draw nothing give none.
         /// </summary>

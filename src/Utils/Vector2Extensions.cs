@@ -12,5 +12,14 @@ namespace peldador.Utils
         {
             return (to - from).sqrMagnitude;
         }
+
+        /// <summary>
+        /// Direction angle in radians from the positive x axis, from -PI to PI: (0,1) gives PI/2,
+        /// and vectors pointing down give negative angles.
+        /// </summary>
+        public static float GetAngle(this Vector2 vector)
+        {
+            return Mathf.Atan2(vector.y, vector.x);
+        }
     }
 }

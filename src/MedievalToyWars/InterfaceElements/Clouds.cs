@@ -1,6 +1,7 @@
 using peldador.Utils.Animations;
 
 using System;
+using System.Linq;
 using UnityEngine;
 using peldador.Utils;
 

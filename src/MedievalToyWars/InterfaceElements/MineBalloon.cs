@@ -78,7 +78,7 @@ namespace peldador.MedievalToyWars.InterfaceElements
 		
 		public void SetTime( TimeSpan timeSpan )
 		{
-			mTextMeshContainer.Text = timeSpan.ToGameStringFormat();
+			mTextMeshContainer.Text = timeSpan.ToGameStringFormat(false);
 			
 			// Refits the new time string to the width measured in Awake.
 			TextMeshFormatter.FormatTextMesh( mTextMeshContainer, 1, mMaxLineLength, true );

@@ -68,12 +68,12 @@ namespace peldador.NewToyWars.Store
         }
 
         /// <summary>
-        /// Where takes a Func, so this relies on an extension accepting Predicate.
+        /// Where takes a Func, so the Predicate is passed as its Invoke method.
         /// </summary>
         public IEnumerable<TStoreItemView> BuildFiltering(Predicate<TStoreItem> filter)
         {
             //extension of linq (in lib)
-            foreach (var storeItem in mStoreItems.Where(filter))
+            foreach (var storeItem in mStoreItems.Where(filter.Invoke))
             {
                 yield return Build(storeItem);
             }

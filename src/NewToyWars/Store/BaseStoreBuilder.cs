@@ -59,7 +59,7 @@ namespace peldador.NewToyWars.Store
         public IEnumerable<TStoreItemView> BuildFiltering(Predicate<TStoreItem> filter)
         {
             //extension of linq (in lib)
-            foreach (var storeItem in mStoreItems.Where(filter))
+            foreach (var storeItem in mStoreItems.Where(filter.Invoke))
             {
                 yield return Build(storeItem);
             }

@@ -11,7 +11,7 @@ namespace peldador.Utils.Animations
     {
         private GameObject[] mGameobjects;
 
-        public GameobjectPositionAnimation(float[] keyTimes, System.ValueType[] keyValues, System.ValueType initialValue, bool loop) : base(keyTimes, keyValues, initialValue, loop) { }
+        public GameobjectPositionAnimation(float[] keyTimes, System.ValueType[] keyValues, System.ValueType initialValue, bool loop = false) : base(keyTimes, keyValues, initialValue, loop) { }
 
         #region implemented abstract members of AbstractCodeAnimation
 

@@ -13,7 +13,7 @@ namespace peldador.Utils.Animations
         private GameObject[] mGameobjects;
         private Vector3[] mOriginalPositions;
 
-        public GameobjectPositionIncrementAnimation(float[] keyTimes, System.ValueType[] keyValues, System.ValueType initialValue, bool loop) : base(keyTimes, keyValues, initialValue, loop) { }
+        public GameobjectPositionIncrementAnimation(float[] keyTimes, System.ValueType[] keyValues, System.ValueType initialValue, bool loop = false) : base(keyTimes, keyValues, initialValue, loop) { }
 
         #region implemented abstract members of AbstractCodeAnimation
 

@@ -12,7 +12,7 @@ namespace peldador.Utils.Animations
         private GameObject[] mGameobjects;
         private Vector3[] mBaseScales;
 
-        public GameobjectRelativeScaleAnimation(float[] keyTimes, System.ValueType[] keyValues, System.ValueType initialValue, bool loop)
+        public GameobjectRelativeScaleAnimation(float[] keyTimes, System.ValueType[] keyValues, System.ValueType initialValue, bool loop = false)
             : base(keyTimes, keyValues, initialValue, loop) { }
 
         protected override void Lerp(System.ValueType fromValue, System.ValueType toValue, float normalizedTime)

@@ -67,7 +67,7 @@ namespace peldador.MedievalToyWars.Finance.Shopping
 			return nonGemPrices.Length > 0;
 		}
 
-		public static Price GetNonGemPrice(string itemAlias)
+		public static Price GetNonGemPrice(this string itemAlias)
 		{
 			// Throws when the item has no non-diamond price; check HasNonGemPrice first.
 			Price[] prices = GetNonGemPrices(itemAlias);

@@ -53,7 +53,7 @@ namespace peldador.NewToyWars.Finance.Shopping {
             return false;
         }
 
-        public static bool IsDurableGoodBuyed(DurableGood durableGood)
+        public static bool IsDurableGoodBuyed(this DurableGood durableGood)
         {
             return SaveManager.IsDurableGoodBuyed(durableGood);
         }
@@ -148,7 +148,7 @@ namespace peldador.NewToyWars.Finance.Shopping {
         /// <summary>
         /// Grants a package's goods without charging anything.
         /// </summary>
-        public static void Use(string alias, bool onlyDurable = false, object additionalData = null)
+        public static void Use(this string alias, bool onlyDurable = false, object additionalData = null)
         {
             var shopPackage = GetShopPackage(alias);
             Use(shopPackage, null, onlyDurable, additionalData);
@@ -211,7 +211,7 @@ namespace peldador.NewToyWars.Finance.Shopping {
             return GetBuyableGoods(shopPackage);
         }
 
-        public static TBuyableGood SearchBuyableGood<TBuyableGood>(string alias) where TBuyableGood: BuyableGood
+        public static TBuyableGood SearchBuyableGood<TBuyableGood>(this string alias) where TBuyableGood: BuyableGood
         {
             BuyableGood[] buyableGoods = GetBuyableGoods(alias);
             var buyableGood = buyableGoods.First(buyableGoooood => buyableGoooood is TBuyableGood);

@@ -67,7 +67,7 @@ namespace peldador.NewToyWars.Levels.Elements
 		/// </summary>
 		public void RunAllPiecesWithGenerator(Predicate<BasePiece> filter, Func<BasePiece, PieceActionPayload> payloadGenerator)
 		{
-			var filteredPieces = GetComponentsInChildren<BasePiece>().Where(filter);
+			var filteredPieces = GetComponentsInChildren<BasePiece>().Where(filter.Invoke);
 
 			foreach(var piece in filteredPieces)
 			    RunPiece(piece, payloadGenerator(piece));
@@ -77,7 +77,7 @@ namespace peldador.NewToyWars.Levels.Elements
 		{
 			// Only active children are found by this overload, so hidden pieces are not reached
 			// here.
-			var filteredPieces = GetComponentsInChildren<BasePiece>().Where(filter);
+			var filteredPieces = GetComponentsInChildren<BasePiece>().Where(filter.Invoke);
 
 			foreach (var filteredPiece in filteredPieces)
 				yield return filteredPiece;
