@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using peldador.Utils.JSON;
 using UnityEngine;
 
 namespace peldador.Cloud
@@ -12,6 +14,7 @@ namespace peldador.Cloud
 		
 		private static ExternalSettingsManager _sInstance;
 		private static HardcodedSettingsObject sDefaultSettingsObject;
+		private static JSONSettingsObject sServerSettingsObject;
 		
 		public static Func<bool> ShouldUpdateExternalSettingsAfterUnpauseHandler
 		{
@@ -31,7 +34,12 @@ namespace peldador.Cloud
 		{
 			get
 			{
-				// Always returns the defaults passed to Initialize, or null before it is called.
+				// The settings last fetched from the server; until then the defaults passed to Initialize,
+				// or null before it is called.
+				if(ExternalSettingsManager.sServerSettingsObject != null)
+				{
+					return ExternalSettingsManager.sServerSettingsObject;
+				}
 				return ExternalSettingsManager.sDefaultSettingsObject;
 			}
 		}
@@ -65,11 +73,36 @@ namespace peldador.Cloud
 			// Survives scene loads, so the pause callbacks keep arriving.
 			MonoBehaviour.DontDestroyOnLoad(ExternalSettingsManager._sInstance.gameObject);	
 			ExternalSettingsManager.sDefaultSettingsObject = defaultSettingsTable;
+			ExternalSettingsManager.sServerSettingsObject = null;
 		}
 		
 		public void UpdateFromServer()
 		{
+			// Without a game id and host there is no server to ask.
+			if(!CloudIdentification.IsInitialized)
+			{
+				return;
+			}
+			
 			string requestUrl = string.Format(REQUEST_URL_FORMAT, CloudIdentification.Host, CloudIdentification.GameId);
+			StartCoroutine(FetchSettings(requestUrl));
+		}
+		
+		/// <summary>
+		/// A failed request keeps the settings served until then.
+		/// </summary>
+		private IEnumerator FetchSettings(string requestUrl)
+		{
+			WWW request = new WWW(requestUrl);
+			yield return request;
+			
+			if(!string.IsNullOrEmpty(request.error))
+			{
+				Debug.LogWarning("External settings not updated: " + request.error);
+				yield break;
+			}
+			
+			ExternalSettingsManager.sServerSettingsObject = new JSONSettingsObject(JSONNode.Parse(request.text));
 		}
 	}
 }

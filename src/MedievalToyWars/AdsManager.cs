@@ -32,7 +32,7 @@ namespace peldador.MedievalToyWars
 
         public static void Initialize()
         {
-            AdsMediator.Instance.Init(new List<IAdProvider>(), 120);
+            AdsMediator.Instance.Init(new List<IAdProvider> { new AdNetworkProvider() }, 120);
             AdsMediator.Instance.SetVideoCooldownManager(new SlotVideoCooldownManager(
                 10, GameConstants.VIDEO_COOLDOWN_IN_TICKS, PersistenceBridge.PersistenceManager));
             // VideoStarted and VideoFinished are passed in as the mediator's start and finish

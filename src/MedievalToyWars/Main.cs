@@ -9,6 +9,8 @@ using peldador.NewToyWars.Databases;
 using peldador.NewToyWars.Finance;
 using peldador.NewToyWars.Levels;
 using peldador.NewToyWars.Loading;
+using peldador.NotificationServices;
+using peldador.NotificationServices.NativeToolkit;
 using peldador.Utils;
 using peldador.Utils.LayerSystem;
 using UnityEngine;
@@ -44,14 +46,21 @@ namespace peldador.MedievalToyWars
 			LevelsToStartDatabase.Instance.StartAll();
 			LevelStateManager.Notifier = new DefaultLevelStateNotifier();
 
+			LocalizationManager.Initialize();
 			LayerManager.Initialize(GameConstants.TARGET_WIDTH, GameConstants.TARGET_HEIGHT, GameConstants.TARGET_ORTOGRAPHIC_SIZE);
 			GameTimeScheduler.Create();
 			NextFrameScheduler.Create();
 			LoadingManager.Initialize(LoadingView.Create, GameConstants.LOADING_FORCED_TIME);
+			LoadingManagerAdditions.Initialize();
 
+			AdsManager.Initialize();
 			AnalyticsInitializer.Initialize();
+			AnalyticsController.TryReportOpenedGameAfterDaysEvent();
+			NotificationsCentral.Initialize(new NativeToolkitNotificationsService());
 			ExternalSettingsManager.Initialize(ExternalSettings.CreateDefault());
 			ExplosionEffectGenerator.Initialize();
+			AmmunitionFactory.AmmunitionGenerator = PoolAmmunitionGenerator.Instance;
+			InternalPurchaseManager.Initialize();
 			ConsumableAdvertisingManager.InitiateAdvertisingLogic();
 			SocialNetwork.Initialize();
 			SocialNetwork.Authenticate(null);
@@ -73,6 +82,9 @@ namespace peldador.MedievalToyWars
 		{
 			if (OnTrullyPaused != null) {
 				OnTrullyPaused(paused);
+			}
+			if (paused) {
+				AnalyticsController.ReportGameClosedEvents();
 			}
 		}
 	}

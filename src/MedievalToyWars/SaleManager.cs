@@ -56,16 +56,16 @@ namespace peldador.MedievalToyWars
 							lastTimeOfferedSale.GetDifferenceFromNow().TotalDays >= 2.0)
 						{
 							var saleDatapack = new SaleDatapack(
-								isFirstTimeShowingThisSale: isFirstTimeShowingThisSale,
-								skinItem: skinStoreItem,
-								onRequestClose: (purchased) =>
+								isFirstTimeShowingThisSale,
+								skinStoreItem,
+								(purchased) =>
 								{
 									// Whenever the user tries to buy or reject the sale, we update the last time we showed a sale
 									SaveManagerAdditions.SetLastTimeOfferedSale(alias, DateTime.Now.Ticks);
 
 									var postData = new ShowedSale(
 										isFirstTimeShowingThisSale ? ShowedSale.SaleAppearance.First : ShowedSale.SaleAppearance.Second,
-										purchased ? ShowedSale.SaleAction.Buy : ShowedSale.SaleAction.Later);
+										purchased ? ShowedSale.SaleAction.Purchased : ShowedSale.SaleAction.Closed);
 
 									AnalyticsController.LogEventWithParameters(postData);
 

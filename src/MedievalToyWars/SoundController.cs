@@ -97,7 +97,7 @@ namespace peldador.MedievalToyWars
             GameObjectBridgeBehaviour gameObjectBridge = soundControllerObject.AddComponent<GameObjectBridgeBehaviour>();
             // Hands the static Update to the bridge so it is called once per frame with that
             // frame's delta time.
-            gameObjectBridge.Initialize(Update);
+            gameObjectBridge.Initialize(Update, null, null);
         }
 
         /// <summary>

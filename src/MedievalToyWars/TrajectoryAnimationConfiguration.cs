@@ -20,12 +20,19 @@ namespace peldador.MedievalToyWars
 
 		public Type AmmunitionType { get; private set; }
 
+		/// <summary>
+		/// The frame rate of a gentle aim; it rises towards MaximumFramesPerSecond as the launch
+		/// velocity does.
+		/// </summary>
 		public float MinimumFramesPerSecond { get; private set; }
 
 		public float MaximumFramesPerSecond { get; private set; }
 
 		public int FramesCount { get; private set; }
 
+		/// <summary>
+		/// How many times a frame repeats along the trajectory per unit of the parabole's size.
+		/// </summary>
 		public float TextureTiling { get; private set; }
 
 		/// <summary>

@@ -162,7 +162,7 @@ namespace peldador.MedievalToyWars.Analytics
         /// </summary>
         private static void OnWinGame(LevelFinishResult levelFinishResult, NumberOfStars numberOfStars)
         {
-            if (levelFinishResult == LevelFinishResult.Victory)
+            if (levelFinishResult == LevelFinishResult.Accomplish)
             {
                 SaveManagerAdditions.SetNeedsToCountTriesToBeatLevel(sCurrentLevelIdentification, false);
                 LogEventWithParameters(

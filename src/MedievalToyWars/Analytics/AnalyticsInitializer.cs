@@ -15,8 +15,9 @@ namespace peldador.MedievalToyWars.Analytics
             AnalyticsInitializer analyticsInitializer = analyticsContainer.AddComponent<AnalyticsInitializer>();
 
             List<IAnalyticsPlugin> analyticsPlugins = new List<IAnalyticsPlugin>();
+            analyticsPlugins.Add(new UnityConsolePlugin());
 
-            // The plugin list is empty, so AnalyticsManager starts with no plugins.
+            // The console plugin writes every event to the log.
             AnalyticsManager.Initialize(analyticsPlugins.ToArray()); 
         }
 

@@ -53,7 +53,7 @@ namespace peldador.MedievalToyWars.InterfaceElements
 			
 			// Locked levels hide the whole flag. Other states show it, and accomplished ones use
 			// the win colour.
-			if ( state == LevelStates.Locked )
+			if ( state == LevelStates.Blocked )
 			{
 				gameObject.SetActive( false );
 			}

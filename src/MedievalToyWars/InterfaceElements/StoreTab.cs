@@ -29,7 +29,7 @@ namespace peldador.MedievalToyWars.InterfaceElements
 		}
 		public void SetSelected(bool selected)
 		{
-			_animator.Play((selected ? FlagTabAnimations.Opened : FlagTabAnimations.Closed).ToString());
+			_animator.Play((selected ? FlagTabAnimations.Select : FlagTabAnimations.Normal).ToString());
 
 			_icon.spriteId = (selected ? _selectedIconIndex : _deselectedIconIndex);
 

@@ -76,8 +76,8 @@ namespace peldador.MedievalToyWars.Messaging
 				true,
 				new PopupDatapack(
 					this.mShowNeverButton
-						? PopupType.YesLaterNever
-						: PopupType.YesNoLater,
+						? PopupType.ThreeButtons
+						: PopupType.TwoButtons,
 					PopupSizes.Medium,
 					ReviewTextProvider.GetReviewText(),
 					this.OnCloseView,

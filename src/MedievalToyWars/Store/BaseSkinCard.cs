@@ -411,7 +411,7 @@ namespace peldador.MedievalToyWars.Store
 		/// Buttons are registered by GameObject name, so the names set during initialization must
 		/// already be in place. Only the buttons that match the price flags get registered.
 		/// </summary>
-		public void RegisterInputs(IInputReceivable inputReceivable, Action<BaseSkinCard<TStoreItem, TDurableGood>> onBuyAction, Action<BaseSkinCard<TStoreItem, TDurableGood>> onEquipAction, Action<BaseSkinCard<TStoreItem, TDurableGood>> onBeginOpeningStoreAction, Action<StoreView> onStoreOpenedAction)
+		public void RegisterInputs(IInputReceivable inputReceivable, Action<BaseSkinCard<TStoreItem, TDurableGood>> onBuyAction, Action<BaseSkinCard<TStoreItem, TDurableGood>> onEquipAction, Action<BaseSkinCard<TStoreItem, TDurableGood>> onBeginOpeningStoreAction = null, Action<StoreView> onStoreOpenedAction = null)
 		{
 			mOnBuyAction = onBuyAction;
 			mOnEquipAction = onEquipAction;

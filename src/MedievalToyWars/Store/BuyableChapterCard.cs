@@ -167,7 +167,7 @@ namespace peldador.MedievalToyWars.Store
             inputReceivable.RegisterButtonAction(_buyWithGemsButton.name, gameobject => { }, gameobject => 
             {
                 GameObject popupView = ViewLoader.Instance.LoadView(ViewsNames.PopupView);
-                LayerManager.Instance.AddLayerOnTop(popupView, datapack: new PopupDatapack(PopupType.TwoButtons, PopupSizes.Medium,
+                LayerManager.Instance.AddLayerOnTop(popupView, true, new PopupDatapack(PopupType.TwoButtons, PopupSizes.Medium,
                     string.Format(LocalizationManager.GetText("INTERFACE", "CAMPAIGN_PURCHASE_CONFIRMATION"), 
                         LocalizationManager.GetText("CAMPAIGNS", ChapterDataRetriever.GetLocalizedTitleKey(this.StoreItem.LevelConstraint))),
                         new PopupDatapack.ButtonDefinition(LocalizationManager.GetText("INTERFACE", "NO_TEXT").ToUpperInvariant(), () => LayerManager.Instance.RemoveLayer(popupView), true),

@@ -102,7 +102,7 @@ namespace peldador.MedievalToyWars.Views
                 // Refreshes coin counters on screen, although this screen animates diamonds.
                 CurrencyCounter[] allCounters = FindObjectsOfType<CurrencyCounter>();
                 foreach(CurrencyCounter currencyCounter in allCounters) {
-                    if (currencyCounter.Currency == TypeOfCurrencies.Coins) {
+                    if (currencyCounter.Currency == TypeOfCurrencies.Diamonds) {
                         currencyCounter.UpdateValue (true);
                     }
                 }
@@ -132,7 +132,7 @@ namespace peldador.MedievalToyWars.Views
             mRemainingRewardAmount = diamondRewardDatapack.RewardingAmount;
             // Splits the reward into 25 equal parts, for example 100 gems gives 4 per gem.
             mDiamondQuantityIncrement = mRemainingRewardAmount / 25f;
-            Currency currencyDiamonds = CurrencyManager.Instance.GetCurrency(TypeOfCurrencies.Diamonds.ToString());
+            BaseCurrencyType currencyDiamonds = CurrencyManager.Instance.GetCurrency(TypeOfCurrencies.Diamonds.ToString());
             // The stored total already includes the reward, so the counter starts at total minus
             // reward and climbs back to it.
             mQuantityAfterReward = currencyDiamonds.GetValue();

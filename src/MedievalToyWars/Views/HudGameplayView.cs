@@ -502,7 +502,7 @@ namespace peldador.MedievalToyWars.Views {
 				// The right chain moves with the bombs because it was reparented under the
 				// background and must stay at the container's right edge as it shrinks.
 				CodeAnimationManager.Instance.ActivateAnimation(mBombsMovementAnimation, mDemoAmmunitions.Select(remainingAmmunition=>remainingAmmunition.gameObject)
-																												 .Union(_rightShootsContainerChain)
+																												 .Union(new[] { _rightShootsContainerChain })
 																												 .ToArray());		
 				
 				CodeAnimationManager.Instance.ActivateAnimation(mBombsBackgroundDimensionAnimation

@@ -252,7 +252,7 @@ namespace peldador.MedievalToyWars.Views {
 
         private void UpdateCurrencyCounters() {
             foreach(var diamondCurrencyCounter in mDiamondCurrencyCounters) {
-                diamondCurrencyCounter.UpdateValue();
+                diamondCurrencyCounter.UpdateValue(false);
             }
         }
 
@@ -367,7 +367,7 @@ namespace peldador.MedievalToyWars.Views {
             MiniLoadingView.Show();
             NextFrameScheduler.Schedule(() => {
                 var storeView = ViewLoader.Instance.LoadView(ViewsNames.StoreView).GetComponent<StoreView>();
-                LayerManager.Instance.AddLayerOnTop(storeView.gameObject, pushViewsBelow:true, datapack:storeDatapack, orthographicSizeTransition:false, unlocksMiddleLayerback:false);
+                LayerManager.Instance.AddLayerOnTop(storeView.gameObject, true, storeDatapack, false, false);
                 if(onBeginToOpenStore != null) {
                     onBeginToOpenStore(storeView);
                 }

@@ -115,7 +115,7 @@ namespace peldador.NewToyWars.Levels
 					LevelFinishResult levelFinishResult = MapUnlocker.FinishLevel(LevelIdentification, numberOfStars.Value);
 					// Chapter goods are unlocked only on a first clear or a better star rating,
 					// not on replays with the same result.
-					if (levelFinishResult == LevelFinishResult.AccomplishedFirstTime || levelFinishResult == LevelFinishResult.UpgradeInStars)
+					if (levelFinishResult == LevelFinishResult.Accomplish || levelFinishResult == LevelFinishResult.UpgradeInStars)
 					{
 						ChapterCurrencyType chapterCurrencyType = CurrencyManager.Instance.GetCurrencyFromChapter(LevelIdentification);
 						UnlockShopItems(chapterCurrencyType.Alias);
@@ -207,7 +207,7 @@ namespace peldador.NewToyWars.Levels
 				else
 				{
 					var nextLevelState = LevelStateManager.GetLevelState(nextLevel);
-					if (nextLevelState.LevelState >= LevelStates.Unlocked)
+					if (nextLevelState.LevelState >= LevelStates.Available)
 					{
 						goodNextLevel = true;
 					}

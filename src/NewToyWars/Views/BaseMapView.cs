@@ -181,9 +181,9 @@ namespace peldador.NewToyWars.Views
 
             var levelState = LevelStateManager.GetLevelState(levelIdentification).LevelState;
 
-            // Unlocked means Bought or any later state, so this relies on the enum order of
+            // Unlocked means Available or any later state, so this relies on the enum order of
             // LevelStates.
-            var isUnlocked = levelState >= LevelStates.Bought;
+            var isUnlocked = levelState >= LevelStates.Available;
 
             SetInputStateOnComponent(levelShortcut.name, isUnlocked);
         }

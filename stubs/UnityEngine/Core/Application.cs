@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine: Application, the running player (current level, level loads, network state, quit).
+// systemLanguage, the device language, is English unless a host or test sets it.
 using System;
 using System.Collections.Generic;
 
@@ -27,6 +28,8 @@ namespace UnityEngine
 		public static bool isPlaying { get { return true; } }
 
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+
+		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 
 		// At the end of this frame: destroys every root object not kept by DontDestroyOnLoad, switches
 		// loadedLevelName, raises LevelLoaded, then marks the operation done.
@@ -83,6 +86,7 @@ namespace UnityEngine
 			logMessageReceived = null;
 			loadedLevelName = string.Empty;
 			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			systemLanguage = SystemLanguage.English;
 		}
 	}
 }

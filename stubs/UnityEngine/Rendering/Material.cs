@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Material, the colour a renderer draws with (no shading).
+// Stand-in for the Unity engine: Material, the colour and texture a renderer draws with (no shading).
 using System;
 
 namespace UnityEngine
@@ -15,10 +15,17 @@ namespace UnityEngine
 		public Material(Material source) {
 			if (source != null) {
 				mColor = source.mColor;
+				mainTexture = source.mainTexture;
+				mainTextureScale = source.mainTextureScale;
 				name = source.name;
 			}
 		}
 
 		public Color color { get { return mColor; } set { mColor = value; } }
+
+		public Texture mainTexture { get; set; }
+
+		// How many times the texture repeats across the drawn surface on each axis.
+		public Vector2 mainTextureScale { get; set; } = Vector2.one;
 	}
 }

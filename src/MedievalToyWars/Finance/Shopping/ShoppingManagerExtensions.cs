@@ -18,7 +18,7 @@ namespace peldador.MedievalToyWars.Finance.Shopping
 		{
 			if (ShoppingManager.CanBuy(itemAlias, DIAMONDS_CURRENCY))
 			{
-				ShoppingManager.Buy(itemAlias, DIAMONDS_CURRENCY, isSuppressingMessages: false,
+				ShoppingManager.Buy(itemAlias, DIAMONDS_CURRENCY,
 				                    additionalData: additionalData);
 				return true;
 			}
@@ -92,9 +92,9 @@ namespace peldador.MedievalToyWars.Finance.Shopping
 		{
 			GameObject prefabInstance = ViewLoader.Instance.LoadView(ViewsNames.PopupView);
 			LayerManager.Instance
-					.AddLayerOnTop(prefabInstance, hasSound: true,
-					               datapack: new PopupDatapack(PopupType.SimpleMessage, PopupSizes.Tiny,
-					                                           LocalizationManager.GetText("INTERFACE", "INSUFICIENT_GEMS_TEXT")), isExitable: false);
+					.AddLayerOnTop(prefabInstance, true,
+					               new PopupDatapack(PopupType.SimpleMessage, PopupSizes.Tiny,
+					                                           LocalizationManager.GetText("INTERFACE", "INSUFICIENT_GEMS_TEXT")), false);
 		}
 
 		/// <summary>
@@ -119,7 +119,7 @@ namespace peldador.MedievalToyWars.Finance.Shopping
 		/// </summary>
 		public static void TryToBuyAllDurablePackages()
 		{
-			string[] packagesToBuy = ShoppingManager.GetShopPackages();
+			string[] packagesToBuy = ShoppingManager.GetShopPackages().ToArray();
 
 			foreach (string package in packagesToBuy)
 			{
@@ -134,7 +134,7 @@ namespace peldador.MedievalToyWars.Finance.Shopping
 
 						if (currency != DIAMONDS_CURRENCY && ShoppingManager.CanBuy(package, currency))
 						{
-							ShoppingManager.Buy(package, currency, isSuppressingMessages: true);
+							ShoppingManager.Buy(package, currency);
 							// Stops after one purchase so a package is never bought twice in
 							// different currencies.
 							break;

@@ -6,7 +6,7 @@ using UnityEngine;
 namespace peldador.MedievalToyWars.Serializables.Actions
 {
     /// <summary>
-    /// True once the configured level has reached at least the Started state.
+    /// True once the configured level has reached at least the Available state.
     /// </summary>
     public class IsLevelUnlockedConditional :
         peldador.NewToyWars.Serializables.Actions.BaseConditional
@@ -23,9 +23,9 @@ namespace peldador.MedievalToyWars.Serializables.Actions
             peldador.NewToyWars.LevelFinishResult levelFinishResult)
         {
             var levelState = LevelStateManager.GetLevelState(_level).LevelState;
-            // Relies on the order of LevelStates: any state declared after Started also counts as
+            // Relies on the order of LevelStates: any state declared after Available also counts as
             // unlocked.
-            return levelState >= LevelStates.Started;
+            return levelState >= LevelStates.Available;
         }
     }
 }

@@ -14,7 +14,7 @@ namespace peldador.NewToyWars.Serializables.Actions
 
         public sealed override IEnumerable<BaseMessage> TryCreateMessage(LevelIdentification currentLevelIdentification, LevelFinishResult levelFinishResult)
         {
-            if (levelFinishResult == LevelFinishResult.Win)
+            if (levelFinishResult == LevelFinishResult.Accomplish)
             {
                 return CreateMessage(currentLevelIdentification);
             }
