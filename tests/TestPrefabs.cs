@@ -97,6 +97,23 @@ namespace peldador.Tests
 			Register(root, ViewsNames.PopupView);
 		}
 
+		public static void PauseView() {
+			PauseView pauseView;
+			GameObject slice;
+			var root = Layer(out pauseView, out slice);
+			Set(pauseView, "_playButton", Button(slice, "PlayButton", new Vector3(-0.6f, 0f, 0f)));
+			Set(pauseView, "_soundButton", Button(slice, "SoundButton", new Vector3(0.6f, 0f, 0f)));
+			Set(pauseView, "_mapButton", Button(slice, "MapButton", new Vector3(-0.6f, -0.5f, 0f)));
+			Set(pauseView, "_retryButton", Button(slice, "RetryButton", new Vector3(0.6f, -0.5f, 0f)));
+			var muteButton = Button(slice, "MuteButton", new Vector3(0f, 0.5f, 0f));
+			var icon = muteButton.AddComponent<tk2dBaseSprite>();
+			var mute = muteButton.AddComponent<peldador.MedievalToyWars.InterfaceElements.MuteButton>();
+			Set(mute, "_icon", icon);
+			Set(pauseView, "_muteButton", mute);
+			Set(pauseView, "_levelIdentifier", Child(slice, "LevelIdentifier").AddComponent<tk2dTextMesh>());
+			Register(root, ViewsNames.PauseView);
+		}
+
 		/// <summary>
 		/// A touch on the object, through the screen point its layer's camera shows it at.
 		/// </summary>

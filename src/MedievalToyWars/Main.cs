@@ -42,6 +42,7 @@ namespace peldador.MedievalToyWars
 			}
 			DatabasesInitializer.InitializeAllDatabases();
 			ChaptersDatabase.LoadAll();
+			GameplayTextureLoader.RegisterAllTextureCollections();
 			CurrencyManager.Initialize();
 			LevelsToStartDatabase.Instance.StartAll();
 			LevelStateManager.Notifier = new DefaultLevelStateNotifier();
@@ -52,6 +53,7 @@ namespace peldador.MedievalToyWars
 			NextFrameScheduler.Create();
 			LoadingManager.Initialize(LoadingView.Create, GameConstants.LOADING_FORCED_TIME);
 			LoadingManagerAdditions.Initialize();
+			SoundController.Initialize();
 
 			AdsManager.Initialize();
 			AnalyticsInitializer.Initialize();
