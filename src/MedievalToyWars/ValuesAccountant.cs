@@ -28,6 +28,11 @@ namespace peldador.MedievalToyWars
             return SaveManagerAdditions.GetTotalMinesEverTouched();
         }
 
+        public static void IncrementTotalMinesEverTouched( int quantity )
+        {
+            SaveManagerAdditions.SetTotalMinesEverTouched( SaveManagerAdditions.GetTotalMinesEverTouched() + quantity );
+        }
+
         public static int GetTotalVideosEverWatched()
         {
             return SaveManagerAdditions.GetTotalVideosEverWatched();
@@ -72,6 +77,12 @@ namespace peldador.MedievalToyWars
         public static int GetTotalDiamondsEarnedFromMines()
         {
             return Mathf.RoundToInt( SaveManagerAdditions.GetTotalDiamondsEarnedFromMines() );
+        }
+
+        public static void IncrementTotalDiamondsEarnedFromMines( float quantity )
+        {
+            SaveManagerAdditions.SetTotalDiamondsEarnedFromMines( SaveManagerAdditions.GetTotalDiamondsEarnedFromMines() + quantity );
+            AddToTotalDiamondsEverCollected( quantity );
         }
 
         public static int GetTotalDiamondsEarnedFromVideos()

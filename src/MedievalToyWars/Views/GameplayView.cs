@@ -165,7 +165,7 @@ namespace peldador.MedievalToyWars.Views
             // OnLevelStartedActions may be null, so it is checked before searching.
             ILevelStartedAction[] levelStartActions = mBallisticLevelController.LevelData.OnLevelStartedActions;
             if(levelStartActions != null) {
-                ILevelStartedAction playTutorialOnStartedAction = levelStartActions.First(action => action is PlayTutorialAction);
+                ILevelStartedAction playTutorialOnStartedAction = levelStartActions.FirstOrDefault(action => action is PlayTutorialAction);
                 if(playTutorialOnStartedAction != null) {
                     playTutorialAction = (PlayTutorialAction)playTutorialOnStartedAction;
                 }
