@@ -53,7 +53,7 @@ namespace peldador.tk2d {
 			float textLength = GetLength(textMesh, text);
 			List<string> lines = BreakIntoLines(textMesh, text, lineLength);
 			while (lines.Count > template.NumberOfLines && lineLength < textLength) {
-				lineLength = Mathf.Min(lineLength * 1.1f, textLength);
+				lineLength = lineLength > 0f ? Mathf.Min(lineLength * 1.1f, textLength) : textLength;
 				lines = BreakIntoLines(textMesh, text, lineLength);
 			}
 
