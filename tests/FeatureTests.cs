@@ -348,15 +348,6 @@ namespace peldador.Tests
 
 		#region J26 Map menu
 
-		/// <summary>
-		/// A layer standing for the settings view, whose class is not in the sources.
-		/// </summary>
-		public sealed class SettingsStandIn : IInputReceivable
-		{
-			public override void OnStart() {
-			}
-		}
-
 		static CurrencyCounter Counter(GameObject parent, string name) {
 			GameObject counterObject = TestPrefabs.Child(parent, name);
 			var counter = counterObject.AddComponent<CurrencyCounter>();
@@ -392,9 +383,30 @@ namespace peldador.Tests
 			TestPrefabs.Set(view, "_diamondIcon", TestPrefabs.Child(diamonds, "DiamondIcon"));
 			TestPrefabs.Register(root, ViewsNames.GuiMapView);
 
-			SettingsStandIn settings;
+			SettingsView settings;
 			GameObject settingsSlice;
-			TestPrefabs.Register(TestPrefabs.Layer(out settings, out settingsSlice), ViewsNames.SettingsView);
+			GameObject settingsRoot = TestPrefabs.Layer(out settings, out settingsSlice);
+			TestPrefabs.Set(settings, "_closeButton", TestPrefabs.Button(settingsSlice, "SettingsCloseButton", new Vector3(1.4f, 0.7f, 0f)));
+			TestPrefabs.Set(settings, "_creditsButton", TestPrefabs.Button(settingsSlice, "CreditsButton", new Vector3(0f, -0.7f, 0f)));
+			GameObject mute = TestPrefabs.Button(settingsSlice, "MuteButton", new Vector3(-0.6f, 0f, 0f));
+			TestPrefabs.Set(settings, "_muteButton", mute.AddComponent<MuteButton>());
+			TestPrefabs.Set(mute.GetComponent<MuteButton>(), "_icon", mute.AddComponent<tk2dBaseSprite>());
+			GameObject notification = TestPrefabs.Button(settingsSlice, "NotificationButton", new Vector3(0.6f, 0f, 0f));
+			TestPrefabs.Set(settings, "_notificationButton", notification.AddComponent<NotificationButton>());
+			TestPrefabs.Set(notification.GetComponent<NotificationButton>(), "_icon", notification.AddComponent<tk2dBaseSprite>());
+			TestPrefabs.Register(settingsRoot, ViewsNames.SettingsView);
+
+			CreditsView credits;
+			GameObject creditsSlice;
+			GameObject creditsRoot = TestPrefabs.Layer(out credits, out creditsSlice);
+			TestPrefabs.Set(credits, "_closeButton", TestPrefabs.Button(creditsSlice, "CreditsCloseButton", new Vector3(1.4f, 0.7f, 0f)));
+			TestPrefabs.Set(credits, "_languageLine1", TestPrefabs.Child(creditsSlice, "LanguageLine1").AddComponent<tk2dTextMesh>());
+			TestPrefabs.Set(credits, "_languageLine2", TestPrefabs.Child(creditsSlice, "LanguageLine2").AddComponent<tk2dTextMesh>());
+			TestPrefabs.Set(credits, "_publishedText", TestPrefabs.Child(creditsSlice, "PublishedText"));
+			MultiplePositionsSetter positions = creditsSlice.AddComponent<MultiplePositionsSetter>();
+			TestPrefabs.Set(positions, "_groups", new MultiplePositionsSetter.PositionsGroup[0]);
+			TestPrefabs.Set(credits, "_developedAndPublishedPositionSetter", positions);
+			TestPrefabs.Register(creditsRoot, ViewsNames.CreditsView);
 
 			GameObject map = ViewLoader.Instance.LoadView(ViewsNames.GuiMapView);
 			LayerManager.Instance.AddLayerOnTop(map, true);
@@ -417,7 +429,38 @@ namespace peldador.Tests
 
 			TestPrefabs.Press(map, Find(map, "SettingsButton"));
 			Engine.RunFrames(30, FRAME);
-			Assert.NotNull(Top().GetComponent<SettingsStandIn>());
+			Assert.NotNull(Top().GetComponent<SettingsView>());
+		}
+
+		[Fact]
+		public void TheSettingsMuteAndSaveTheMuteAndOpenTheCredits() {
+			Game();
+			Sound();
+			Assert.False(SoundController.IsMuted());
+			GameObject map = GuiMap();
+			TestPrefabs.Press(map, Find(map, "SettingsButton"));
+			Engine.RunFrames(30, FRAME);
+			GameObject settings = Top();
+			tk2dBaseSprite icon = Find(settings, "MuteButton").GetComponent<tk2dBaseSprite>();
+			Assert.Equal(32, icon.spriteId);
+
+			TestPrefabs.Press(settings, Find(settings, "MuteButton"));
+			Assert.True(SoundController.IsMuted());
+			Assert.True(SaveManager.IsMuted());
+			Assert.Equal(34, icon.spriteId);
+
+			TestPrefabs.Press(settings, Find(settings, "CreditsButton"));
+			Engine.RunFrames(30, FRAME);
+			GameObject credits = Top();
+			Assert.NotNull(credits.GetComponent<CreditsView>());
+			Assert.False(Find(credits, "PublishedText").activeSelf);
+			TestPrefabs.Press(credits, Find(credits, "CreditsCloseButton"));
+			Engine.RunFrames(60, FRAME);
+			Assert.Same(settings, Top());
+
+			TestPrefabs.Press(settings, Find(settings, "SettingsCloseButton"));
+			Engine.RunFrames(60, FRAME);
+			Assert.Same(map, Top());
 		}
 
 		[Fact]
