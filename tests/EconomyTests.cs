@@ -8,7 +8,6 @@ using peldador.Ads;
 using peldador.Cloud;
 using peldador.MedievalToyWars;
 using peldador.MedievalToyWars.Analytics;
-using peldador.MedievalToyWars.Databases;
 using peldador.MedievalToyWars.Finance.Shopping;
 using peldador.MedievalToyWars.Finance.Shopping.Durables;
 using peldador.MedievalToyWars.Skins;
@@ -21,7 +20,6 @@ using peldador.NewToyWars.Finance.Shopping;
 using peldador.NotificationServices;
 using peldador.NotificationServices.NativeToolkit;
 using peldador.Purchasing;
-using peldador.Utils;
 using peldador.Utils.LayerSystem;
 using UnityEngine;
 using Xunit;
@@ -41,14 +39,9 @@ namespace peldador.Tests
 		bool mLayers;
 
 		public void Dispose() {
-			// An open popup holds a physics pause until it is removed, and the pause is shared by
-			// the whole process: the popups left open are closed, as the player would.
+			// The popups left open are closed, as the player would (see CloseLayers).
 			if (mLayers) {
-				Engine.RunFrames(60, FRAME);
-				for (int i = 0; i < 5 && LayerManager.Instance.GetCurrentTopLayer() != null; i++) {
-					LayerManager.Instance.RemoveLayer(LayerManager.Instance.GetCurrentTopLayer(), false, true);
-					Engine.RunFrames(60, FRAME);
-				}
+				TestScene.CloseLayers();
 			}
 			if (!mCurrenciesWereMade) {
 				typeof(CurrenciesDatabase).GetField("_sInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -60,23 +53,12 @@ namespace peldador.Tests
 
 		/// <summary>
 		/// What Main sets going for the shop, the store and the ads, on a fresh save holding the
-		/// given diamonds. The databases are loaded again: a reset destroys the loaded assets.
+		/// given diamonds (TestScene.Shop, and the popup prefab).
 		/// </summary>
 		MonetaryCurrencyType Game(float diamonds) {
 			TestScene.Fresh();
 			mLayers = true;
-			PersistenceBridge.Initialize("key", "vector", "salt");
-			CurrenciesDatabase.Initialize();
-			CurrenciesDatabase.Instance.Load();
-			ShopItemsDatabase.Initialize();
-			ShopItemsDatabase.Instance.Load();
-			HatsDatabase.Initialize();
-			ChaptersDatabase.LoadAll();
-			CurrencyManager.Initialize();
-			LocalizationManager.Initialize();
-			LayerManager.Initialize(1136, 640, 1f);
-			GameTimeScheduler.Create();
-			NextFrameScheduler.Create();
+			TestScene.Shop();
 			TestPrefabs.PopupView();
 			var diamondsCurrency = CurrencyManager.Instance.GetCurrency<MonetaryCurrencyType>(TypeOfCurrencies.Diamonds.ToString());
 			diamondsCurrency.AddValue(diamonds - diamondsCurrency.GetValue());
@@ -90,18 +72,6 @@ namespace peldador.Tests
 		static PopupView TopPopup() {
 			GameObject top = LayerManager.Instance.GetCurrentTopLayer();
 			return top == null ? null : top.GetComponent<PopupView>();
-		}
-
-		static string Capture(Action action) {
-			var output = new StringWriter();
-			TextWriter console = Console.Out;
-			Console.SetOut(output);
-			try {
-				action();
-			} finally {
-				Console.SetOut(console);
-			}
-			return output.ToString();
 		}
 
 		#region Diamonds
@@ -290,7 +260,7 @@ namespace peldador.Tests
 			SaveManagerAdditions.SetFirstTimeOpenedGame(DateTime.Now.AddDays(-3).AddMinutes(-1).Ticks);
 			ValuesAccountant.IncrementTotalGnomesEverKilled(2);
 
-			string output = Capture(AnalyticsController.TryReportOpenedGameAfterDaysEvent);
+			string output = TestScene.Capture(AnalyticsController.TryReportOpenedGameAfterDaysEvent);
 
 			Assert.Contains("ANALYTICS:EVENT:OpenedTheGameAfter_3_Days:PARAMETERS:", output);
 			Assert.Contains("TotalDiamondsCurrentlyOwned=101-200\n", output);
@@ -306,7 +276,7 @@ namespace peldador.Tests
 			SaveManagerAdditions.SetFirstTimeOpenedGame(DateTime.Now.AddDays(-3).AddMinutes(-1).Ticks);
 			SaveManagerAdditions.SetLastTimeBroadcastedOpenedTheGameAfterDays(DateTime.Now.AddHours(-23).Ticks);
 
-			string output = Capture(AnalyticsController.TryReportOpenedGameAfterDaysEvent);
+			string output = TestScene.Capture(AnalyticsController.TryReportOpenedGameAfterDaysEvent);
 
 			Assert.DoesNotContain("OpenedTheGameAfter", output);
 		}
@@ -346,7 +316,7 @@ namespace peldador.Tests
 			NativeToolkit.ClearAllLocalNotifications();
 			NotificationsCentral.Initialize(null);
 
-			string output = Capture(() => NotificationsCentral.ScheduleLocalNotification(new LocalNotificationPayload { alertTitle = "Mine", fireDate = DateTime.Now.AddHours(1) }));
+			string output = TestScene.Capture(() => NotificationsCentral.ScheduleLocalNotification(new LocalNotificationPayload { alertTitle = "Mine", fireDate = DateTime.Now.AddHours(1) }));
 
 			Assert.Contains("DummyNotificationsService:ScheduleLocalNotification:", output);
 			Assert.Empty(NativeToolkit.ScheduledNotifications);

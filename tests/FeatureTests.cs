@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using peldador.MedievalToyWars;
@@ -13,7 +12,6 @@ using peldador.MedievalToyWars.Store;
 using peldador.MedievalToyWars.Views;
 using peldador.NewToyWars;
 using peldador.NewToyWars.Databases;
-using peldador.NewToyWars.Finance;
 using peldador.NewToyWars.Levels.Elements;
 using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Messaging;
@@ -46,14 +44,9 @@ namespace peldador.Tests
 		bool mLayers;
 
 		public void Dispose() {
-			// An open popup holds a physics pause (and maybe the music's volume lock) until it is
-			// removed, and both are shared by the whole process.
+			// The popups left open are closed, as the player would (see CloseLayers).
 			if (mLayers) {
-				Engine.RunFrames(60, FRAME);
-				for (int i = 0; i < 5 && LayerManager.Instance.GetCurrentTopLayer() != null; i++) {
-					LayerManager.Instance.RemoveLayer(LayerManager.Instance.GetCurrentTopLayer(), false, true);
-					Engine.RunFrames(60, FRAME);
-				}
+				TestScene.CloseLayers();
 			}
 			for (int i = 0; i < DATABASES.Length; i++) {
 				DATABASES[i].GetField("_sInstance", STATIC).SetValue(null, mDatabases[i]);
@@ -68,19 +61,7 @@ namespace peldador.Tests
 		void Game() {
 			TestScene.Fresh();
 			mLayers = true;
-			PersistenceBridge.Initialize("key", "vector", "salt");
-			CurrenciesDatabase.Initialize();
-			CurrenciesDatabase.Instance.Load();
-			ShopItemsDatabase.Initialize();
-			ShopItemsDatabase.Instance.Load();
-			HatsDatabase.Initialize();
-			CannonsDatabase.Initialize();
-			ChaptersDatabase.LoadAll();
-			CurrencyManager.Initialize();
-			LocalizationManager.Initialize();
-			LayerManager.Initialize(1136, 640, 1f);
-			GameTimeScheduler.Create();
-			NextFrameScheduler.Create();
+			TestScene.Shop(true);
 			TestPrefabs.PopupView();
 			// Messages queued by other tests are not this save's.
 			typeof(MapMessageCentral).GetField("_sInstance", STATIC).SetValue(null, null);
@@ -96,18 +77,6 @@ namespace peldador.Tests
 
 		static GameObject Find(GameObject layer, string name) {
 			return layer.GetComponentsInChildren<Transform>(true).First(child => child.name == name).gameObject;
-		}
-
-		static string Capture(Action action) {
-			var output = new StringWriter();
-			TextWriter console = Console.Out;
-			Console.SetOut(output);
-			try {
-				action();
-			} finally {
-				Console.SetOut(console);
-			}
-			return output.ToString();
 		}
 
 		#region J28 Skins in the level
@@ -424,7 +393,7 @@ namespace peldador.Tests
 			// No level asked for the review button yet.
 			Assert.False(Find(map, "ReviewButton").activeSelf);
 
-			string output = Capture(() => TestPrefabs.Press(map, Find(map, "HotsiteButton")));
+			string output = TestScene.Capture(() => TestPrefabs.Press(map, Find(map, "HotsiteButton")));
 			Assert.Contains("Application.OpenURL: http://hotsite.example", output);
 
 			TestPrefabs.Press(map, Find(map, "SettingsButton"));

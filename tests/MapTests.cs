@@ -198,9 +198,7 @@ namespace peldador.Tests
 			}
 			LevelStateManager.Notifier = new DefaultLevelStateNotifier();
 			LocalizationManager.Initialize();
-			LayerManager.Initialize(1136, 640, 1f);
-			GameTimeScheduler.Create();
-			NextFrameScheduler.Create();
+			TestScene.Layers();
 			peldador.Player.Prefabs.Register();
 			TestPrefabs.PopupView();
 			GuiMapViewPrefab();

@@ -1,7 +1,6 @@
 using peldador.MedievalToyWars;
 using peldador.MedievalToyWars.Views;
 using peldador.NewToyWars;
-using peldador.Utils;
 using peldador.Utils.LayerSystem;
 using UnityEngine;
 using Xunit;
@@ -14,9 +13,7 @@ namespace peldador.Tests
 		static void Layers() {
 			TestScene.Fresh();
 			PersistenceBridge.Initialize("key", "vector", "salt");
-			LayerManager.Initialize(1136, 640, 1f);
-			GameTimeScheduler.Create();
-			NextFrameScheduler.Create();
+			TestScene.Layers();
 		}
 
 		[Fact]
