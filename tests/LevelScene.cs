@@ -141,11 +141,9 @@ namespace peldador.Tests
 			LevelStateManager.Notifier = new DefaultLevelStateNotifier();
 			LocalizationManager.Initialize();
 			TestScene.Layers();
-			// As ExplosionEffectGenerator.Initialize makes them, in this test's registries.
+			// The explosion pools go into this test's registries, which ProcessRegistries empties first.
 			peldador.Player.Prefabs.Register();
-			foreach (ExplosionTypes explosionType in Enum.GetValues(typeof(ExplosionTypes))) {
-				PoolManager.Instance.CreatePool(Folders.Prefabs + "/" + SpecialFolders.Explosions + "/" + explosionType, 5);
-			}
+			ExplosionEffectGenerator.Initialize();
 			AmmunitionFactory.AmmunitionGenerator = PoolAmmunitionGenerator.Instance;
 		}
 
