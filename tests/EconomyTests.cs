@@ -115,10 +115,24 @@ namespace peldador.Tests
 
 		#region Real money
 
+		/// <summary>
+		/// InternalPurchaseManager listens to the store from the game's one start on (Main's, which
+		/// runs first, or the first purchase test's when Main has not run): a later test gives the
+		/// store a fresh plugin, as that start does, without the listeners a second start would add.
+		/// </summary>
+		static void Purchasing() {
+			var listeners = (Delegate)typeof(PurchaseManager).GetField("PurchaseSuccessful", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			if (listeners != null && listeners.GetInvocationList().Any(listener => listener.Method.DeclaringType == typeof(InternalPurchaseManager))) {
+				PurchaseManager.Initialize(new AppStorePurchasePlugin());
+			} else {
+				InternalPurchaseManager.Initialize();
+			}
+		}
+
 		[Fact]
 		public void AStorePurchaseAnsweredUnpaidGrantsNothing() {
 			var diamonds = Game(50);
-			InternalPurchaseManager.Initialize();
+			Purchasing();
 
 			// As a gem offer card's button.
 			InternalPurchaseManager.BeginPurchasing("SackOfGems");
@@ -139,7 +153,7 @@ namespace peldador.Tests
 		public void AnApprovedStorePurchaseGrantsTheGoodsAndTurnsOffTheAds() {
 			var diamonds = Game(50);
 			Ads();
-			InternalPurchaseManager.Initialize();
+			Purchasing();
 			int heard = 0;
 			PurchaseItemHandler card = itemIdentifier => { if (itemIdentifier == "SackOfGems") heard++; };
 			PurchaseManager.PurchaseSuccessful += card;
@@ -168,7 +182,7 @@ namespace peldador.Tests
 		[Fact]
 		public void OfflineAPurchaseIsNotAskedOfTheStore() {
 			var diamonds = Game(50);
-			InternalPurchaseManager.Initialize();
+			Purchasing();
 			Application.internetReachability = NetworkReachability.NotReachable;
 
 			InternalPurchaseManager.BeginPurchasing("SackOfGems");

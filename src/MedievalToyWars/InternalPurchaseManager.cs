@@ -32,14 +32,9 @@ namespace peldador.MedievalToyWars
 		{
 			PurchaseManager.Initialize(new AppStorePurchasePlugin());
 
-			// Removed first, so that a second start does not register them twice.
-			PurchaseManager.PurchaseSuccessful -= OnPurchaseSuccessful;
 			PurchaseManager.PurchaseSuccessful += OnPurchaseSuccessful;
-			PurchaseManager.PurchaseFailed -= OnPurchaseFailed;
 			PurchaseManager.PurchaseFailed += OnPurchaseFailed;
-			PurchaseManager.PurchaseCanceled -= OnPurchaseCanceled;
 			PurchaseManager.PurchaseCanceled += OnPurchaseCanceled;
-			PurchaseManager.PurchasesRestored -= OnPurchasesRestored;
 			PurchaseManager.PurchasesRestored += OnPurchasesRestored;
 		}
 		static void OnPurchasesRestored(bool success)

@@ -12,9 +12,6 @@ public class AdNetworkProvider : IVideoProvider, IInterstitialProvider {
 	public const float VIDEO_SECONDS = 3f;
 	public const float INTERSTITIAL_SECONDS = 2f;
 
-	// Whether the network has ads to serve; a test may turn it off, and then nothing gets cached.
-	public static bool Available { get; set; } = true;
-
 	// The object whose coroutines play the ads, kept across scene loads.
 	private sealed class AdPlayer : MonoBehaviour {
 	}
@@ -26,16 +23,12 @@ public class AdNetworkProvider : IVideoProvider, IInterstitialProvider {
 	public event EventHandler<EventArgs> VideoStarted;
 	public event EventHandler<EventArgs> VideoFinished;
 
-	// How many videos and interstitials this provider has played to their end.
-	public int VideosWatched { get; private set; }
-	public int InterstitialsShown { get; private set; }
-
 	public bool IsVideoCached() {
-		return Available && mVideoCached;
+		return mVideoCached;
 	}
 
 	public void CacheVideo() {
-		mVideoCached = Available;
+		mVideoCached = true;
 	}
 
 	public void ShowVideo(ProviderVideoResultHandler videoResultHandler) {
@@ -44,11 +37,11 @@ public class AdNetworkProvider : IVideoProvider, IInterstitialProvider {
 	}
 
 	public bool IsInterstitialCached() {
-		return Available && mInterstitialCached;
+		return mInterstitialCached;
 	}
 
 	public void CacheInterstitial() {
-		mInterstitialCached = Available;
+		mInterstitialCached = true;
 	}
 
 	public void ShowInterstitial(ProviderInterstitialResultHandler callback) {
@@ -77,7 +70,6 @@ public class AdNetworkProvider : IVideoProvider, IInterstitialProvider {
 			VideoStarted(this, EventArgs.Empty);
 		}
 		yield return WaitUnscaled(VIDEO_SECONDS);
-		VideosWatched++;
 		if (VideoFinished != null) {
 			VideoFinished(this, EventArgs.Empty);
 		}
@@ -86,7 +78,6 @@ public class AdNetworkProvider : IVideoProvider, IInterstitialProvider {
 
 	private IEnumerator PlayInterstitial(ProviderInterstitialResultHandler callback) {
 		yield return WaitUnscaled(INTERSTITIAL_SECONDS);
-		InterstitialsShown++;
 		callback(InterstitialResult.CreateFromSuccess(false));
 	}
 }

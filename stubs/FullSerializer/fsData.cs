@@ -39,32 +39,12 @@ namespace FullSerializer
 			mValue = value;
 		}
 
-		public bool IsNull {
-			get { return Type == fsDataType.Null; }
-		}
-
 		public bool AsBool {
 			get { return As<bool>(fsDataType.Boolean); }
 		}
 
 		public double AsDouble {
 			get { return As<double>(fsDataType.Double); }
-		}
-
-		public long AsInt64 {
-			get { return As<long>(fsDataType.Int64); }
-		}
-
-		public string AsString {
-			get { return As<string>(fsDataType.String); }
-		}
-
-		public List<fsData> AsList {
-			get { return As<List<fsData>>(fsDataType.Array); }
-		}
-
-		public Dictionary<string, fsData> AsDictionary {
-			get { return As<Dictionary<string, fsData>>(fsDataType.Object); }
 		}
 
 		private T As<T>(fsDataType expected) {

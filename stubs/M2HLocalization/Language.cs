@@ -36,9 +36,6 @@ public static class Language {
 
 	public static LanguageSettings settings { get { EnsureLoaded(); return sSettings; } }
 
-	// The language whose texts Get, Has and HasSheet answer from.
-	public static string CurrentLanguage { get { EnsureLoaded(); return sCurrent; } }
-
 	public static LanguageCode LanguageNameToCode(SystemLanguage systemLanguage) {
 		LanguageCode code;
 		return sCodes.TryGetValue(systemLanguage, out code) ? code : LanguageCode.N_A;

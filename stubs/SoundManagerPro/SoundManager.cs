@@ -23,7 +23,6 @@ public class SoundManager : MonoBehaviour {
 	private SongCallBack mSongEnded;
 	private float mVolumeMusic = 1f;
 	private float mCrossDuration;
-	private bool mIgnoreLevelLoad;
 	private bool mMuted;
 
 	// The manager, made on first use on its own GameObject that survives level loads.
@@ -40,9 +39,7 @@ public class SoundManager : MonoBehaviour {
 
 	// Names of the sound effects played, in order (capped ones included).
 	public static IReadOnlyList<string> PlayedSFX { get { return Instance.mPlayedSFX; } }
-	public static bool IsCurrentSongLooping { get { return Instance.mSongLoops; } }
 	public static float CrossDuration { get { return Instance.mCrossDuration; } }
-	public static bool IgnoreLevelLoad { get { return Instance.mIgnoreLevelLoad; } }
 
 	private void Awake() {
 		if (sInstance && sInstance != this) {
@@ -167,8 +164,8 @@ public class SoundManager : MonoBehaviour {
 		Instance.mCrossDuration = Mathf.Max(0f, duration);
 	}
 
+	// The manager picks no songs by level here, so a level load never changes the song whatever this says.
 	public static void SetIgnoreLevelLoad(bool ignore) {
-		Instance.mIgnoreLevelLoad = ignore;
 	}
 
 	public static void Mute(bool muted) {

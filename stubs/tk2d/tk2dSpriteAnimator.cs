@@ -21,14 +21,11 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	// Time played in the clip, in frames; mStep is the last whole frame entered (-1 before the first).
 	private float mClipTime;
 	private int mStep = -1;
-	private int mCurrentFrame = -1;
 	private bool mPlaying;
 	// Changed by every Play and Stop, so that a call from a handler ends the update that raised it.
 	private int mPlayCount;
 
 	public tk2dSpriteAnimation Library { get { return library; } set { library = value; } }
-
-	public int DefaultClipId { get { return defaultClipId; } set { defaultClipId = value; } }
 
 	public tk2dSpriteAnimationClip DefaultClip { get { return library != null ? library.GetClipById(defaultClipId) : null; } }
 
@@ -40,11 +37,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 			return mSprite;
 		}
 	}
-
-	public tk2dSpriteAnimationClip CurrentClip { get { return mCurrentClip; } }
-
-	// Index in the current clip of the frame shown, -1 before any.
-	public int CurrentFrame { get { return mCurrentFrame; } }
 
 	public bool Playing { get { return mPlaying; } }
 
@@ -86,7 +78,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 		mCurrentClip = clip;
 		mClipTime = 0f;
 		mStep = -1;
-		mCurrentFrame = -1;
 		mPlaying = clip != null && clip.FrameCount > 0 && clip.wrapMode != tk2dSpriteAnimationClip.WrapMode.Single;
 		if (clip != null && clip.FrameCount > 0) {
 			EnterStep(clip, 0, mPlayCount);
@@ -129,8 +120,8 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	// Shows the frame of the step and raises its event; false when a handler played or stopped something meanwhile.
 	private bool EnterStep(tk2dSpriteAnimationClip clip, int step, int playCount) {
 		mStep = step;
-		mCurrentFrame = FrameOfStep(clip, step);
-		tk2dSpriteAnimationFrame frame = clip.frames[mCurrentFrame];
+		int frameIndex = FrameOfStep(clip, step);
+		tk2dSpriteAnimationFrame frame = clip.frames[frameIndex];
 		if (frame == null) {
 			return true;
 		}
@@ -142,7 +133,7 @@ public class tk2dSpriteAnimator : MonoBehaviour
 			}
 		}
 		if (frame.triggerEvent && AnimationEventTriggered != null) {
-			AnimationEventTriggered(this, clip, mCurrentFrame);
+			AnimationEventTriggered(this, clip, frameIndex);
 		}
 		return playCount == mPlayCount;
 	}

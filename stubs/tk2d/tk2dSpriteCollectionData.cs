@@ -3,7 +3,6 @@ using UnityEngine;
 
 public class tk2dSpriteCollectionData : MonoBehaviour
 {
-	public string spriteCollectionName = "";
 	public tk2dSpriteDefinition[] spriteDefinitions = new tk2dSpriteDefinition[0];
 
 	public int Count { get { return spriteDefinitions == null ? 0 : spriteDefinitions.Length; } }

@@ -1,5 +1,5 @@
-// Stand-in for 2D Toolkit's tk2dTextMesh: text, colour, character limit and word wrap kept as state; the shown text is laid out
-// on Commit with a fixed advance per character and height per line instead of a font (nothing is drawn).
+// Stand-in for 2D Toolkit's tk2dTextMesh: text, colour, character limit and word wrap kept as state; nothing is drawn, and a
+// string's size is estimated with a fixed advance per character and height per line instead of a font.
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
@@ -18,41 +18,18 @@ public class tk2dTextMesh : MonoBehaviour
 	public float characterWidth = 1f;
 	public float lineHeight = 1f;
 
-	private string mFormattedText = "";
-	private bool mDirty = true;
-
-	public string text { get { return _text; } set { _text = value ?? ""; mDirty = true; } }
+	public string text { get { return _text; } set { _text = value ?? ""; } }
 
 	public Color color { get { return _color; } set { _color = value; } }
 
-	public Vector3 scale { get { return _scale; } set { _scale = value; mDirty = true; } }
+	public Vector3 scale { get { return _scale; } set { _scale = value; } }
 
-	public int maxChars { get { return _maxChars; } set { _maxChars = value; mDirty = true; } }
+	public int maxChars { get { return _maxChars; } set { _maxChars = value; } }
 
-	public int wordWrapWidth { get { return _wordWrapWidth; } set { _wordWrapWidth = value; mDirty = true; } }
+	public int wordWrapWidth { get { return _wordWrapWidth; } set { _wordWrapWidth = value; } }
 
-	// The text as shown after the last Commit: cut at maxChars and wrapped.
-	public string FormattedText {
-		get {
-			if (mDirty) {
-				Commit();
-			}
-			return mFormattedText;
-		}
-	}
-
-	// Lays the current text out again.
+	// Builds the text's mesh in the plug-in; nothing is drawn here, so there is nothing to build.
 	public void Commit() {
-		string shown = _maxChars > 0 && _text.Length > _maxChars ? _text.Substring(0, _maxChars) : _text;
-		mFormattedText = string.Join("\n", Wrap(shown));
-		mDirty = false;
-	}
-
-	// Changes not committed by hand are committed at the end of the frame.
-	private void LateUpdate() {
-		if (mDirty) {
-			Commit();
-		}
 	}
 
 	// The box the string would take once wrapped, centred on the object's origin, scale applied.

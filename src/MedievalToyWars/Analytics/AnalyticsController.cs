@@ -157,8 +157,8 @@ namespace peldador.MedievalToyWars.Analytics
         }
 
         /// <summary>
-        /// Tries are reported when the first victory happens. Three stars is checked on any result,
-        /// not only on a Victory.
+        /// Tries are reported the first time the level is accomplished. Three stars are checked
+        /// whatever the result.
         /// </summary>
         private static void OnWinGame(LevelFinishResult levelFinishResult, NumberOfStars numberOfStars)
         {

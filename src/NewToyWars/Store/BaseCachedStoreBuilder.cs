@@ -68,7 +68,7 @@ namespace peldador.NewToyWars.Store
         }
 
         /// <summary>
-        /// Where takes a Func, so the Predicate is passed as its Invoke method.
+        /// Lazy, as BuildAll: only the items the filter accepts are built.
         /// </summary>
         public IEnumerable<TStoreItemView> BuildFiltering(Predicate<TStoreItem> filter)
         {

@@ -122,7 +122,6 @@ namespace peldador.Utils.LayerSystem
                                    out ScrollingArea scrollScript)
     {
       hitInfo = UnityEngine.Physics.RaycastAll(GetComponent<Camera>().ScreenPointToRay(position));
-      // FirstOrDefault gives null when nothing matches, as the null checks below expect.
       buttonObj = hitInfo.Select((RaycastHit info) => info.collider.gameObject).FirstOrDefault((GameObject gameObj) => gameObj.GetComponent<ITouchable>() != null);
 
       buttonScript = buttonObj == null ? null : buttonObj.GetComponent<ITouchable>();

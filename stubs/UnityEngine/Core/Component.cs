@@ -88,9 +88,5 @@ namespace UnityEngine
 				}
 			}
 		}
-
-		public bool isActiveAndEnabled {
-			get { return mEnabled && !(mGameObject is null) && mGameObject.activeInHierarchy; }
-		}
 	}
 }

@@ -76,7 +76,6 @@ namespace UnityEngine
 			internal string MethodName;
 			internal MethodInfo Method;
 			internal double Due;
-			internal float RepeatRate;
 			internal bool Cancelled;
 		}
 
@@ -233,13 +232,13 @@ namespace UnityEngine
 			});
 		}
 
-		internal static void AddInvoke(MonoBehaviour target, string methodName, float time, float repeatRate) {
+		internal static void AddInvoke(MonoBehaviour target, string methodName, float time) {
 			MethodInfo method = MessageSet.Find(target.GetType(), methodName, null);
 			if (method is null) {
 				Debug.LogError("Trying to Invoke method: " + target.GetType().Name + "." + methodName + " couldn't be called.");
 				return;
 			}
-			sInvokes.Add(new InvokeEntry { Target = target, MethodName = methodName, Method = method, Due = Time.sTime + time, RepeatRate = repeatRate });
+			sInvokes.Add(new InvokeEntry { Target = target, MethodName = methodName, Method = method, Due = Time.sTime + time });
 		}
 
 		internal static void CancelInvokes(MonoBehaviour target, string methodName) {
@@ -256,17 +255,13 @@ namespace UnityEngine
 			return sInvokes.Exists(entry => ReferenceEquals(entry.Target, target) && (methodName is null || entry.MethodName == methodName));
 		}
 
-		// Due calls run while the script's GameObject is active in the hierarchy; a repeating one is set for its next time.
+		// Due calls run while the script's GameObject is active in the hierarchy.
 		private static void RunInvokes() {
 			foreach (InvokeEntry entry in sInvokes.ToArray()) {
 				if (entry.Cancelled || entry.Due > Time.sTime + Time.Epsilon || !entry.Target.gameObject.activeInHierarchy) {
 					continue;
 				}
-				if (entry.RepeatRate > 0f) {
-					entry.Due += entry.RepeatRate;
-				} else {
-					sInvokes.Remove(entry);
-				}
+				sInvokes.Remove(entry);
 				Lifecycle.Send(entry.Target, entry.Method, null);
 			}
 		}

@@ -14,7 +14,6 @@ namespace UnityEngine
 		private static readonly Dictionary<KeyCode, Queue<bool>> sKeyChanges = new Dictionary<KeyCode, Queue<bool>>();
 		private static readonly HashSet<KeyCode> sKeysHeld = new HashSet<KeyCode>();
 		private static readonly HashSet<KeyCode> sKeysDown = new HashSet<KeyCode>();
-		private static readonly HashSet<KeyCode> sKeysUp = new HashSet<KeyCode>();
 
 		// In pixels from the bottom left of the screen.
 		public static Vector3 mousePosition { get; set; }
@@ -47,16 +46,8 @@ namespace UnityEngine
 			changes.Enqueue(down);
 		}
 
-		public static bool GetKey(KeyCode key) {
-			return sKeysHeld.Contains(key);
-		}
-
 		public static bool GetKeyDown(KeyCode key) {
 			return sKeysDown.Contains(key);
-		}
-
-		public static bool GetKeyUp(KeyCode key) {
-			return sKeysUp.Contains(key);
 		}
 
 		// Takes, for each button and key, the first change still waiting.
@@ -72,7 +63,6 @@ namespace UnityEngine
 				}
 			}
 			sKeysDown.Clear();
-			sKeysUp.Clear();
 			foreach (KeyValuePair<KeyCode, Queue<bool>> entry in sKeyChanges) {
 				if (entry.Value.Count > 0) {
 					bool down = entry.Value.Dequeue();
@@ -81,7 +71,6 @@ namespace UnityEngine
 						sKeysDown.Add(entry.Key);
 						sKeysHeld.Add(entry.Key);
 					} else if (!down && held) {
-						sKeysUp.Add(entry.Key);
 						sKeysHeld.Remove(entry.Key);
 					}
 				}
@@ -99,7 +88,6 @@ namespace UnityEngine
 			sKeyChanges.Clear();
 			sKeysHeld.Clear();
 			sKeysDown.Clear();
-			sKeysUp.Clear();
 		}
 	}
 

@@ -41,17 +41,9 @@ namespace UnityEngine
 			CoroutineRunner.Stop(this, null, routine);
 		}
 
-		public void StopAllCoroutines() {
-			CoroutineRunner.StopAll(this);
-		}
-
 		// Calls the named method of this script (no parameters) after time seconds of scaled time.
 		public void Invoke(string methodName, float time) {
-			CoroutineRunner.AddInvoke(this, methodName, time, 0f);
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate) {
-			CoroutineRunner.AddInvoke(this, methodName, time, repeatRate);
+			CoroutineRunner.AddInvoke(this, methodName, time);
 		}
 
 		public void CancelInvoke() {

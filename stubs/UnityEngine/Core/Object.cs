@@ -38,10 +38,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int GetInstanceID() {
-			return mInstanceId;
-		}
-
 		public override string ToString() {
 			return name + " (" + GetType().FullName + ")";
 		}
@@ -89,12 +85,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj, float delay) {
 			if (IsAlive(obj)) {
 				Lifecycle.ScheduleDestroy(obj, delay);
-			}
-		}
-
-		public static void DestroyImmediate(Object obj) {
-			if (IsAlive(obj)) {
-				Lifecycle.DestroyNow(obj);
 			}
 		}
 

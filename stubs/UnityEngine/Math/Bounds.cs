@@ -66,11 +66,6 @@ namespace UnityEngine
 			return (ClosestPoint(point) - point).sqrMagnitude;
 		}
 
-		// Where a ray enters the box; false when it misses. A ray starting inside hits at distance 0.
-		public bool IntersectRay(Ray ray, out float distance) {
-			return IntersectSegment(ray.origin, ray.direction, float.PositiveInfinity, out distance);
-		}
-
 		// Slab test of origin + direction * t for t in 0..maxDistance.
 		internal bool IntersectSegment(Vector3 origin, Vector3 direction, float maxDistance, out float distance) {
 			Vector3 low = min;

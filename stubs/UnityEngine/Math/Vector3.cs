@@ -110,15 +110,6 @@ namespace UnityEngine
 			return new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z));
 		}
 
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta) {
-			Vector3 difference = target - current;
-			float distance = difference.magnitude;
-			if (distance <= maxDistanceDelta || distance == 0f) {
-				return target;
-			}
-			return current + difference / distance * maxDistanceDelta;
-		}
-
 		// Unsigned angle in degrees between two directions.
 		public static float Angle(Vector3 from, Vector3 to) {
 			float lengths = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);

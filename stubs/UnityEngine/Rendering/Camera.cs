@@ -14,7 +14,6 @@ namespace UnityEngine
 		// Vertical, in degrees, for a perspective camera.
 		public float fieldOfView { get; set; } = 60f;
 
-		public float nearClipPlane { get; set; } = 0.3f;
 		public float farClipPlane { get; set; } = 1000f;
 		public float depth { get; set; }
 		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;

@@ -29,10 +29,6 @@ namespace UnityEngine
 			mPositions[index] = position;
 		}
 
-		public Vector3 GetPosition(int index) {
-			return mPositions[index];
-		}
-
 		public void SetColors(Color start, Color end) {
 			startColor = start;
 			endColor = end;

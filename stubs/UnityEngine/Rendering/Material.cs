@@ -12,15 +12,6 @@ namespace UnityEngine
 		public Material() {
 		}
 
-		public Material(Material source) {
-			if (source != null) {
-				mColor = source.mColor;
-				mainTexture = source.mainTexture;
-				mainTextureScale = source.mainTextureScale;
-				name = source.name;
-			}
-		}
-
 		public Color color { get { return mColor; } set { mColor = value; } }
 
 		public Texture mainTexture { get; set; }

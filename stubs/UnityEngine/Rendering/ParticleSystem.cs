@@ -17,7 +17,6 @@ namespace UnityEngine
 
 		public bool isPlaying { get { Advance(); return mPlaying; } }
 		public bool isPaused { get { return mPaused; } }
-		public bool isStopped { get { Advance(); return !mPlaying && !mPaused; } }
 
 		public void Play() {
 			if (!mPaused) {

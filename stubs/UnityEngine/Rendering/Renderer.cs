@@ -6,7 +6,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		private bool mEnabled = true;
-		private Material mSharedMaterial;
 		private Material mMaterial;
 
 		public bool enabled { get { return mEnabled; } set { mEnabled = value; } }
@@ -18,26 +17,16 @@ namespace UnityEngine
 			}
 		}
 
-		public Material sharedMaterial {
-			get { return mSharedMaterial; }
-			set {
-				mSharedMaterial = value;
-				mMaterial = null;
-			}
-		}
-
-		// This renderer's own copy of the shared material, made on first use.
+		// This renderer's material, a white one made on first use.
 		public Material material {
 			get {
 				if (mMaterial == null) {
-					mMaterial = mSharedMaterial != null ? new Material(mSharedMaterial) : new Material();
-					mSharedMaterial = mMaterial;
+					mMaterial = new Material();
 				}
 				return mMaterial;
 			}
 			set {
 				mMaterial = value;
-				mSharedMaterial = value;
 			}
 		}
 

@@ -20,10 +20,6 @@ namespace UnityEngine
 		// Stand-in only: every request made, in order, for a host or test to read.
 		public static IList<WWW> requests { get { return sRequests.AsReadOnly(); } }
 
-		public static void ClearRequests() {
-			sRequests.Clear();
-		}
-
 		public WWW(string url) : this(url, null) {
 		}
 
@@ -46,7 +42,6 @@ namespace UnityEngine
 		// Null when the request succeeded.
 		public string error { get { return mError; } }
 
-		public byte[] bytes { get { return mBytes; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(mBytes); } }
 
 		object IEnumerator.Current { get { return null; } }

@@ -21,14 +21,6 @@ namespace UnityEngine
 			AddField(fieldName, i.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		}
 
-		public Dictionary<string, string> headers {
-			get {
-				Dictionary<string, string> result = new Dictionary<string, string>();
-				result["Content-Type"] = "application/x-www-form-urlencoded";
-				return result;
-			}
-		}
-
 		// The fields url-encoded as name=value pairs joined by '&'.
 		public byte[] data {
 			get {
