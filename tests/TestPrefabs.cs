@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using peldador.MedievalToyWars;
 using peldador.MedievalToyWars.Views;
@@ -112,6 +113,10 @@ namespace peldador.Tests
 			Set(pauseView, "_muteButton", mute);
 			Set(pauseView, "_levelIdentifier", Child(slice, "LevelIdentifier").AddComponent<tk2dTextMesh>());
 			Register(root, ViewsNames.PauseView);
+		}
+
+		public static GameObject Find(GameObject layer, string name) {
+			return layer.GetComponentsInChildren<Transform>(true).First(child => child.name == name).gameObject;
 		}
 
 		/// <summary>

@@ -103,7 +103,7 @@ namespace peldador.MedievalToyWars.Views {
         }
 
         void Close() {
-            LayerManager.Instance.RemoveLayer(gameObject);
+            LayerManager.Instance.RemoveLayer(gameObject, false, true);
         }
 
         private void PlaceCurrencyCounters() {
