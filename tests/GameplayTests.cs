@@ -3,16 +3,17 @@ using System.Collections.Generic;
 using System.Linq;
 using peldador.MedievalToyWars;
 using peldador.MedievalToyWars.InterfaceElements;
+using peldador.MedievalToyWars.Levels.Elements;
 using peldador.MedievalToyWars.Levels.Elements.Ammunitions;
 using peldador.MedievalToyWars.Views;
 using peldador.NewToyWars;
-using peldador.NewToyWars.Databases;
 using peldador.NewToyWars.Finance;
-using peldador.NewToyWars.Finance.Shopping;
 using peldador.NewToyWars.Levels;
 using peldador.NewToyWars.Levels.Elements;
+using peldador.NewToyWars.Levels.TrajectoryDelimiters;
 using peldador.Utils;
 using peldador.Utils.LayerSystem;
+using peldador.Utils.Pause;
 using peldador.Utils.Persistence;
 using UnityEngine;
 using Xunit;
@@ -43,23 +44,11 @@ namespace peldador.Tests
 	}
 
 	/// <summary>
-	/// Level 0-0-0 played as LevelScene builds it (its scene, its Level asset, the HUD and the
-	/// result screen).
+	/// Level 0-0-0 played as LevelScene builds it (its scene, its Level asset, the HUD, the pause
+	/// view and the result screen).
 	/// </summary>
 	public class GameplayTests
 	{
-		/// <summary>
-		/// A consumable's good as the shop package holds it; it counts the times its effect ran.
-		/// </summary>
-		public sealed class CountedGood : BuyableGood
-		{
-			public int Effects;
-
-			public override void DoEffect(object additionalData) {
-				Effects++;
-			}
-		}
-
 		[Fact]
 		public void ATouchAndReleaseFiresTheFirstAmmunitionOfTheQueueAndASlotIsSpent() {
 			using (var level = new LevelScene()) {
@@ -140,35 +129,88 @@ namespace peldador.Tests
 		}
 
 		[Fact]
-		public void AConsumableIsBoughtWithDiamondsAndUsedOncePerLevel() {
-			var shield = new CountedGood();
-			using (var level = new LevelScene(() => {
-				SaveManagerAdditions.SetConsumableAvailable(Consumables.Shield, true);
-				// The shipped ShopItems gives the consumables no good (their goods are not in the
-				// sources) and a package without goods cannot be bought; here the Shield package
-				// holds one that counts its effects.
-				TestPrefabs.Set(ShopItemsDatabase.Instance.Entries.GetPackage("SoldierShield"), "_buyableGoods", new BuyableGood[] { shield });
-			})) {
-				var diamonds = CurrencyManager.Instance.GetCurrency<MonetaryCurrencyType>(TypeOfCurrencies.Diamonds.ToString());
-				diamonds.AddValue(25f - diamonds.GetValue());
-				HudGameplayView hud = level.Hud;
-				ConsumableIcon icon = hud.GetComponentsInChildren<ConsumableIcon>(true).Single(candidate => candidate.ConsumableType == Consumables.Shield);
-				Assert.True(icon.gameObject.activeInHierarchy);
-				Assert.True(icon.CanUse);
-				int bought = 0;
+		public void PlayInThePauseViewResumesTheLevelAndTheNextShotEndsIt() {
+			using (var level = new LevelScene(TestPrefabs.PauseView)) {
+				GameObject hud = level.Hud.gameObject;
+				TestPrefabs.Press(hud, hud.transform.GetChild(0).Find("PauseButton").gameObject);
+				Engine.RunFrames(30, 0.02f);
+				GameObject pause = LayerManager.Instance.GetCurrentTopLayer();
+				Assert.NotNull(pause.GetComponent<PauseView>());
+				Assert.True(level.Root.GetComponent<PausableBehaviour>().IsPaused);
 
-				hud.TryToUseConsumableBuying(Consumables.Shield, true, false, () => bought++);
-				Assert.Equal(1, bought);
-				Assert.Equal(15f, diamonds.GetValue());
-				Assert.Equal(1, shield.Effects);
-				Assert.True(icon.GetComponentInChildren<tk2dSpriteAnimator>().IsPlaying(ConsumableAnimations.Using.ToString()));
+				TestPrefabs.Press(pause, pause.transform.GetChild(0).Find("PlayButton").gameObject);
+				Engine.RunFrames(30, 0.02f);
+				Assert.True(pause == null);
+				Assert.False(level.Root.GetComponent<PausableBehaviour>().IsPaused);
 
-				// Once a level: a second try charges nothing and applies nothing.
-				hud.TryToUseConsumableBuying(Consumables.Shield, true, false, () => bought++);
-				Assert.Equal(1, bought);
-				Assert.Equal(15f, diamonds.GetValue());
-				Assert.Equal(1, shield.Effects);
+				level.Shoot(level.Soldier.transform.position);
+				level.RunUntilTheEnd();
+				Assert.True(Assert.Single(level.Ends).Item1);
 			}
 		}
+
+		#region Consumables
+
+		/// <summary>
+		/// Level 0-0-0 with both consumables available and the given diamonds.
+		/// </summary>
+		static LevelScene ConsumablesLevel(float diamonds) {
+			var level = new LevelScene(() => {
+				SaveManagerAdditions.SetConsumableAvailable(Consumables.Shield, true);
+				SaveManagerAdditions.SetConsumableAvailable(Consumables.CompleteProjectileTrajectory, true);
+				TestPrefabs.PopupView();
+			});
+			Diamonds().AddValue(diamonds - Diamonds().GetValue());
+			return level;
+		}
+
+		static MonetaryCurrencyType Diamonds() {
+			return CurrencyManager.Instance.GetCurrency<MonetaryCurrencyType>(TypeOfCurrencies.Diamonds.ToString());
+		}
+
+		/// <summary>
+		/// A touch on the consumable's icon in the HUD.
+		/// </summary>
+		static ConsumableIcon Press(LevelScene level, Consumables consumable) {
+			ConsumableIcon icon = level.Hud.GetComponentsInChildren<ConsumableIcon>(true).Single(candidate => candidate.ConsumableType == consumable);
+			TestPrefabs.Press(level.Hud.gameObject, icon.gameObject);
+			return icon;
+		}
+
+		[Fact]
+		public void WithDiamondsEachConsumableIconChargesItsPriceAndDoesItsEffectOnceALevel() {
+			using (var level = ConsumablesLevel(25f)) {
+				ConsumableIcon shield = Press(level, Consumables.Shield);
+				Assert.Equal(15f, Diamonds().GetValue());
+				Assert.True(level.Soldier.GetComponent<Shielded>().IsUsingShield);
+				Assert.True(level.Villager.GetComponent<Shielded>().IsUsingShield);
+				Assert.True(shield.GetComponentInChildren<tk2dSpriteAnimator>().IsPlaying(ConsumableAnimations.Using.ToString()));
+
+				Assert.IsType<BasicTrajectoryDelimiter>(level.AimListener.TrajectoryDelimiter);
+				Press(level, Consumables.CompleteProjectileTrajectory);
+				Assert.Equal(5f, Diamonds().GetValue());
+				Assert.IsType<CompleteTrajectoryDelimiter>(level.AimListener.TrajectoryDelimiter);
+
+				// Once a level: a second press charges nothing.
+				Diamonds().AddValue(20f);
+				Press(level, Consumables.Shield);
+				Press(level, Consumables.CompleteProjectileTrajectory);
+				Assert.Equal(25f, Diamonds().GetValue());
+				Assert.NotNull(LayerManager.Instance.GetCurrentTopLayer().GetComponent<HudGameplayView>());
+			}
+		}
+
+		[Fact]
+		public void WithTooFewDiamondsAConsumableIconChargesNothingAndSaysNotEnoughGems() {
+			using (var level = ConsumablesLevel(5f)) {
+				Press(level, Consumables.Shield);
+				Engine.RunFrames(30, 0.02f);
+				Assert.Equal(5f, Diamonds().GetValue());
+				Assert.False(level.Soldier.GetComponent<Shielded>().IsUsingShield);
+				Assert.Equal("Not enough gems", LayerManager.Instance.GetCurrentTopLayer().GetComponent<PopupView>().Text);
+			}
+		}
+
+		#endregion
 	}
 }

@@ -21,6 +21,7 @@ using peldador.TextureLoader;
 using peldador.tk2d;
 using peldador.Utils;
 using peldador.Utils.LayerSystem;
+using peldador.Utils.Pause;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -76,8 +77,8 @@ namespace peldador.Tests
 
 	/// <summary>
 	/// Level 0-0-0 played as its scene holds it: the level object (GameplayView, AimListener,
-	/// BallisticLevelController, LevelBoundaries, PausableBehaviour, Camera) with the gameplay slice,
-	/// the cannon and the characters below it; its Level asset is the shipped
+	/// BallisticLevelController, LevelBoundaries, PausableBehaviour, PausableBehaviourGroup,
+	/// Camera) with the gameplay slice, the cannon and the characters below it; its Level asset is the shipped
 	/// ScriptableObjects/Levels/0/0/0 (a rock, then a bomb). The HUD and the result screen are the
 	/// view prefabs the level loads. Built with the started game (what Main's Awake sets going that
 	/// a level uses) and the prefabs the level loads.
@@ -97,6 +98,7 @@ namespace peldador.Tests
 		public const int ALLY = 1;
 
 		readonly ProcessRegistries mRegistries;
+		readonly List<string> mExceptions = new List<string>();
 
 		public GameObject Root;
 		public Camera Camera;
@@ -114,6 +116,12 @@ namespace peldador.Tests
 		/// </summary>
 		public LevelScene(Action beforeTheLevelLoads = null, Action<GameObject> beforeTheLevelStarts = null, bool setAsideLoadingManager = false) {
 			TestScene.Fresh();
+			// A level test fails when the game logs an exception (Dispose checks).
+			Application.logMessageReceived += (condition, stackTrace, type) => {
+				if (type == LogType.Exception) {
+					mExceptions.Add(condition + "\n" + stackTrace);
+				}
+			};
 			mRegistries = new ProcessRegistries(setAsideLoadingManager);
 			try {
 				StartTheGame();
@@ -162,6 +170,8 @@ namespace peldador.Tests
 			Camera = Root.AddComponent<Camera>();
 			Camera.orthographic = true;
 			Camera.orthographicSize = 1f;
+			// Pausing physics pauses the level's content (the controller's PausableBehaviour too).
+			Root.AddComponent<PausableBehaviourGroup>();
 			// LevelBoundaries' walls: left, right, bottom, top.
 			for (int i = 0; i < 4; i++) {
 				Root.AddComponent<BoxCollider>();
@@ -229,6 +239,7 @@ namespace peldador.Tests
 
 		public void Dispose() {
 			mRegistries.Dispose();
+			Xunit.Assert.Empty(mExceptions);
 		}
 
 		#region Prefabs
@@ -268,6 +279,8 @@ namespace peldador.Tests
 		static ConsumableIcon ConsumableIconPrefab(GameObject bar, Consumables consumable, Vector3 localPosition) {
 			GameObject button = TestPrefabs.Button(bar, consumable + "Icon", localPosition);
 			GameObject iconObject = TestPrefabs.Child(button, "Icon");
+			// Its sprite's size lays the icons out side by side (ConsumablesBar.Refresh).
+			iconObject.AddComponent<tk2dSlicedSprite>().dimensions = new Vector2(0.64f, 0.32f);
 			var animator = iconObject.AddComponent<tk2dSpriteAnimator>();
 			var library = iconObject.AddComponent<tk2dSpriteAnimation>();
 			library.clips = new[] { Clip(ConsumableAnimations.Normal.ToString()), Clip(ConsumableAnimations.Using.ToString()) };

@@ -78,7 +78,7 @@ namespace peldador.MedievalToyWars.Views
 
         private void Close()
         {
-            LayerManager.Instance.RemoveLayer(gameObject);
+            LayerManager.Instance.RemoveLayer(gameObject, false, true);
         }
 
         private void GoToMap()

@@ -86,7 +86,8 @@ namespace UnityEngine
 	{
 		// Every script made and not yet destroyed, in the order they were added (destroyed ones are dropped each frame).
 		internal static readonly List<MonoBehaviour> sBehaviours = new List<MonoBehaviour>();
-		// Scripts that got OnEnable and wait for their Start.
+		// Scripts that woke and wait for their Start, in the order their Awake began: a scene's script starts
+		// before the objects its Awake made.
 		private static readonly List<MonoBehaviour> sStartQueue = new List<MonoBehaviour>();
 		private static readonly HashSet<MonoBehaviour> sQueued = new HashSet<MonoBehaviour>();
 		private static readonly List<KeyValuePair<Object, double>> sPendingDestroys = new List<KeyValuePair<Object, double>>();
@@ -131,6 +132,9 @@ namespace UnityEngine
 			bool active = gameObject.activeInHierarchy && !gameObject.IsAsset;
 			if (active && !behaviour.mAwoken) {
 				behaviour.mAwoken = true;
+				if (sQueued.Add(behaviour)) {
+					sStartQueue.Add(behaviour);
+				}
 				Send(behaviour, behaviour.Messages.Awake, null);
 				if (behaviour.mIsDestroyed || behaviour.mIsDestroying) {
 					return;
@@ -140,9 +144,6 @@ namespace UnityEngine
 			bool running = active && behaviour.mEnabled;
 			if (running && !behaviour.mEnableSent) {
 				behaviour.mEnableSent = true;
-				if (!behaviour.mStarted && sQueued.Add(behaviour)) {
-					sStartQueue.Add(behaviour);
-				}
 				Send(behaviour, behaviour.Messages.OnEnable, null);
 			} else if (!running && behaviour.mEnableSent) {
 				behaviour.mEnableSent = false;
