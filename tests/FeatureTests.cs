@@ -230,16 +230,16 @@ namespace peldador.Tests
 		#region J20 Sound and mute
 
 		// A new SoundManager's music volume, read by SoundController when the manager starts.
-		const float STARTING_VOLUME = 1f;
+		internal const float STARTING_VOLUME = 1f;
 
 		/// <summary>
 		/// SoundController's subscription as Main makes it, once, on a new SoundManager (the
 		/// process's first was destroyed with its scene).
 		/// </summary>
-		static void Sound() {
+		internal static void Sound() {
 			typeof(SoundManager).GetField("OnInitialized", STATIC).SetValue(null, null);
-			// A lock another test's view kept (a scene load drops a PauseView without giving its
-			// lock back) is not this game's, nor is the fade it leaves going.
+			// A lock another test's view kept (a view left standing) is not this game's, nor is the
+			// fade it leaves going.
 			SoundController.RemoveAllLowerLocks();
 			FieldInfo fade = typeof(SoundController).GetField("sCurrentVolumeFadeOperation", STATIC);
 			fade.SetValue(null, Enum.ToObject(fade.FieldType, 0));

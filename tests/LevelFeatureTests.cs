@@ -133,6 +133,25 @@ namespace peldador.Tests
 			}
 		}
 
+		[Fact]
+		public void ThePauseViewsMapButtonLoadsTheMapWithTheMusicBackToItsVolume() {
+			using (var level = new LevelScene(TestPrefabs.PauseView, setAsideLoadingManager: true)) {
+				LiveLoadingManager();
+				FeatureTests.Sound();
+				TestPrefabs.Press(level.Hud.gameObject, Find(level.Hud.gameObject, "PauseButton"));
+				Engine.RunFrames(150, FRAME);
+				GameObject pause = LayerManager.Instance.GetCurrentTopLayer();
+				Assert.NotNull(pause.GetComponent<PauseView>());
+				Assert.Equal(0.1f, SoundManager.GetVolumeMusic());
+
+				TestPrefabs.Press(pause, Find(pause, "MapButton"));
+				Engine.RunFrames(60 * 4, FRAME);
+
+				Assert.Equal(Scenes.Map.ToString(), Application.loadedLevelName);
+				Assert.Equal(FeatureTests.STARTING_VOLUME, SoundManager.GetVolumeMusic());
+			}
+		}
+
 		#endregion
 
 		#region J27 Cheats

@@ -22,6 +22,8 @@ using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Loading;
 using peldador.NewToyWars.Map;
 using peldador.NewToyWars.Messaging;
+using peldador.NotificationServices;
+using peldador.NotificationServices.NativeToolkit;
 using peldador.TextureLoader;
 using peldador.Utils;
 using peldador.Utils.LayerSystem;
@@ -451,6 +453,33 @@ namespace peldador.Tests
 			// A touch while the timer runs pays nothing.
 			TestPrefabs.Press(mMapView.gameObject, mMine.gameObject);
 			Assert.Equal(before + 20f, diamonds.GetValue());
+		}
+
+		[Fact]
+		public void ACollectedMineSchedulesANotificationAtItsReadyTimeOnlyWhenNotificationsAreAllowed() {
+			Game(() => SaveManagerAdditions.SetIsNotificationAllowed(true));
+			Map();
+			NativeToolkit.ClearAllLocalNotifications();
+			NotificationsCentral.Initialize(new NativeToolkitNotificationsService());
+			var generator = mMine.GetComponent<CurrencyGenerator>();
+
+			TestPrefabs.Press(mMapView.gameObject, mMine.gameObject);
+
+			LocalNotificationPayload notification = Assert.Single(NotificationsCentral.ScheduledLocalNotifications);
+			Assert.Equal(generator.UnlockedDate.Value, notification.fireDate);
+			Assert.Equal(60, NativeToolkit.ScheduledNotifications.Single().DelayInMinutes);
+			Assert.Equal(LocalizationManager.GetText("KING", "MINE_LOCAL_NOTIFICATION_ANDROID"), notification.alertTitle);
+			Assert.Contains(notification.alertBody, new[] { "MINE_LOCAL_NOTIFICATION_1", "MINE_LOCAL_NOTIFICATION_2" }.Select(key => LocalizationManager.GetText("KING", key)));
+			Assert.Equal("ic_stat_icon_notification", notification.iconPath);
+			Assert.Equal("ic_notification_large", notification.largeIconPath);
+
+			// Ready again, collected with notifications not allowed: none more.
+			SaveManagerAdditions.SetIsNotificationAllowed(false);
+			SaveManager.SetLastTimeUsedCurrencyGenerator(MINE, 0L);
+			generator.Load();
+			TestPrefabs.Press(mMapView.gameObject, mMine.gameObject);
+			Assert.False(generator.CanProduceCurrency);
+			Assert.Single(NotificationsCentral.ScheduledLocalNotifications);
 		}
 
 		[Fact]

@@ -33,6 +33,16 @@ namespace peldador.MedievalToyWars
 		internal const string SAVE_SALT = "YOUR_SAVE_SALT";
 
 		/// <summary>
+		/// The game id the settings server knows the game by.
+		/// </summary>
+		internal const string CLOUD_GAME_ID = "tiny-empire";
+
+		/// <summary>
+		/// The settings server's host: this machine's stand-in (stubs/SettingsServer), which the player starts.
+		/// </summary>
+		internal const string CLOUD_HOST = "127.0.0.1:8917";
+
+		/// <summary>
 		/// The Unity Ads zone identifier.
 		/// </summary>
 		internal const string UNITY_ADS_ZONE_ID = "rewardedVideoZone";

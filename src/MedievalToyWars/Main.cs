@@ -9,6 +9,7 @@ using peldador.NewToyWars.Databases;
 using peldador.NewToyWars.Finance;
 using peldador.NewToyWars.Levels;
 using peldador.NewToyWars.Loading;
+using peldador.NewToyWars.UpdateSystem;
 using peldador.NotificationServices;
 using peldador.NotificationServices.NativeToolkit;
 using peldador.Utils;
@@ -41,6 +42,7 @@ namespace peldador.MedievalToyWars
 				SaveManagerAdditions.SetFirstTimeOpenedGame(System.DateTime.Now.Ticks);
 			}
 			DatabasesInitializer.InitializeAllDatabases();
+			UpdateSystemManagerWrapper.UpdateSystem.RunUpdates();
 			ChaptersDatabase.LoadAll();
 			GameplayTextureLoader.RegisterAllTextureCollections();
 			CurrencyManager.Initialize();
@@ -59,6 +61,8 @@ namespace peldador.MedievalToyWars
 			AnalyticsInitializer.Initialize();
 			AnalyticsController.TryReportOpenedGameAfterDaysEvent();
 			NotificationsCentral.Initialize(new NativeToolkitNotificationsService());
+			// Before the settings manager: it asks the server as soon as it wakes.
+			CloudIdentification.Initialize(GameConstants.CLOUD_GAME_ID, GameConstants.CLOUD_HOST);
 			ExternalSettingsManager.Initialize(ExternalSettings.CreateDefault());
 			ExplosionEffectGenerator.Initialize();
 			AmmunitionFactory.AmmunitionGenerator = PoolAmmunitionGenerator.Instance;
@@ -87,7 +91,13 @@ namespace peldador.MedievalToyWars
 			}
 			if (paused) {
 				AnalyticsController.ReportGameClosedEvents();
+				PersistenceBridge.PersistenceManager.Save();
 			}
+		}
+
+		private void OnApplicationQuit()
+		{
+			PersistenceBridge.PersistenceManager.Save();
 		}
 	}
 }

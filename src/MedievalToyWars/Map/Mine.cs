@@ -5,6 +5,7 @@ using peldador.MedievalToyWars.Views;
 using peldador.NewToyWars;
 using peldador.NewToyWars.Finance;
 using peldador.NewToyWars.Map;
+using peldador.NotificationServices;
 using peldador.Utils.LayerSystem;
 using UnityEngine;
 
@@ -36,6 +37,25 @@ namespace peldador.MedievalToyWars.Map
 			mAnimator.AnimationCompleted = OnAnimationCompleted;
 			mCurrencyGenerator = GetComponent<CurrencyGenerator>();
 			mCurrencyGenerator.OnCurrencyProductionStateChanged += currencyGenerator => UpdateState();
+			mCurrencyGenerator.OnCurrencyProductionScheduled += ScheduleNotification;
+		}
+
+		/// <summary>
+		/// When the player allows notifications, one tells them when the restarted timer ends.
+		/// </summary>
+		private void ScheduleNotification(CurrencyGenerator currencyGenerator)
+		{
+			if (SaveManagerAdditions.IsNotificationAllowed())
+			{
+				NotificationsCentral.ScheduleLocalNotification(new LocalNotificationPayload
+				{
+					alertTitle = LocalizationManager.GetText("KING", LocalizationReferences.Keys.MINE_LOCAL_NOTIFICATION_ANDROID),
+					alertBody = LocalizationManager.GetText("KING", UnityEngine.Random.Range(0, 2) == 0 ? LocalizationReferences.Keys.MINE_LOCAL_NOTIFICATION_1 : LocalizationReferences.Keys.MINE_LOCAL_NOTIFICATION_2),
+					fireDate = currencyGenerator.UnlockedDate.Value,
+					iconPath = GameConstants.MINE_LOCAL_NOTIFICATION_ICON,
+					largeIconPath = GameConstants.MINE_LOCAL_NOTIFICATION_LARGE_ICON
+				});
+			}
 		}
 
 		/// <summary>

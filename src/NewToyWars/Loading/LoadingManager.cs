@@ -80,9 +80,10 @@ namespace peldador.NewToyWars.Loading
 			// scene would load faster.
 			yield return new WaitForSeconds (sForcedDelay);
 
-			// Layers are cleared and progress saved before the old scene goes away, while its
-			// objects still exist.
+			// Layers are cleared (with the volume locks they hold, as they leave without their exit
+			// effect) and progress saved before the old scene goes away, while its objects still exist.
 			LayerManager.Instance.ClearAllLayers ();
+			MedievalToyWars.SoundController.RemoveAllLowerLocks ();
 
 			PersistenceManager.Save ();
 

@@ -135,6 +135,8 @@ namespace UnityEngine
 				if (behaviour.mIsDestroyed || behaviour.mIsDestroying) {
 					return;
 				}
+				// As Unity does while a script initializes, just after its Awake.
+				Send(behaviour, behaviour.Messages.OnApplicationPause, false);
 				active = gameObject.activeInHierarchy && !gameObject.IsAsset;
 			}
 			bool running = active && behaviour.mEnabled;
