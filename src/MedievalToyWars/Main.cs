@@ -3,12 +3,14 @@ using peldador.Cloud;
 using peldador.MedievalToyWars.Analytics;
 using peldador.MedievalToyWars.GamingSocialNetwork;
 using peldador.MedievalToyWars.Levels;
+using peldador.MedievalToyWars.Store;
 using peldador.MedievalToyWars.Views;
 using peldador.NewToyWars;
 using peldador.NewToyWars.Databases;
 using peldador.NewToyWars.Finance;
 using peldador.NewToyWars.Levels;
 using peldador.NewToyWars.Loading;
+using peldador.NewToyWars.UpdateSystem;
 using peldador.NotificationServices;
 using peldador.NotificationServices.NativeToolkit;
 using peldador.Utils;
@@ -41,6 +43,7 @@ namespace peldador.MedievalToyWars
 				SaveManagerAdditions.SetFirstTimeOpenedGame(System.DateTime.Now.Ticks);
 			}
 			DatabasesInitializer.InitializeAllDatabases();
+			UpdateSystemManagerWrapper.UpdateSystem.RunUpdates();
 			ChaptersDatabase.LoadAll();
 			GameplayTextureLoader.RegisterAllTextureCollections();
 			CurrencyManager.Initialize();
@@ -59,10 +62,13 @@ namespace peldador.MedievalToyWars
 			AnalyticsInitializer.Initialize();
 			AnalyticsController.TryReportOpenedGameAfterDaysEvent();
 			NotificationsCentral.Initialize(new NativeToolkitNotificationsService());
+			// Before the settings manager: it asks the server as soon as it wakes.
+			CloudIdentification.Initialize(GameConstants.CLOUD_GAME_ID, GameConstants.CLOUD_HOST);
 			ExternalSettingsManager.Initialize(ExternalSettings.CreateDefault());
 			ExplosionEffectGenerator.Initialize();
 			AmmunitionFactory.AmmunitionGenerator = PoolAmmunitionGenerator.Instance;
 			InternalPurchaseManager.Initialize();
+			StoreConfiguration.Initialize();
 			ConsumableAdvertisingManager.InitiateAdvertisingLogic();
 			SocialNetwork.Initialize();
 			SocialNetwork.Authenticate(null);
@@ -87,7 +93,13 @@ namespace peldador.MedievalToyWars
 			}
 			if (paused) {
 				AnalyticsController.ReportGameClosedEvents();
+				PersistenceBridge.PersistenceManager.Save();
 			}
+		}
+
+		private void OnApplicationQuit()
+		{
+			PersistenceBridge.PersistenceManager.Save();
 		}
 	}
 }
