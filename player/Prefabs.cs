@@ -13,6 +13,7 @@ using peldador.MedievalToyWars.Views;
 using peldador.NewToyWars;
 using peldador.NewToyWars.Destroyer;
 using peldador.NewToyWars.Effects;
+using peldador.NewToyWars.Levels.Elements;
 using peldador.NewToyWars.Levels.Identification;
 using peldador.Utils;
 using peldador.Utils.LayerSystem;
@@ -72,7 +73,9 @@ namespace peldador.Player
 				Register(SpecialFolders.Interface + "/" + piece.Name, Pooled(Piece(piece)));
 			}
 			foreach (Type ammunition in new[] { typeof(RockAmmunition), typeof(BombAmmunition), typeof(FireBombAmmunition) }) {
-				Pooled(SpecialFolders.Ammunitions + "/" + ammunition.Name, ammunition, typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(0.08f, 0.08f, 0.08f);
+				GameObject prefab = Pooled(SpecialFolders.Ammunitions + "/" + ammunition.Name, ammunition, typeof(BoxCollider));
+				prefab.GetComponent<BoxCollider>().size = new Vector3(0.08f, 0.08f, 0.08f);
+				Set(prefab.GetComponent<ExplosiveAmmunition>(), typeof(ExplosiveAmmunition), "_explosionRadius", 0.2f);
 			}
 			foreach (DemoAmmunitionsPrefabs demo in Enum.GetValues(typeof(DemoAmmunitionsPrefabs))) {
 				Pooled(SpecialFolders.Ammunitions + "/" + demo, typeof(DemoAmmunition));
@@ -151,8 +154,13 @@ namespace peldador.Player
 				GameObject bar = root.GetComponentsInChildren<ConsumablesBar>(true)[0].gameObject;
 				Field(typeof(ConsumableIcon), "ShieldIcon", bar);
 				Field(typeof(ConsumableIcon), "CompleteProjectileTrajectoryIcon", bar);
+				Set(root.GetComponentsInChildren<CurrencyCounter>(true)[0], typeof(CurrencyCounter), "_updateAutomatically", true);
 			}
 			return root;
+		}
+
+		static void Set(Component component, Type type, string field, object value) {
+			type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, value);
 		}
 
 		public static GameObject Child(GameObject parent, string name, params Type[] components) {

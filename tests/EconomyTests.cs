@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using peldador.Player;
 using peldador.Ads;
 using peldador.Cloud;
 using peldador.MedievalToyWars;
@@ -59,7 +60,7 @@ namespace peldador.Tests
 			TestScene.Fresh();
 			mLayers = true;
 			TestScene.Shop();
-			TestPrefabs.PopupView();
+			Prefabs.Register();
 			var diamondsCurrency = CurrencyManager.Instance.GetCurrency<MonetaryCurrencyType>(TypeOfCurrencies.Diamonds.ToString());
 			diamondsCurrency.AddValue(diamonds - diamondsCurrency.GetValue());
 			return diamondsCurrency;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using peldador.Player;
 using peldador.MedievalToyWars;
 using peldador.MedievalToyWars.Databases;
 using peldador.MedievalToyWars.InterfaceElements;
@@ -62,7 +63,7 @@ namespace peldador.Tests
 			TestScene.Fresh();
 			mLayers = true;
 			TestScene.Shop(true);
-			TestPrefabs.PopupView();
+			Prefabs.Register();
 			// Messages queued by other tests are not this save's.
 			typeof(MapMessageCentral).GetField("_sInstance", STATIC).SetValue(null, null);
 		}
@@ -73,10 +74,6 @@ namespace peldador.Tests
 
 		static GameObject Top() {
 			return LayerManager.Instance.GetCurrentTopLayer();
-		}
-
-		static GameObject Find(GameObject layer, string name) {
-			return layer.GetComponentsInChildren<Transform>(true).First(child => child.name == name).gameObject;
 		}
 
 		#region J28 Skins in the level
@@ -96,9 +93,9 @@ namespace peldador.Tests
 			// The cannon as the level scene holds it: its base sprite, its turret, the receiver.
 			var cannonObject = new GameObject("Cannon");
 			cannonObject.SetActive(false);
-			var turret = TestPrefabs.Child(cannonObject, "Turret").AddComponent<tk2dBaseSprite>();
+			var turret = Prefabs.Child(cannonObject, "Turret").AddComponent<tk2dBaseSprite>();
 			turret.transform.localPosition = new Vector3(0.3f, 0.2f, -0.01f);
-			var cannonBase = TestPrefabs.Child(cannonObject, "Base").AddComponent<tk2dBaseSprite>();
+			var cannonBase = Prefabs.Child(cannonObject, "Base").AddComponent<tk2dBaseSprite>();
 			TestPrefabs.Set(cannonObject.AddComponent<Cannon>(), "_turret", turret);
 			var receiver = cannonObject.AddComponent<CannonSkinReceiver>();
 			TestPrefabs.Set(receiver, "_base", cannonBase);
@@ -136,7 +133,7 @@ namespace peldador.Tests
 
 		static void PressPopupButton(int index) {
 			GameObject popup = Top();
-			TestPrefabs.Press(popup, Find(popup, "PopupButton" + index));
+			TestPrefabs.Press(popup, TestPrefabs.Find(popup, "Buttons" + index));
 			Engine.RunFrames(60, FRAME);
 		}
 
@@ -155,7 +152,7 @@ namespace peldador.Tests
 			PopupView popup = Top().GetComponent<PopupView>();
 			Assert.True(IsReviewText(popup.Text));
 			Assert.Equal(new[] { "NEVER_TEXT", "LATER_TEXT", "SURE_TEXT" }.Select(key => Text("INTERFACE", key).ToUpperInvariant()),
-				Enumerable.Range(0, 3).Select(i => Find(popup.gameObject, "PopupButton" + i).GetComponent<PopupButton>().TextMesh.text));
+				Enumerable.Range(0, 3).Select(i => TestPrefabs.Find(popup.gameObject, "Buttons" + i).GetComponent<PopupButton>().TextMesh.text));
 			// The interstitial waits behind the prompt.
 			Assert.True(MapMessageCentral.Instance.ContainsAny(message => message == interstitial));
 
@@ -206,8 +203,8 @@ namespace peldador.Tests
 			SaveManagerAdditions.SetNeedsToInstructReviewButton(true);
 			int opened = StoreReviewPage.TimesOpened;
 			GameObject map = GuiMap();
-			GameObject reviewButton = Find(map, "ReviewButton");
-			GameObject badge = Find(map, "ReviewNotificationIcon");
+			GameObject reviewButton = TestPrefabs.Find(map, "ReviewButton");
+			GameObject badge = TestPrefabs.Find(map, "ReviewNotificationIcon");
 			Assert.True(reviewButton.activeSelf);
 			Assert.True(badge.activeSelf);
 
@@ -255,10 +252,9 @@ namespace peldador.Tests
 			Sound();
 			Assert.True(SoundController.IsMuted());
 			Assert.Equal(0.9f, SoundManager.GetVolumeMusic());
-			TestPrefabs.PauseView();
 			GameObject pause = ViewLoader.Instance.LoadView(ViewsNames.PauseView);
 			LayerManager.Instance.AddLayerOnTop(pause, true);
-			tk2dBaseSprite icon = Find(pause, "MuteButton").GetComponent<tk2dBaseSprite>();
+			tk2dBaseSprite icon = TestPrefabs.Find(pause, "MuteButton").GetComponentInChildren<tk2dBaseSprite>();
 			Assert.Equal(34, icon.spriteId);
 
 			// 0.5 a second down to the 0.1 floor.
@@ -266,16 +262,16 @@ namespace peldador.Tests
 			Assert.Equal(0.1f, SoundManager.GetVolumeMusic());
 			Assert.Contains("sfx-slide-in", SoundManager.PlayedSFX);
 
-			TestPrefabs.Press(pause, Find(pause, "MuteButton"));
+			TestPrefabs.Press(pause, TestPrefabs.Find(pause, "MuteButton"));
 			Assert.False(SoundManager.IsMuted());
 			Assert.False(SaveManager.IsMuted());
 			Assert.Equal(32, icon.spriteId);
-			TestPrefabs.Press(pause, Find(pause, "MuteButton"));
+			TestPrefabs.Press(pause, TestPrefabs.Find(pause, "MuteButton"));
 			Assert.True(SoundManager.IsMuted());
 			Assert.True(SaveManager.IsMuted());
 			Assert.Equal(34, icon.spriteId);
 
-			TestPrefabs.Press(pause, Find(pause, "PlayButton"));
+			TestPrefabs.Press(pause, TestPrefabs.Find(pause, "PlayButton"));
 			Engine.RunFrames(150, FRAME);
 			Assert.False(LayerManager.Instance.IsLayerAdded(pause));
 			// Back up to the volume the manager had before the game set 0.9 (SoundController's
@@ -317,66 +313,10 @@ namespace peldador.Tests
 
 		#region J26 Map menu
 
-		static CurrencyCounter Counter(GameObject parent, string name) {
-			GameObject counterObject = TestPrefabs.Child(parent, name);
-			var counter = counterObject.AddComponent<CurrencyCounter>();
-			TestPrefabs.Set(counter, "_marqueeBehaviour", counterObject.AddComponent<MarqueeBehaviour>());
-			TestPrefabs.Set(counter, "_quantityCounter", counterObject.AddComponent<tk2dTextMesh>());
-			TestPrefabs.Set(counter, "_currencyIcon", TestPrefabs.Child(counterObject, "Icon").AddComponent<tk2dBaseSprite>());
-			TestPrefabs.Set(counter, "_currency", TypeOfCurrencies.Diamonds);
-			return counter;
-		}
-
 		/// <summary>
-		/// The map's HUD layer as its prefab holds it, added on top.
+		/// The map's HUD layer from its prefab, added on top.
 		/// </summary>
 		static GameObject GuiMap() {
-			GuiMapView view;
-			GameObject slice;
-			GameObject root = TestPrefabs.Layer(out view, out slice);
-			TestPrefabs.Set(view, "_upperSlice", slice.GetComponent<LayerSlice>());
-			TestPrefabs.Set(view, "_settingsButton", TestPrefabs.Button(slice, "SettingsButton", new Vector3(-1.4f, 0.7f, 0f)));
-			TestPrefabs.Set(view, "_hotsiteButton", TestPrefabs.Button(slice, "HotsiteButton", new Vector3(-1.4f, -0.7f, 0f)));
-			GameObject review = TestPrefabs.Button(slice, "ReviewButton", new Vector3(0f, -0.7f, 0f));
-			TestPrefabs.Set(view, "_reviewButton", review);
-			TestPrefabs.Set(view, "_reviewNotificationIcon", TestPrefabs.Child(review, "ReviewNotificationIcon").AddComponent<NotificationIcon>());
-			GameObject store = TestPrefabs.Button(slice, "StoreButton", new Vector3(1.4f, -0.7f, 0f));
-			TestPrefabs.Set(view, "_storeButton", store);
-			TestPrefabs.Set(view, "_storeButtonAnchor", store.AddComponent<AnchoredPositioningBehaviour>());
-			TestPrefabs.Set(view, "_cheatButton", TestPrefabs.Button(slice, "CheatButton", new Vector3(1.4f, 0.7f, 0f)));
-			GameObject diamonds = TestPrefabs.Child(slice, "Diamonds");
-			TestPrefabs.Set(view, "_diamondsAnchor", diamonds.AddComponent<AnchoredPositioningBehaviour>());
-			TestPrefabs.Set(view, "_diamondsCurrencyCounter", Counter(diamonds, "DiamondsCounter"));
-			TestPrefabs.Set(view, "_amethystsCurrencyCounter", Counter(slice, "AmethystsCounter"));
-			TestPrefabs.Set(view, "_moreDiamondsButton", TestPrefabs.Child(diamonds, "MoreDiamondsButton"));
-			TestPrefabs.Set(view, "_diamondIcon", TestPrefabs.Child(diamonds, "DiamondIcon"));
-			TestPrefabs.Register(root, ViewsNames.GuiMapView);
-
-			SettingsView settings;
-			GameObject settingsSlice;
-			GameObject settingsRoot = TestPrefabs.Layer(out settings, out settingsSlice);
-			TestPrefabs.Set(settings, "_closeButton", TestPrefabs.Button(settingsSlice, "SettingsCloseButton", new Vector3(1.4f, 0.7f, 0f)));
-			TestPrefabs.Set(settings, "_creditsButton", TestPrefabs.Button(settingsSlice, "CreditsButton", new Vector3(0f, -0.7f, 0f)));
-			GameObject mute = TestPrefabs.Button(settingsSlice, "MuteButton", new Vector3(-0.6f, 0f, 0f));
-			TestPrefabs.Set(settings, "_muteButton", mute.AddComponent<MuteButton>());
-			TestPrefabs.Set(mute.GetComponent<MuteButton>(), "_icon", mute.AddComponent<tk2dBaseSprite>());
-			GameObject notification = TestPrefabs.Button(settingsSlice, "NotificationButton", new Vector3(0.6f, 0f, 0f));
-			TestPrefabs.Set(settings, "_notificationButton", notification.AddComponent<NotificationButton>());
-			TestPrefabs.Set(notification.GetComponent<NotificationButton>(), "_icon", notification.AddComponent<tk2dBaseSprite>());
-			TestPrefabs.Register(settingsRoot, ViewsNames.SettingsView);
-
-			CreditsView credits;
-			GameObject creditsSlice;
-			GameObject creditsRoot = TestPrefabs.Layer(out credits, out creditsSlice);
-			TestPrefabs.Set(credits, "_closeButton", TestPrefabs.Button(creditsSlice, "CreditsCloseButton", new Vector3(1.4f, 0.7f, 0f)));
-			TestPrefabs.Set(credits, "_languageLine1", TestPrefabs.Child(creditsSlice, "LanguageLine1").AddComponent<tk2dTextMesh>());
-			TestPrefabs.Set(credits, "_languageLine2", TestPrefabs.Child(creditsSlice, "LanguageLine2").AddComponent<tk2dTextMesh>());
-			TestPrefabs.Set(credits, "_publishedText", TestPrefabs.Child(creditsSlice, "PublishedText"));
-			MultiplePositionsSetter positions = creditsSlice.AddComponent<MultiplePositionsSetter>();
-			TestPrefabs.Set(positions, "_groups", new MultiplePositionsSetter.PositionsGroup[0]);
-			TestPrefabs.Set(credits, "_developedAndPublishedPositionSetter", positions);
-			TestPrefabs.Register(creditsRoot, ViewsNames.CreditsView);
-
 			GameObject map = ViewLoader.Instance.LoadView(ViewsNames.GuiMapView);
 			LayerManager.Instance.AddLayerOnTop(map, true);
 			Engine.RunFrames(30, FRAME);
@@ -387,16 +327,16 @@ namespace peldador.Tests
 		public void TheMapMenuOpensTheSettingsAndTheHotsiteAndHidesTheCheatAndTheReviewButton() {
 			Game();
 			GameObject map = GuiMap();
-			Assert.False(Find(map, "CheatButton").activeSelf);
-			Assert.False(Find(map, "MoreDiamondsButton").activeSelf);
-			Assert.False(Find(map, "AmethystsCounter").activeSelf);
+			Assert.False(TestPrefabs.Find(map, "CheatButton").activeSelf);
+			Assert.False(TestPrefabs.Find(map, "MoreDiamondsButton").activeSelf);
+			Assert.False(TestPrefabs.Find(map, "AmethystsCurrencyCounter").activeSelf);
 			// No level asked for the review button yet.
-			Assert.False(Find(map, "ReviewButton").activeSelf);
+			Assert.False(TestPrefabs.Find(map, "ReviewButton").activeSelf);
 
-			string output = TestScene.Capture(() => TestPrefabs.Press(map, Find(map, "HotsiteButton")));
+			string output = TestScene.Capture(() => TestPrefabs.Press(map, TestPrefabs.Find(map, "HotsiteButton")));
 			Assert.Contains("Application.OpenURL: http://hotsite.example", output);
 
-			TestPrefabs.Press(map, Find(map, "SettingsButton"));
+			TestPrefabs.Press(map, TestPrefabs.Find(map, "SettingsButton"));
 			Engine.RunFrames(30, FRAME);
 			Assert.NotNull(Top().GetComponent<SettingsView>());
 		}
@@ -407,27 +347,27 @@ namespace peldador.Tests
 			Sound();
 			Assert.False(SoundController.IsMuted());
 			GameObject map = GuiMap();
-			TestPrefabs.Press(map, Find(map, "SettingsButton"));
+			TestPrefabs.Press(map, TestPrefabs.Find(map, "SettingsButton"));
 			Engine.RunFrames(30, FRAME);
 			GameObject settings = Top();
-			tk2dBaseSprite icon = Find(settings, "MuteButton").GetComponent<tk2dBaseSprite>();
+			tk2dBaseSprite icon = TestPrefabs.Find(settings, "MuteButton").GetComponentInChildren<tk2dBaseSprite>();
 			Assert.Equal(32, icon.spriteId);
 
-			TestPrefabs.Press(settings, Find(settings, "MuteButton"));
+			TestPrefabs.Press(settings, TestPrefabs.Find(settings, "MuteButton"));
 			Assert.True(SoundController.IsMuted());
 			Assert.True(SaveManager.IsMuted());
 			Assert.Equal(34, icon.spriteId);
 
-			TestPrefabs.Press(settings, Find(settings, "CreditsButton"));
+			TestPrefabs.Press(settings, TestPrefabs.Find(settings, "CreditsButton"));
 			Engine.RunFrames(30, FRAME);
 			GameObject credits = Top();
 			Assert.NotNull(credits.GetComponent<CreditsView>());
-			Assert.False(Find(credits, "PublishedText").activeSelf);
-			TestPrefabs.Press(credits, Find(credits, "CreditsCloseButton"));
+			Assert.False(TestPrefabs.Find(credits, "PublishedText").activeSelf);
+			TestPrefabs.Press(credits, TestPrefabs.Find(credits, "CloseButton"));
 			Engine.RunFrames(60, FRAME);
 			Assert.Same(settings, Top());
 
-			TestPrefabs.Press(settings, Find(settings, "SettingsCloseButton"));
+			TestPrefabs.Press(settings, TestPrefabs.Find(settings, "CloseButton"));
 			Engine.RunFrames(60, FRAME);
 			Assert.Same(map, Top());
 		}
@@ -453,7 +393,7 @@ namespace peldador.Tests
 			Input.SetKey(KeyCode.Escape, false);
 			Engine.RunFrames(30, FRAME);
 			GameObject confirmation = Top();
-			TestPrefabs.Press(confirmation, Find(confirmation, "PopupButton1"));
+			TestPrefabs.Press(confirmation, TestPrefabs.Find(confirmation, "Buttons1"));
 			Assert.True(Engine.QuitRequested);
 		}
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using peldador.Player;
 using peldador.MedievalToyWars;
 using peldador.MedievalToyWars.InterfaceElements;
 using peldador.MedievalToyWars.Levels.Elements;
@@ -130,7 +131,7 @@ namespace peldador.Tests
 
 		[Fact]
 		public void PlayInThePauseViewResumesTheLevelAndTheNextShotEndsIt() {
-			using (var level = new LevelScene(TestPrefabs.PauseView)) {
+			using (var level = new LevelScene()) {
 				GameObject hud = level.Hud.gameObject;
 				TestPrefabs.Press(hud, hud.transform.GetChild(0).Find("PauseButton").gameObject);
 				Engine.RunFrames(30, 0.02f);
@@ -158,7 +159,6 @@ namespace peldador.Tests
 			var level = new LevelScene(() => {
 				SaveManagerAdditions.SetConsumableAvailable(Consumables.Shield, true);
 				SaveManagerAdditions.SetConsumableAvailable(Consumables.CompleteProjectileTrajectory, true);
-				TestPrefabs.PopupView();
 			});
 			Diamonds().AddValue(diamonds - Diamonds().GetValue());
 			return level;

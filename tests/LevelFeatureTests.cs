@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using peldador.Player;
 using peldador.MedievalToyWars;
 using peldador.MedievalToyWars.InterfaceElements;
 using peldador.MedievalToyWars.Levels.Elements;
@@ -36,10 +37,6 @@ namespace peldador.Tests
 		const float FRAME = 1f / 60f;
 		const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
-		static GameObject Find(GameObject layer, string name) {
-			return layer.GetComponentsInChildren<Transform>(true).First(child => child.name == name).gameObject;
-		}
-
 		/// <summary>
 		/// A live LoadingManager object in this test's scene, set going as Main sets it.
 		/// </summary>
@@ -60,39 +57,8 @@ namespace peldador.Tests
 			Engine.RunFrames(60, FRAME);
 			LevelEndedView result = ResultScreen();
 			Assert.NotNull(result);
-			TestPrefabs.Press(result.gameObject, Find(result.gameObject, button));
+			TestPrefabs.Press(result.gameObject, TestPrefabs.Find(result.gameObject, button));
 			Engine.RunFrames(60 * 3, FRAME);
-		}
-
-		static void DiamondBoxPrefab() {
-			GameObject prefab = PooledPrefab(typeof(DiamondBox).Name);
-			prefab.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.2f, 0.2f);
-			prefab.AddComponent<ITouchable>();
-			GameObject diamond = TestPrefabs.Child(prefab, "Diamond", typeof(tk2dBaseSprite), typeof(tk2dSpriteAnimator));
-			var library = diamond.AddComponent<tk2dSpriteAnimation>();
-			library.clips = new[] { Clip(GuiDiamondAnimations.Shinning.ToString()) };
-			diamond.GetComponent<tk2dSpriteAnimator>().Library = library;
-			diamond.AddComponent<ShinningDiamond>();
-			TestPrefabs.Child(prefab, "TutorialHand", typeof(tk2dBaseSprite), typeof(TutorialHand));
-			prefab.AddComponent<DiamondBox>();
-			Resources.Register(Folders.Prefabs + "/" + typeof(DiamondBox).Name, prefab);
-			prefab.SetActive(true);
-
-			GameObject effect = PooledPrefab(typeof(DiamondEffect).Name);
-			effect.AddComponent<tk2dBaseSprite>();
-			effect.AddComponent<DiamondEffect>();
-			Resources.Register(Folders.Prefabs + "/Effects/" + typeof(DiamondEffect).Name, effect);
-			effect.SetActive(true);
-		}
-
-		static void MiniLoadingViewPrefab() {
-			MiniLoadingView view;
-			GameObject slice;
-			GameObject root = TestPrefabs.Layer(out view, out slice);
-			root.AddComponent<PoolElement>();
-			root.AddComponent<PoolElementDestroyMethod>();
-			Resources.Register(Folders.Prefabs + "/" + Folders.Views + "/" + typeof(MiniLoadingView).Name, root);
-			root.SetActive(true);
 		}
 
 		#endregion
@@ -135,16 +101,16 @@ namespace peldador.Tests
 
 		[Fact]
 		public void ThePauseViewsMapButtonLoadsTheMapWithTheMusicBackToItsVolume() {
-			using (var level = new LevelScene(TestPrefabs.PauseView, setAsideLoadingManager: true)) {
+			using (var level = new LevelScene(setAsideLoadingManager: true)) {
 				LiveLoadingManager();
 				FeatureTests.Sound();
-				TestPrefabs.Press(level.Hud.gameObject, Find(level.Hud.gameObject, "PauseButton"));
+				TestPrefabs.Press(level.Hud.gameObject, TestPrefabs.Find(level.Hud.gameObject, "PauseButton"));
 				Engine.RunFrames(150, FRAME);
 				GameObject pause = LayerManager.Instance.GetCurrentTopLayer();
 				Assert.NotNull(pause.GetComponent<PauseView>());
 				Assert.Equal(0.1f, SoundManager.GetVolumeMusic());
 
-				TestPrefabs.Press(pause, Find(pause, "MapButton"));
+				TestPrefabs.Press(pause, TestPrefabs.Find(pause, "MapButton"));
 				Engine.RunFrames(60 * 4, FRAME);
 
 				Assert.Equal(Scenes.Map.ToString(), Application.loadedLevelName);
@@ -160,11 +126,11 @@ namespace peldador.Tests
 		public void TheHiddenKillAllEnemiesButtonOfTheHudWinsTheLevel() {
 			using (var level = new LevelScene(setAsideLoadingManager: true)) {
 				GameObject hud = level.Hud.gameObject;
-				GameObject cheat = Find(hud, "KillAllEnemiesButton");
+				GameObject cheat = TestPrefabs.Find(hud, "KillAllEnemiesButton");
 				Assert.False(cheat.activeSelf);
-				Assert.False(Find(hud, "KillAllAlliesButton").activeSelf);
-				Assert.False(Find(hud, "KillGnomesButton").activeSelf);
-				Assert.False(Find(hud, "ShowInterstitialButton").activeSelf);
+				Assert.False(TestPrefabs.Find(hud, "KillAllAlliesButton").activeSelf);
+				Assert.False(TestPrefabs.Find(hud, "KillGnomesButton").activeSelf);
+				Assert.False(TestPrefabs.Find(hud, "ShowInterstitialButton").activeSelf);
 
 				// Shown, as a debug build would.
 				cheat.SetActive(true);
@@ -189,7 +155,7 @@ namespace peldador.Tests
 			const float DROP = 5f;
 			// The drop's cooldown is the process's; its end was scheduled in another test's scene.
 			typeof(RandomDiamondDrop).GetField("sIsInCooldown", ANY).SetValue(null, false);
-			using (var level = new LevelScene(DiamondBoxPrefab,
+			using (var level = new LevelScene(null,
 				// A second enemy keeps the level running after the first one falls.
 				slice => LevelScene.Character<Soldier>(slice, "Soldier2", new Vector3(1.5f, -0.5f, 0f), ENEMY), true)) {
 				var drop = level.Soldier.gameObject.AddComponent<RandomDiamondDrop>();
@@ -236,7 +202,7 @@ namespace peldador.Tests
 			using (new ProcessRegistries(true)) {
 				PersistenceBridge.Initialize("key", "vector", "salt");
 				TestScene.Layers();
-				MiniLoadingViewPrefab();
+				Prefabs.Register();
 				// AdsMediator's one instance dies with the scene it was made in (as EconomyTests).
 				if (AdsMediator.Instance == null) {
 					typeof(AdsMediator).GetProperty("Instance").SetValue(null, new GameObject("AdsMediator").AddComponent<AdsMediator>());

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using peldador.Player;
 using peldador.MedievalToyWars;
 using peldador.MedievalToyWars.Databases;
 using peldador.MedievalToyWars.InterfaceElements;
@@ -110,8 +111,8 @@ namespace peldador.Tests
 		public readonly List<Tuple<bool, NumberOfStars?, LevelIdentification>> Ends = new List<Tuple<bool, NumberOfStars?, LevelIdentification>>();
 
 		/// <summary>
-		/// beforeTheLevelLoads runs once the game is started and the prefabs registered (more prefabs,
-		/// a tweaked asset); beforeTheLevelStarts gets the gameplay slice before the level object
+		/// beforeTheLevelLoads runs once the game is started and the prefabs registered (a tweaked
+		/// asset); beforeTheLevelStarts gets the gameplay slice before the level object
 		/// wakes (more characters).
 		/// </summary>
 		public LevelScene(Action beforeTheLevelLoads = null, Action<GameObject> beforeTheLevelStarts = null, bool setAsideLoadingManager = false) {
@@ -125,7 +126,6 @@ namespace peldador.Tests
 			mRegistries = new ProcessRegistries(setAsideLoadingManager);
 			try {
 				StartTheGame();
-				RegisterPrefabs();
 				if (beforeTheLevelLoads != null) {
 					beforeTheLevelLoads();
 				}
@@ -150,18 +150,9 @@ namespace peldador.Tests
 			LocalizationManager.Initialize();
 			TestScene.Layers();
 			// The explosion pools go into this test's registries, which ProcessRegistries empties first.
-			peldador.Player.Prefabs.Register();
+			Prefabs.Register();
 			ExplosionEffectGenerator.Initialize();
 			AmmunitionFactory.AmmunitionGenerator = PoolAmmunitionGenerator.Instance;
-		}
-
-		static void RegisterPrefabs() {
-			AmmunitionPrefab<RockAmmunition>();
-			AmmunitionPrefab<BombAmmunition>();
-			DemoAmmunitionPrefab(DemoAmmunitionsPrefabs.DemoRock);
-			DemoAmmunitionPrefab(DemoAmmunitionsPrefabs.DemoBomb);
-			HudGameplayViewPrefab();
-			LevelEndedViewPrefab();
 		}
 
 		void BuildTheLevel(Action<GameObject> beforeTheLevelStarts) {
@@ -181,10 +172,10 @@ namespace peldador.Tests
 			Controller = Root.AddComponent<BallisticLevelController>();
 			AimListener = Root.GetComponent<AimListener>();
 
-			GameObject slice = TestPrefabs.Child(Root, "Gameplay", typeof(LayerSlice));
-			GameObject cannonObject = TestPrefabs.Child(slice, "Cannon");
+			GameObject slice = Prefabs.Child(Root, "Gameplay", typeof(LayerSlice));
+			GameObject cannonObject = Prefabs.Child(slice, "Cannon");
 			cannonObject.transform.position = CANNON;
-			var turret = TestPrefabs.Child(cannonObject, "Turret").AddComponent<tk2dBaseSprite>();
+			var turret = Prefabs.Child(cannonObject, "Turret").AddComponent<tk2dBaseSprite>();
 			Cannon = cannonObject.AddComponent<Cannon>();
 			TestPrefabs.Set(Cannon, "_turret", turret);
 			Soldier = Character<Soldier>(slice, "Soldier", SOLDIER, ENEMY);
@@ -198,11 +189,11 @@ namespace peldador.Tests
 		}
 
 		public static T Character<T>(GameObject slice, string name, Vector3 position, int faction) where T : StaticCharacter {
-			GameObject characterObject = TestPrefabs.Child(slice, name);
+			GameObject characterObject = Prefabs.Child(slice, name);
 			characterObject.transform.position = position;
 			// Its sprite is what keeps DestroyWhenFall from taking it out of the level.
-			TestPrefabs.Child(characterObject, "Body").AddComponent<tk2dBaseSprite>();
-			GameObject shield = TestPrefabs.Child(characterObject, "Shield");
+			Prefabs.Child(characterObject, "Body").AddComponent<tk2dBaseSprite>();
+			GameObject shield = Prefabs.Child(characterObject, "Shield");
 			T character = characterObject.AddComponent<T>();
 			characterObject.GetComponent<BoxCollider>().size = new Vector3(0.2f, 0.3f, 1f);
 			TestPrefabs.Set(character, "_faction", faction);
@@ -243,110 +234,6 @@ namespace peldador.Tests
 		}
 
 		#region Prefabs
-
-		public static GameObject PooledPrefab(string name) {
-			var prefab = new GameObject(name);
-			prefab.SetActive(false);
-			prefab.AddComponent<PoolElement>();
-			prefab.AddComponent<PoolElementDestroyMethod>();
-			return prefab;
-		}
-
-		static void AmmunitionPrefab<T>() where T : ExplosiveAmmunition {
-			GameObject prefab = PooledPrefab(typeof(T).Name);
-			prefab.AddComponent<BoxCollider>().size = new Vector3(0.08f, 0.08f, 0.08f);
-			TestPrefabs.Set(prefab.AddComponent<T>(), "_explosionRadius", 0.2f);
-			Resources.Register(Folders.Prefabs + "/" + SpecialFolders.Ammunitions + "/" + typeof(T).Name, prefab);
-			prefab.SetActive(true);
-		}
-
-		static void DemoAmmunitionPrefab(DemoAmmunitionsPrefabs name) {
-			GameObject prefab = PooledPrefab(name.ToString());
-			var selected = TestPrefabs.Child(prefab, "Selected").AddComponent<tk2dBaseSprite>();
-			var deselected = TestPrefabs.Child(prefab, "Deselected").AddComponent<tk2dBaseSprite>();
-			var demo = prefab.AddComponent<DemoAmmunition>();
-			TestPrefabs.Set(demo, "_selectedBombSprite", selected);
-			TestPrefabs.Set(demo, "_deselectedBombSprite", deselected);
-			Resources.Register(Folders.Prefabs + "/" + SpecialFolders.Ammunitions + "/" + name, prefab);
-			prefab.SetActive(true);
-		}
-
-		public static tk2dSpriteAnimationClip Clip(string name) {
-			return new tk2dSpriteAnimationClip { name = name, fps = 10f, wrapMode = tk2dSpriteAnimationClip.WrapMode.Once,
-				frames = new[] { new tk2dSpriteAnimationFrame { spriteId = 0 }, new tk2dSpriteAnimationFrame { spriteId = 1 } } };
-		}
-
-		static ConsumableIcon ConsumableIconPrefab(GameObject bar, Consumables consumable, Vector3 localPosition) {
-			GameObject button = TestPrefabs.Button(bar, consumable + "Icon", localPosition);
-			GameObject iconObject = TestPrefabs.Child(button, "Icon");
-			// Its sprite's size lays the icons out side by side (ConsumablesBar.Refresh).
-			iconObject.AddComponent<tk2dSlicedSprite>().dimensions = new Vector2(0.64f, 0.32f);
-			var animator = iconObject.AddComponent<tk2dSpriteAnimator>();
-			var library = iconObject.AddComponent<tk2dSpriteAnimation>();
-			library.clips = new[] { Clip(ConsumableAnimations.Normal.ToString()), Clip(ConsumableAnimations.Using.ToString()) };
-			animator.Library = library;
-			var icon = button.AddComponent<ConsumableIcon>();
-			TestPrefabs.Set(icon, "_icon", animator);
-			TestPrefabs.Set(icon, "_price", TestPrefabs.Child(button, "Price").AddComponent<tk2dTextMesh>());
-			TestPrefabs.Set(icon, "_gemIcon", TestPrefabs.Child(button, "Gem").AddComponent<tk2dBaseSprite>());
-			TestPrefabs.Set(icon, "_consumableType", consumable);
-			return icon;
-		}
-
-		static void HudGameplayViewPrefab() {
-			HudGameplayView hud;
-			GameObject slice;
-			GameObject root = TestPrefabs.Layer(out hud, out slice);
-			TestPrefabs.Set(hud, "_pauseButton", TestPrefabs.Button(slice, "PauseButton", new Vector3(1.4f, 0.8f, 0f)));
-			TestPrefabs.Set(hud, "_restartButton", TestPrefabs.Button(slice, "RestartButton", new Vector3(0.7f, 0.8f, 0f)));
-			TestPrefabs.Set(hud, "_killAllEnemiesButton", TestPrefabs.Button(slice, "KillAllEnemiesButton", new Vector3(-1.4f, -0.8f, 0f)));
-			TestPrefabs.Set(hud, "_killAllAlliesButton", TestPrefabs.Button(slice, "KillAllAlliesButton", new Vector3(-1.4f, -0.8f, 0f)));
-			TestPrefabs.Set(hud, "_showInterstitialButton", TestPrefabs.Button(slice, "ShowInterstitialButton", new Vector3(-1.4f, -0.8f, 0f)));
-			TestPrefabs.Set(hud, "_killGnomesButton", TestPrefabs.Button(slice, "KillGnomesButton", new Vector3(-1.4f, -0.8f, 0f)));
-
-			var bombsBackground = TestPrefabs.Child(slice, "BombsBackground").AddComponent<tk2dSlicedSprite>();
-			bombsBackground.transform.localPosition = new Vector3(-1.5f, 0.8f, 0f);
-			TestPrefabs.Set(hud, "_bombsBackground", bombsBackground);
-			TestPrefabs.Set(hud, "_leftShootsContainerChain", TestPrefabs.Child(bombsBackground.gameObject, "LeftChain"));
-			TestPrefabs.Set(hud, "_rightShootsContainerChain", TestPrefabs.Child(slice, "RightChain"));
-			TestPrefabs.Set(hud, "_bombSelector", TestPrefabs.Child(slice, "BombSelector").AddComponent<tk2dBaseSprite>());
-			TestPrefabs.Set(hud, "_extraBackground", TestPrefabs.Child(slice, "ExtraBackground", typeof(tk2dBaseSprite)));
-			TestPrefabs.Set(hud, "_buyDiamondsButton", TestPrefabs.Child(slice, "BuyDiamondsButton"));
-			TestPrefabs.Set(hud, "_notificationIcon", TestPrefabs.Child(slice, "NotificationIcon"));
-
-			GameObject consumablesAndDiamonds = TestPrefabs.Child(slice, "ConsumablesAndDiamonds");
-			consumablesAndDiamonds.transform.localPosition = new Vector3(0f, -0.8f, 0f);
-			TestPrefabs.Set(hud, "_consumablesAndDiamondsAnchor", consumablesAndDiamonds.AddComponent<AnchoredPositioningBehaviour>());
-			TestPrefabs.Set(hud, "_leftConsumablesContainerChain", TestPrefabs.Child(consumablesAndDiamonds, "LeftChain"));
-			TestPrefabs.Set(hud, "_rightConsumablesContainerChain", TestPrefabs.Child(consumablesAndDiamonds, "RightChain"));
-			GameObject bar = TestPrefabs.Child(consumablesAndDiamonds, "ConsumablesBar", typeof(tk2dSlicedSprite));
-			ConsumableIconPrefab(bar, Consumables.Shield, new Vector3(-0.4f, 0f, 0f));
-			ConsumableIconPrefab(bar, Consumables.CompleteProjectileTrajectory, new Vector3(0.4f, 0f, 0f));
-			TestPrefabs.Set(hud, "_consumablesBar", bar.AddComponent<ConsumablesBar>());
-
-			GameObject counterObject = TestPrefabs.Child(consumablesAndDiamonds, "DiamondsCounter");
-			var counter = counterObject.AddComponent<CurrencyCounter>();
-			TestPrefabs.Set(counter, "_marqueeBehaviour", counterObject.AddComponent<MarqueeBehaviour>());
-			TestPrefabs.Set(counter, "_quantityCounter", counterObject.AddComponent<tk2dTextMesh>());
-			TestPrefabs.Set(counter, "_currencyIcon", TestPrefabs.Child(counterObject, "Icon").AddComponent<tk2dBaseSprite>());
-			TestPrefabs.Set(counter, "_currency", TypeOfCurrencies.Diamonds);
-			TestPrefabs.Set(counter, "_updateAutomatically", true);
-			TestPrefabs.Set(hud, "_diamondsCurrencyCounter", counter);
-			TestPrefabs.Register(root, ViewsNames.HudGameplayView);
-		}
-
-		static void LevelEndedViewPrefab() {
-			LevelEndedView view;
-			GameObject slice;
-			GameObject root = TestPrefabs.Layer(out view, out slice);
-			root.AddComponent<PoolElement>();
-			TestPrefabs.Set(view, "_stars", new[] { TestPrefabs.Child(slice, "Star1"), TestPrefabs.Child(slice, "Star2"), TestPrefabs.Child(slice, "Star3") });
-			TestPrefabs.Set(view, "_nextButton", TestPrefabs.Button(slice, "NextButton", new Vector3(0.8f, -0.6f, 0f)));
-			TestPrefabs.Set(view, "_retryButton", TestPrefabs.Button(slice, "RetryButton", new Vector3(0f, -0.6f, 0f)));
-			TestPrefabs.Set(view, "_mapButton", TestPrefabs.Button(slice, "MapButton", new Vector3(-0.8f, -0.6f, 0f)));
-			Resources.Register(Folders.Prefabs + "/" + Folders.Views + "/" + typeof(LevelEndedView).Name, root);
-			root.SetActive(true);
-		}
 
 		public static LevelEndedView ResultScreen() {
 			GameObject top = LayerManager.Instance.GetCurrentTopLayer();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using peldador.Player;
 using peldador.MedievalToyWars;
 using peldador.MedievalToyWars.ChapterDecoration;
 using peldador.MedievalToyWars.Databases;
@@ -114,29 +115,6 @@ namespace peldador.Tests
 		#region Stand-in views
 
 		/// <summary>
-		/// The KingChatView prefab's stand-in: it records the King's text and answers OK once shown.
-		/// </summary>
-		public class RecordingKingChatView : IInputReceivable
-		{
-			KingChatDatapack mDatapack;
-
-			public override void OnStart() {
-			}
-
-			public override void OnDataPackReceived(object dataPack) {
-				mDatapack = (KingChatDatapack)dataPack;
-				sDelivered.Add("King: " + mDatapack.Text);
-			}
-
-			public override void OnLayerEffectFinished(bool removing) {
-				if (!removing) {
-					mDatapack.OkAction();
-					LayerManager.Instance.RemoveLayer(gameObject, false, true);
-				}
-			}
-		}
-
-		/// <summary>
 		/// A message that records its delivery and holds nothing.
 		/// </summary>
 		sealed class RecordedMessage : BaseMessage
@@ -201,10 +179,8 @@ namespace peldador.Tests
 			LevelStateManager.Notifier = new DefaultLevelStateNotifier();
 			LocalizationManager.Initialize();
 			TestScene.Layers();
-			peldador.Player.Prefabs.Register();
-			TestPrefabs.PopupView();
-			GuiMapViewPrefab();
-			KingChatViewPrefab();
+			Prefabs.Register();
+			Prefabs.Register();
 		}
 
 		static void CopyDirectory(string from, string to) {
@@ -224,7 +200,7 @@ namespace peldador.Tests
 		/// the sprite shown at rest tells the clip.
 		/// </summary>
 		static tk2dSpriteAnimation Library(GameObject parent, string[] clipNames) {
-			var library = TestPrefabs.Child(parent, "Library").AddComponent<tk2dSpriteAnimation>();
+			var library = Prefabs.Child(parent, "Library").AddComponent<tk2dSpriteAnimation>();
 			library.clips = clipNames.Select((name, index) => new tk2dSpriteAnimationClip {
 				name = name, fps = 10f, wrapMode = tk2dSpriteAnimationClip.WrapMode.Once,
 				frames = new[] { new tk2dSpriteAnimationFrame { spriteCollection = sAtlas, spriteId = 0 }, new tk2dSpriteAnimationFrame { spriteCollection = sAtlas, spriteId = index } } }).ToArray();
@@ -232,34 +208,10 @@ namespace peldador.Tests
 		}
 
 		static GameObject Touchable(GameObject parent, string name, Vector3 localPosition) {
-			var touchable = TestPrefabs.Child(parent, name, typeof(BoxCollider), typeof(ITouchable));
+			var touchable = Prefabs.Child(parent, name, typeof(BoxCollider), typeof(ITouchable));
 			touchable.transform.localPosition = localPosition;
 			touchable.GetComponent<BoxCollider>().size = new Vector3(0.2f, 0.2f, 0.2f);
 			return touchable;
-		}
-
-		static void GuiMapViewPrefab() {
-			GuiMapView gui;
-			GameObject slice;
-			GameObject root = TestPrefabs.Layer(out gui, out slice);
-			foreach (string button in new[] { "_settingsButton", "_moreDiamondsButton", "_storeButton", "_reviewButton", "_hotsiteButton", "_diamondIcon" }) {
-				// Out of the way of the map's touches.
-				TestPrefabs.Set(gui, button, Touchable(slice, button.TrimStart('_'), new Vector3(50f, 50f, 0f)));
-			}
-			TestPrefabs.Set(gui, "_reviewNotificationIcon", TestPrefabs.Child(slice, "ReviewNotification").AddComponent<NotificationIcon>());
-			TestPrefabs.Set(gui, "_diamondsAnchor", TestPrefabs.Child(slice, "DiamondsAnchor").AddComponent<AnchoredPositioningBehaviour>());
-			TestPrefabs.Set(gui, "_storeButtonAnchor", TestPrefabs.Child(slice, "StoreButtonAnchor").AddComponent<AnchoredPositioningBehaviour>());
-			GameObject counters = TestPrefabs.Child(slice, "Counters");
-			counters.SetActive(false);
-			TestPrefabs.Set(gui, "_amethystsCurrencyCounter", TestPrefabs.Child(counters, "Amethysts").AddComponent<CurrencyCounter>());
-			TestPrefabs.Set(gui, "_upperSlice", slice.GetComponent<LayerSlice>());
-			TestPrefabs.Register(root, ViewsNames.GuiMapView);
-		}
-
-		static void KingChatViewPrefab() {
-			RecordingKingChatView view;
-			GameObject slice;
-			TestPrefabs.Register(TestPrefabs.Layer(out view, out slice), ViewsNames.KingChatView);
 		}
 
 		/// <summary>
@@ -277,9 +229,9 @@ namespace peldador.Tests
 			camera.orthographic = true;
 			camera.orthographicSize = 5f;
 			mMapView = root.AddComponent<MapView>();
-			GameObject slice = TestPrefabs.Child(root, "MapSlice", typeof(LayerSlice));
+			GameObject slice = Prefabs.Child(root, "MapSlice", typeof(LayerSlice));
 			slice.transform.localPosition = new Vector3(0, 0, 10);
-			GameObject scrollingRoot = TestPrefabs.Child(slice, "ScrollingRoot", typeof(BoxCollider), typeof(ScrollingArea));
+			GameObject scrollingRoot = Prefabs.Child(slice, "ScrollingRoot", typeof(BoxCollider), typeof(ScrollingArea));
 			scrollingRoot.GetComponent<BoxCollider>().size = new Vector3(100, 100, 0.1f);
 			scrollingRoot.transform.localPosition = new Vector3(0, 0, 1);
 			TestPrefabs.Set(mMapView, "_rootScrollingArea", scrollingRoot.GetComponent<ScrollingArea>());
@@ -290,13 +242,20 @@ namespace peldador.Tests
 				GameObject flag = Touchable(scrollingRoot, LevelNameProcessor.GetLevelShortcutName(level), new Vector3(-2f + 0.25f * (i % 16), -1.5f + 0.25f * (i / 16), -0.5f));
 				i++;
 				TestPrefabs.Set(flag.AddComponent<LevelShortcut>(), "_levelIdentification", level);
-				GameObject sprite = TestPrefabs.Child(flag, "Flag", typeof(tk2dBaseSprite), typeof(tk2dSpriteAnimator));
+				GameObject sprite = Prefabs.Child(flag, "Flag", typeof(tk2dBaseSprite), typeof(tk2dSpriteAnimator));
 				sprite.GetComponent<tk2dSpriteAnimator>().Library = Library(sprite, Enum.GetNames(typeof(FlagAnimations)));
 			}
 			mMine = MineElement(scrollingRoot);
 			mGate = GateElement(scrollingRoot);
 			root.SetActive(true);
 			Engine.RunFrames(60 * 3, FRAME);
+			// What the King says is typed out and answered OK, as the player would.
+			for (GameObject top = LayerManager.Instance.GetCurrentTopLayer(); top != null && top.GetComponent<KingChatView>() != null; top = LayerManager.Instance.GetCurrentTopLayer()) {
+				Engine.RunFrames(60 * 5, FRAME);
+				sDelivered.Add("King: " + top.GetComponentInChildren<KingChat>().GetComponentInChildren<tk2dTextMesh>().text.Replace('\n', ' '));
+				TestPrefabs.Press(top, TestPrefabs.Find(top, "OkButton"));
+				Engine.RunFrames(60, FRAME);
+			}
 		}
 
 		/// <summary>
@@ -312,11 +271,11 @@ namespace peldador.Tests
 			TestPrefabs.Set(generator, "_currencyToGenerate", TypeOfCurrencies.Diamonds.ToString());
 			TestPrefabs.Set(generator, "_amountToGenerate", 20f);
 			TestPrefabs.Set(generator, "_minutesToGenerate", 60);
-			GameObject balloonObject = TestPrefabs.Child(mineObject, "MineBalloon");
+			GameObject balloonObject = Prefabs.Child(mineObject, "MineBalloon");
 			var balloon = balloonObject.AddComponent<MineBalloon>();
-			TestPrefabs.Set(balloon, "_textMesh", TestPrefabs.Child(balloonObject, "Text").AddComponent<tk2dTextMesh>());
-			TestPrefabs.Set(balloon, "_balloon01", TestPrefabs.Child(balloonObject, "Balloon01").AddComponent<tk2dBaseSprite>());
-			TestPrefabs.Set(balloon, "_balloon02", TestPrefabs.Child(balloonObject, "Balloon02").AddComponent<tk2dBaseSprite>());
+			TestPrefabs.Set(balloon, "_textMesh", Prefabs.Child(balloonObject, "Text").AddComponent<tk2dTextMesh>());
+			TestPrefabs.Set(balloon, "_balloon01", Prefabs.Child(balloonObject, "Balloon01").AddComponent<tk2dBaseSprite>());
+			TestPrefabs.Set(balloon, "_balloon02", Prefabs.Child(balloonObject, "Balloon02").AddComponent<tk2dBaseSprite>());
 			TestPrefabs.Set(mine, "_mineBalloon", balloon);
 			return mine;
 		}
@@ -328,7 +287,7 @@ namespace peldador.Tests
 			GameObject gateObject = Touchable(scrollingRoot, "Gate_2", new Vector3(-1f, 1f, -0.5f));
 			var gate = gateObject.AddComponent<Gate>();
 			TestPrefabs.Set(gate, "_identification", GATE);
-			GameObject padlock = TestPrefabs.Child(gateObject, "Padlock", typeof(tk2dBaseSprite), typeof(tk2dSpriteAnimator));
+			GameObject padlock = Prefabs.Child(gateObject, "Padlock", typeof(tk2dBaseSprite), typeof(tk2dSpriteAnimator));
 			padlock.GetComponent<tk2dSpriteAnimator>().Library = Library(padlock, Enum.GetNames(typeof(PadlockAnimations)));
 			TestPrefabs.Set(gate, "_padlock", padlock.AddComponent<Padlock>());
 			return gate;
@@ -421,7 +380,7 @@ namespace peldador.Tests
 			Assert.Equal(new[] { "urgent", "King: " + LocalizationManager.GetText("KING", "CAMPAIGN_0_6_0_UNLOCK") }, sDelivered);
 			PopupView review = LayerManager.Instance.GetCurrentTopLayer().GetComponent<PopupView>();
 			Assert.NotNull(review);
-			GameObject later = review.transform.GetChild(0).Find("PopupButton0").gameObject;
+			GameObject later = TestPrefabs.Find(review.gameObject, "Buttons0");
 			Assert.Equal(LocalizationManager.GetText("INTERFACE", "LATER_TEXT").ToUpperInvariant(), later.GetComponent<PopupButton>().TextMesh.text);
 
 			TestPrefabs.Press(review.gameObject, later);

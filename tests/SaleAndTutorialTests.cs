@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using peldador.Player;
 using peldador.MedievalToyWars;
 using peldador.MedievalToyWars.Levels.Elements;
 using peldador.MedievalToyWars.Levels.Elements.Ammunitions;
@@ -53,19 +54,6 @@ namespace peldador.Tests
 			}
 		}
 
-		static void SaleViewPrefab() {
-			SaleView saleView;
-			GameObject slice;
-			GameObject root = TestPrefabs.Layer(out saleView, out slice);
-			TestPrefabs.Set(saleView, "_closeButton", TestPrefabs.Button(slice, "CloseButton", new Vector3(1.2f, 0.7f, 0f)));
-			TestPrefabs.Set(saleView, "_buyButton", TestPrefabs.Button(slice, "BuyButton", new Vector3(0f, -0.6f, 0f)));
-			TestPrefabs.Set(saleView, "_saleText", TestPrefabs.Child(slice, "SaleText").AddComponent<tk2dTextMesh>());
-			TestPrefabs.Set(saleView, "_skinTitle", TestPrefabs.Child(slice, "SkinTitle").AddComponent<tk2dTextMesh>());
-			TestPrefabs.Set(saleView, "_skinNormalPrice", TestPrefabs.Child(slice, "NormalPrice").AddComponent<tk2dTextMesh>());
-			TestPrefabs.Set(saleView, "_skinSalePrice", TestPrefabs.Child(slice, "SalePrice").AddComponent<tk2dTextMesh>());
-			TestPrefabs.Register(root, ViewsNames.SaleView);
-		}
-
 		static SaleView TopSaleView() {
 			GameObject top = LayerManager.Instance.GetCurrentTopLayer();
 			return top == null ? null : top.GetComponent<SaleView>();
@@ -87,7 +75,7 @@ namespace peldador.Tests
 				TestScene.Shop();
 				PurchaseManager.Initialize(new PricesOnlyPlugin());
 				Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-				SaleViewPrefab();
+				Prefabs.Register();
 
 				var hat = new BuyableHatStoreItem("CENTURIAN", 1);
 				string alias = "BuyableHatStoreItem_CENTURIAN";
@@ -113,8 +101,8 @@ namespace peldador.Tests
 				Engine.RunFrames(60, FRAME);
 				SaleView view = TopSaleView();
 				Assert.NotNull(view);
-				Assert.Equal("$1.99", view.transform.GetChild(0).Find("NormalPrice").GetComponent<tk2dTextMesh>().text);
-				Assert.Equal("$0.99", view.transform.GetChild(0).Find("SalePrice").GetComponent<tk2dTextMesh>().text);
+				Assert.Equal("$1.99", view.transform.GetChild(0).Find("SkinNormalPrice").GetComponent<tk2dTextMesh>().text);
+				Assert.Equal("$0.99", view.transform.GetChild(0).Find("SkinSalePrice").GetComponent<tk2dTextMesh>().text);
 				TestPrefabs.Press(view.gameObject, view.transform.GetChild(0).Find("CloseButton").gameObject);
 				Engine.RunFrames(60, FRAME);
 				Assert.Equal(1, closed);
@@ -159,32 +147,9 @@ namespace peldador.Tests
 		#region Tutorials (level 0-0-0 as LevelScene builds it)
 
 		/// <summary>
-		/// Stands in for TutorialView (its prefab chain, the king chat and the TutorialAnimation
-		/// prefab, is not built here): a layer that keeps the datapack it receives.
-		/// </summary>
-		public sealed class RecordedTutorialView : IInputReceivable
-		{
-			public TutorialDatapack Datapack;
-
-			public override void OnStart() { }
-
-			public override void OnDataPackReceived(object dataPack) {
-				Datapack = (TutorialDatapack)dataPack;
-			}
-		}
-
-		static void TutorialViewPrefab() {
-			RecordedTutorialView view;
-			GameObject slice;
-			GameObject root = TestPrefabs.Layer(out view, out slice);
-			TestPrefabs.Register(root, ViewsNames.TutorialView);
-		}
-
-		/// <summary>
 		/// The shipped Level asset of 0-0-0, with a PlayTutorialAction added to its start actions.
 		/// </summary>
 		static void LevelAssetWithTutorial() {
-			TutorialViewPrefab();
 			Level level = LevelsDatabase.GetLevel(LEVEL);
 			var action = new PlayTutorialAction { TutorialToPlay = Tutorials.Rock };
 			ILevelStartedAction[] actions = level.OnLevelStartedActions ?? new ILevelStartedAction[0];
@@ -193,7 +158,8 @@ namespace peldador.Tests
 		}
 
 		static int TutorialsShown() {
-			return Object.FindObjectsOfType<RecordedTutorialView>().Count(view => view.Datapack != null && view.Datapack.TutorialIdentifier == Tutorials.Rock);
+			string title = TutorialManager.GetTutorial(Tutorials.Rock).Title.ToUpperInvariant();
+			return Object.FindObjectsOfType<TutorialView>().Count(view => TestPrefabs.Find(view.gameObject, "TutorialTitleTextMesh").GetComponent<tk2dTextMesh>().text == title);
 		}
 
 		[Fact]
@@ -219,8 +185,10 @@ namespace peldador.Tests
 					Assert.Equal(1, TutorialsShown());
 					// Reaching the count cleared it.
 					Assert.Equal(0, RetryCounters.LevelRetryCounter.GetCounter(RetryCounters.LevelCountersAliases.RETRIES_TO_SHOW_TUTORIAL_COUNTER));
-					// Winning marks it played (the tutorial closed first, as its OK would).
-					LayerManager.Instance.RemoveLayer(Object.FindObjectOfType<RecordedTutorialView>().gameObject);
+					// Winning marks it played, once the King's OK closed the tutorial.
+					GameObject tutorial = Object.FindObjectOfType<TutorialView>().gameObject;
+					Engine.RunFrames(60 * 5, 0.02f);
+					TestPrefabs.Press(tutorial, TestPrefabs.Find(tutorial, "OkButton"));
 					Engine.RunFrames(60, 0.02f);
 					level.Shoot(level.Soldier.transform.position);
 					level.RunUntilTheEnd();

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using peldador.Player;
 using peldador.MedievalToyWars;
 using peldador.MedievalToyWars.InterfaceElements;
 using peldador.MedievalToyWars.Levels.Elements;
@@ -32,43 +33,13 @@ namespace peldador.Tests
 			Assert.Equal(1, ended);
 		}
 
-		/// <summary>
-		/// The KingChat prefab as the editor holds it, registered where KingChat.Create loads it.
-		/// </summary>
-		static void KingChatPrefab() {
-			var root = new GameObject("KingChat");
-			root.SetActive(false);
-			var atlas = new GameObject("Atlas").AddComponent<tk2dSpriteCollectionData>();
-			atlas.spriteDefinitions = new[] { new tk2dSpriteDefinition { name = "bubble", boundsSize = new Vector3(64, 64, 0), untrimmedBoundsSize = new Vector3(64, 64, 0), texelSize = new Vector2(0.01f, 0.01f) } };
-			var background = TestPrefabs.Child(root, "Background").AddComponent<tk2dSlicedSprite>();
-			background.Collection = atlas;
-			background.dimensions = new Vector2(400, 150);
-			var king = TestPrefabs.Child(root, "King").AddComponent<King>();
-			king.transform.localPosition = new Vector3(-3f, 0f, 0f);
-			var textMesh = TestPrefabs.Child(root, "Text").AddComponent<tk2dTextMesh>();
-			// The editor's sample text sets the box the speech is formatted into.
-			textMesh.text = "The king's speech fits in here\nin two lines of text at most";
-			var chat = root.AddComponent<KingChat>();
-			TestPrefabs.Set(chat, "_king", king);
-			var okPositionsSetter = root.AddComponent<MultiplePositionsSetter>();
-			TestPrefabs.Set(okPositionsSetter, "_groups", new MultiplePositionsSetter.PositionsGroup[0]);
-			TestPrefabs.Set(chat, "_okPositionsSetter", okPositionsSetter);
-			TestPrefabs.Set(chat, "_typingBehaviour", root.AddComponent<TypingBehaviour>());
-			TestPrefabs.Set(chat, "_textMesh", textMesh);
-			TestPrefabs.Set(chat, "_okButton", TestPrefabs.Child(root, "OkButton"));
-			TestPrefabs.Set(chat, "_background", background);
-			TestPrefabs.Set(chat, "_touchableAreasToCancel", new GameObject[0]);
-			Resources.Register(Folders.Prefabs + "/" + SpecialFolders.Interface + "/" + typeof(KingChat).Name, root);
-			root.SetActive(true);
-		}
-
 		[Fact]
 		public void TheKingChatTypesItsTextThenShowsOk() {
 			TestScene.Fresh();
-			KingChatPrefab();
+			Prefabs.Register();
 			KingChat chat = KingChat.Create();
 			chat.Initialize(DynamicInputReceivable.Create(null), KingChatTextMode.TypingMachine, "Sire!", true, () => { });
-			var textMesh = chat.transform.Find("Text").GetComponent<tk2dTextMesh>();
+			var textMesh = chat.transform.Find("TextMesh").GetComponent<tk2dTextMesh>();
 			GameObject okButton = chat.transform.Find("OkButton").gameObject;
 			Assert.Equal(string.Empty, textMesh.text);
 

@@ -1,3 +1,4 @@
+using peldador.Player;
 using peldador.MedievalToyWars;
 using peldador.MedievalToyWars.Views;
 using peldador.NewToyWars;
@@ -19,7 +20,7 @@ namespace peldador.Tests
 		[Fact]
 		public void APopupShowsItsDatapackAndAButtonRunsItsActionAndClosesIt() {
 			Layers();
-			TestPrefabs.PopupView();
+			Prefabs.Register();
 			int yes = 0, no = 0, closed = 0;
 			GameObject popup = ViewLoader.Instance.LoadView(ViewsNames.PopupView);
 			LayerManager.Instance.AddLayerOnTop(popup, true, new PopupDatapack(PopupType.TwoButtons, PopupSizes.Medium, "Leave the kingdom?", () => closed++,
@@ -28,8 +29,8 @@ namespace peldador.Tests
 			Engine.RunFrames(3, 0.02f);
 			Assert.Equal("Leave the kingdom?", popup.GetComponent<PopupView>().Text);
 			Transform slice = popup.transform.GetChild(0);
-			Assert.False(slice.Find("PopupButton2").gameObject.activeSelf);
-			GameObject yesButton = slice.Find("PopupButton1").gameObject;
+			Assert.False(slice.Find("Buttons2").gameObject.activeSelf);
+			GameObject yesButton = slice.Find("Buttons1").gameObject;
 			Assert.Equal("YES", yesButton.GetComponent<PopupButton>().TextMesh.text);
 
 			TestPrefabs.Press(popup, yesButton);
