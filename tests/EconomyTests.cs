@@ -202,7 +202,7 @@ namespace peldador.Tests
 		/// AdsMediator's one instance dies with the scene it was made in; a fresh one stands in
 		/// for it, as on a fresh start of the game.
 		/// </summary>
-		static void Ads() {
+		internal static void Ads() {
 			if (AdsMediator.Instance == null) {
 				typeof(AdsMediator).GetProperty("Instance").SetValue(null, new GameObject("AdsMediator").AddComponent<AdsMediator>());
 			}

@@ -19,6 +19,7 @@ using peldador.NewToyWars.Databases;
 using peldador.NewToyWars.Finance;
 using peldador.NewToyWars.Finance.Shopping;
 using peldador.NewToyWars.Levels;
+using peldador.NewToyWars.Levels.Elements;
 using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Loading;
 using peldador.NewToyWars.Map;
@@ -111,40 +112,6 @@ namespace peldador.Tests
 			}
 			UnlockAdvisor.IsPending = mUnlockPending;
 		}
-
-		#region Stand-in views
-
-		/// <summary>
-		/// A message that records its delivery and holds nothing.
-		/// </summary>
-		sealed class RecordedMessage : BaseMessage
-		{
-			readonly int mPriority;
-			readonly string mName;
-
-			public RecordedMessage(int priority, string name) {
-				mPriority = priority;
-				mName = name;
-			}
-
-			public override int Priority {
-				get { return mPriority; }
-			}
-
-			public override bool Deliver(Action dropHangUpAction) {
-				sDelivered.Add(mName);
-				return false;
-			}
-		}
-
-		/// <summary>
-		/// A level scene's controller with nothing of the gameplay: the level is only finished.
-		/// </summary>
-		public class FinishedLevelController : BaseLevelController
-		{
-		}
-
-		#endregion
 
 		#region Game and scene
 
@@ -363,31 +330,40 @@ namespace peldador.Tests
 					{ ""$type"": ""peldador.MedievalToyWars.Serializables.Actions.ShowReviewMessageAction"", ""_showNeverButton"": false } ] }";
 			Game(() => SaveManagerAdditions.SetShowedIntroduction(true), Tuple.Create(Path.Combine("ScriptableObjects", "Levels", "0", "0", "0.json"), LEVEL_ASSET));
 			Application.loadedLevelName = LevelNameProcessor.GetSceneNameOfLevel(LEVEL);
-			var controller = new GameObject("Level").AddComponent<FinishedLevelController>();
-			Engine.RunFrames(1, FRAME);
-			MapMessageCentral.Instance.Add(new RecordedMessage(-1, "late"));
-			MapMessageCentral.Instance.Add(new RecordedMessage(1, "urgent"));
+			// The level scene's controller, with its camera, walls, aim and cannon, and no enemy:
+			// the level is won at its first frame.
+			var level = new GameObject("Level", typeof(Camera), typeof(BoxCollider), typeof(BoxCollider), typeof(BoxCollider), typeof(BoxCollider), typeof(AimListener));
+			level.SetActive(false);
+			GameObject cannon = Prefabs.Child(level, "Cannon");
+			TestPrefabs.Set(cannon.AddComponent<Cannon>(), "_turret", Prefabs.Child(cannon, "Turret").AddComponent<tk2dBaseSprite>());
+			AmmunitionFactory.AmmunitionGenerator = PoolAmmunitionGenerator.Instance;
+			level.AddComponent<BallisticLevelController>();
+			// The interstitial waits for every other message of a level's finish.
+			EconomyTests.Ads();
+			var interstitial = new ShowInterstitialMessage();
+			MapMessageCentral.Instance.Add(interstitial);
 
-			controller.Endgame(true, NumberOfStars.Three);
+			level.SetActive(true);
+			Engine.RunFrames(1, FRAME);
 			Assert.True(UnlockAdvisor.IsPending);
 			// Back to the map, as the level's map button loads it.
-			Object.Destroy(controller.gameObject);
+			Object.Destroy(level);
 			Engine.RunFrames(1, FRAME);
 			Map();
 
 			// The opened group's first flag came out; then the messages, the review holding the rest.
 			Assert.True(Flag(new LevelIdentification(0, 1, 0)).gameObject.activeSelf);
-			Assert.Equal(new[] { "urgent", "King: " + LocalizationManager.GetText("KING", "CAMPAIGN_0_6_0_UNLOCK") }, sDelivered);
+			Assert.Equal(new[] { "King: " + LocalizationManager.GetText("KING", "CAMPAIGN_0_6_0_UNLOCK") }, sDelivered);
+			Assert.True(MapMessageCentral.Instance.ContainsAny(message => message == interstitial));
 			PopupView review = LayerManager.Instance.GetCurrentTopLayer().GetComponent<PopupView>();
 			Assert.NotNull(review);
 			GameObject later = TestPrefabs.Find(review.gameObject, "Buttons0");
 			Assert.Equal(LocalizationManager.GetText("INTERFACE", "LATER_TEXT").ToUpperInvariant(), later.GetComponent<PopupButton>().TextMesh.text);
 
 			TestPrefabs.Press(review.gameObject, later);
-			Engine.RunFrames(30, FRAME);
+			Engine.RunFrames(60 * 3, FRAME);
 
 			Assert.True(SaveManagerAdditions.OfferedReviewInLevel(LEVEL));
-			Assert.Equal("late", sDelivered.Last());
 			Assert.False(MapMessageCentral.Instance.HasMessages);
 		}
 
@@ -454,12 +430,13 @@ namespace peldador.Tests
 			diamonds.AddValue(150f - diamonds.GetValue());
 			bool bought = false;
 
-			// As the advertising view's diamonds button.
+			// UnlockCampaignGood's rule: the chapter's package bought with diamonds frees its group
+			// (the web build's chapter card has no diamonds button, so the purchase is made here).
 			ShoppingManagerExtensions.TryBuyItWithDiamonds(null, ChapterDataRetriever.GetChapterStoreAlias(GATE_CONSTRAINT), false, false, () => bought = true, () => { });
 			Assert.True(bought);
 			Assert.Equal(50f, diamonds.GetValue());
 			Assert.True(SaveManager.IsGroupConstraintFree(GATE_CONSTRAINT));
-			// The first durable purchase turns sales on; the sale's store cards are not in this scene.
+			// The first durable purchase turns sales on; no sale is offered on this map.
 			SaveManagerAdditions.SetCanShowSales(false);
 			Map();
 

@@ -157,9 +157,20 @@ namespace peldador.Tests
 			Resources.Register(Folders.ScriptableObjects + "/" + Folders.Levels + "/0/0/0", level);
 		}
 
+		/// <summary>
+		/// The Rock tutorials the level showed; every tutorial shown is then closed by the King's
+		/// OK, which gives back the pause it took.
+		/// </summary>
 		static int TutorialsShown() {
 			string title = TutorialManager.GetTutorial(Tutorials.Rock).Title.ToUpperInvariant();
-			return Object.FindObjectsOfType<TutorialView>().Count(view => TestPrefabs.Find(view.gameObject, "TutorialTitleTextMesh").GetComponent<tk2dTextMesh>().text == title);
+			TutorialView[] views = Object.FindObjectsOfType<TutorialView>();
+			int shown = views.Count(view => TestPrefabs.Find(view.gameObject, "TutorialTitleTextMesh").GetComponent<tk2dTextMesh>().text == title);
+			foreach (TutorialView view in views) {
+				Engine.RunFrames(60 * 5, 0.02f);
+				TestPrefabs.Press(view.gameObject, TestPrefabs.Find(view.gameObject, "OkButton"));
+				Engine.RunFrames(60, 0.02f);
+			}
+			return shown;
 		}
 
 		[Fact]
@@ -185,11 +196,7 @@ namespace peldador.Tests
 					Assert.Equal(1, TutorialsShown());
 					// Reaching the count cleared it.
 					Assert.Equal(0, RetryCounters.LevelRetryCounter.GetCounter(RetryCounters.LevelCountersAliases.RETRIES_TO_SHOW_TUTORIAL_COUNTER));
-					// Winning marks it played, once the King's OK closed the tutorial.
-					GameObject tutorial = Object.FindObjectOfType<TutorialView>().gameObject;
-					Engine.RunFrames(60 * 5, 0.02f);
-					TestPrefabs.Press(tutorial, TestPrefabs.Find(tutorial, "OkButton"));
-					Engine.RunFrames(60, 0.02f);
+					// Winning marks it played (the tutorial was closed by its OK).
 					level.Shoot(level.Soldier.transform.position);
 					level.RunUntilTheEnd();
 					Assert.True(Assert.Single(level.Ends).Item1);
