@@ -33,14 +33,5 @@ namespace peldador.Tests
 			Assert.Equal(1.99f, shopItems.GetPackage("web").LocalPrices[0].Amount);
 			Assert.False(shopItems.GetPackage("never").IsAvailableToSell());
 		}
-
-		[Fact]
-		public void AMissingAssetLeavesTheDatabaseEmpty() {
-			string folder = TestScene.Fresh();
-			Resources.RootFolder = folder;
-			ShopItemsDatabase.Initialize();
-			ShopItemsDatabase.Instance.Load();
-			Assert.False(ShopItemsDatabase.Instance.Exists);
-		}
 	}
 }

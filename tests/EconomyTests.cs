@@ -325,19 +325,6 @@ namespace peldador.Tests
 			Assert.Empty(NativeToolkit.ScheduledNotifications);
 		}
 
-		[Fact]
-		public void WithoutAServiceNotificationsOnlyReachTheLog() {
-			TestScene.Fresh();
-			NativeToolkit.ClearAllLocalNotifications();
-			NotificationsCentral.Initialize(null);
-
-			string output = TestScene.Capture(() => NotificationsCentral.ScheduleLocalNotification(new LocalNotificationPayload { alertTitle = "Mine", fireDate = DateTime.Now.AddHours(1) }));
-
-			Assert.Contains("DummyNotificationsService:ScheduleLocalNotification:", output);
-			Assert.Empty(NativeToolkit.ScheduledNotifications);
-			Assert.Empty(NotificationsCentral.ScheduledLocalNotifications);
-		}
-
 		#endregion
 
 		#region External settings

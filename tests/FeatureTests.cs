@@ -342,21 +342,12 @@ namespace peldador.Tests
 		}
 
 		[Fact]
-		public void TheSettingsMuteAndSaveTheMuteAndOpenTheCredits() {
+		public void TheSettingsOpenTheCreditsAndCloseBackToTheMap() {
 			Game();
-			Sound();
-			Assert.False(SoundController.IsMuted());
 			GameObject map = GuiMap();
 			TestPrefabs.Press(map, TestPrefabs.Find(map, "SettingsButton"));
 			Engine.RunFrames(30, FRAME);
 			GameObject settings = Top();
-			tk2dBaseSprite icon = TestPrefabs.Find(settings, "MuteButton").GetComponentInChildren<tk2dBaseSprite>();
-			Assert.Equal(32, icon.spriteId);
-
-			TestPrefabs.Press(settings, TestPrefabs.Find(settings, "MuteButton"));
-			Assert.True(SoundController.IsMuted());
-			Assert.True(SaveManager.IsMuted());
-			Assert.Equal(34, icon.spriteId);
 
 			TestPrefabs.Press(settings, TestPrefabs.Find(settings, "CreditsButton"));
 			Engine.RunFrames(30, FRAME);

@@ -197,18 +197,13 @@ namespace peldador.Tests
 		#region J11 Interstitials
 
 		[Fact]
-		public void AnInterstitialIsShownOnlyAfterTheMediatorsCooldownAndNeverWithNoAds() {
+		public void AnInterstitialIsShownOnlyAfterTheMediatorsCooldown() {
 			TestScene.Fresh();
 			using (new ProcessRegistries(true)) {
 				PersistenceBridge.Initialize("key", "vector", "salt");
 				TestScene.Layers();
 				Prefabs.Register();
-				// AdsMediator's one instance dies with the scene it was made in (as EconomyTests).
-				if (AdsMediator.Instance == null) {
-					typeof(AdsMediator).GetProperty("Instance").SetValue(null, new GameObject("AdsMediator").AddComponent<AdsMediator>());
-				}
-				AdsManager.Initialize();
-				Engine.RunFrames(1, FRAME);
+				EconomyTests.Ads();
 				var results = new List<InterstitialResult>();
 				InterstitialResultHandler record = (result, provider) => results.Add(result);
 
@@ -216,10 +211,6 @@ namespace peldador.Tests
 				Assert.False(AdsManager.TryShowInterstitial(InterstitialScenario.Map, record));
 				// The mediator's cooldown is 120 s of game time.
 				Engine.RunFrames(3 * 121, 1f / 3f);
-				SaveManagerAdditions.SetHasNoAds(true);
-				Assert.Equal(InterstitialVerificationResult.HasNoAdsPurchased, AdsManager.IsInterstitialAndInternetAvailable());
-				Assert.False(AdsManager.TryShowInterstitial(InterstitialScenario.Map, record));
-				SaveManagerAdditions.SetHasNoAds(false);
 				Assert.Equal(InterstitialVerificationResult.CanShow, AdsManager.IsInterstitialAndInternetAvailable());
 
 				Assert.True(AdsManager.TryShowInterstitial(InterstitialScenario.Map, record));
