@@ -340,6 +340,8 @@ namespace peldador.Tests
 		static void PauseAndResume() {
 			Engine.SendApplicationPause(true);
 			Engine.SendApplicationPause(false);
+			// The request's answer is read on the next frame.
+			Engine.RunFrames(1, FRAME);
 		}
 
 		[Fact]

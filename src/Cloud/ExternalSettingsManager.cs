@@ -69,12 +69,11 @@ namespace peldador.Cloud
 		/// </summary>
 		public static void Initialize(HardcodedSettingsObject defaultSettingsTable)
 		{
-			// Set first: the new object asks the server as soon as it wakes (its first OnApplicationPause).
-			ExternalSettingsManager.sDefaultSettingsObject = defaultSettingsTable;
-			ExternalSettingsManager.sServerSettingsObject = null;
 			ExternalSettingsManager._sInstance = new GameObject(typeof(ExternalSettingsManager).Name).AddComponent<ExternalSettingsManager>();
 			// Survives scene loads, so the pause callbacks keep arriving.
 			MonoBehaviour.DontDestroyOnLoad(ExternalSettingsManager._sInstance.gameObject);	
+			ExternalSettingsManager.sDefaultSettingsObject = defaultSettingsTable;
+			ExternalSettingsManager.sServerSettingsObject = null;
 		}
 		
 		public void UpdateFromServer()

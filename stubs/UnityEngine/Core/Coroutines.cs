@@ -126,6 +126,11 @@ namespace UnityEngine
 				coroutine.mWait = Wait.EndOfFrame;
 			} else if (yielded is WaitForFixedUpdate) {
 				coroutine.mWait = Wait.FixedStep;
+			} else if (yielded is WWW) {
+				// A web request is waited on until it is done, from the next frame on, as the engine does.
+				WWW request = (WWW)yielded;
+				coroutine.mWait = Wait.Condition;
+				coroutine.mCondition = () => request.isDone;
 			} else if (yielded is Coroutine || yielded is IEnumerator) {
 				Coroutine child = yielded as Coroutine ?? Start(coroutine.mOwner, (IEnumerator)yielded);
 				if (child.mFinished) {
@@ -141,7 +146,7 @@ namespace UnityEngine
 				coroutine.mWait = Wait.Condition;
 				coroutine.mCondition = () => operation.isDone;
 			} else {
-				// Anything else with a bool isDone (a web request) is waited on until done; other values wait a frame.
+				// Anything else with a bool isDone is waited on until done; other values wait a frame.
 				PropertyInfo property = yielded.GetType().GetProperty("isDone", BindingFlags.Instance | BindingFlags.Public);
 				FieldInfo field = yielded.GetType().GetField("isDone", BindingFlags.Instance | BindingFlags.Public);
 				coroutine.mWait = Wait.Condition;
