@@ -78,25 +78,6 @@ namespace peldador.Tests
 		#region Diamonds
 
 		[Fact]
-		public void AHatBoughtWithDiamondsIsChargedUnlockedAndEquipped() {
-			var diamonds = Game(150);
-			var hat = new BuyableHatStoreItem("CENTURIAN", 1);
-			Assert.False(hat.UseSkin());
-			bool equipped = false;
-
-			// As the hat card's YES button: buy, then the card's OnBuy equips the skin.
-			ShoppingManagerExtensions.TryBuyItWithDiamonds(null, hat.StoreAlias, true, false, () => equipped = hat.UseSkin(), ShoppingManagerExtensions.ShowDefaultCantBuyMessage);
-
-			Assert.True(equipped);
-			Assert.Equal(50f, diamonds.GetValue());
-			Assert.True(SkinCentral.IsHatAvailable("CENTURIAN"));
-			Assert.Equal("CENTURIAN", SkinCentral.GetActualHat());
-			Assert.True("CENTURIAN_Hat".SearchBuyableGood<HatUnlockGood>().IsDurableGoodBuyed());
-			Assert.Equal(100, ValuesAccountant.GetTotalDiamondsEverSpentWithHats());
-			Assert.False(ShoppingManager.CanBuy("CENTURIAN_Hat", TypeOfCurrencies.Diamonds.ToString()));
-		}
-
-		[Fact]
 		public void TooFewDiamondsRefuseTheHatWithTheCantBuyMessage() {
 			var diamonds = Game(99);
 			var hat = new BuyableHatStoreItem("CENTURIAN", 1);

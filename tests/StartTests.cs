@@ -9,6 +9,7 @@ using peldador.MedievalToyWars.Views;
 using peldador.NewToyWars;
 using peldador.NewToyWars.Databases;
 using peldador.NewToyWars.Finance;
+using peldador.NewToyWars.Finance.Shopping;
 using peldador.NewToyWars.Levels;
 using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Loading;
@@ -130,6 +131,7 @@ namespace peldador.Tests
 					Engine.RunFrames(60, 1f / 60f);
 					Assert.Equal(50f, diamonds.GetValue());
 					Assert.Equal("CENTURIAN", SkinCentral.GetActualHat());
+					Assert.False(ShoppingManager.CanBuy("CENTURIAN_Hat", TypeOfCurrencies.Diamonds.ToString()));
 				}
 				TestPrefabs.Press(store, TestPrefabs.Find(store, "CloseButton"));
 				Engine.RunFrames(60, 1f / 60f);
