@@ -70,7 +70,7 @@ namespace peldador.Player
 			Register(Folders.Views + "/" + typeof(LevelEndedView).Name, Pooled(Layer(typeof(LevelEndedView))));
 			Register(Folders.Views + "/" + typeof(MiniLoadingView).Name, Pooled(Layer(typeof(MiniLoadingView))));
 			foreach (Type piece in INTERFACE) {
-				Register(SpecialFolders.Interface + "/" + piece.Name, Pooled(Piece(piece)));
+				Register(SpecialFolders.Interface + "/" + piece.Name, Pooled(Piece(piece.Name, piece)));
 			}
 			foreach (Type ammunition in new[] { typeof(RockAmmunition), typeof(BombAmmunition), typeof(FireBombAmmunition) }) {
 				GameObject prefab = Pooled(SpecialFolders.Ammunitions + "/" + ammunition.Name, ammunition, typeof(BoxCollider));
@@ -90,7 +90,7 @@ namespace peldador.Player
 			Pooled("Effects/" + typeof(DiamondEffect).Name, typeof(tk2dBaseSprite), typeof(DiamondEffect));
 			Pooled("Effects/" + typeof(CoinBreakingEffect).Name, typeof(CoinBreakingEffect));
 			foreach (Tutorials tutorial in Enum.GetValues(typeof(Tutorials))) {
-				Register(SpecialFolders.Tutorials + "/" + tutorial, Piece(typeof(TutorialAnimation)));
+				Register(SpecialFolders.Tutorials + "/" + tutorial, Piece(tutorial.ToString(), typeof(TutorialAnimation)));
 			}
 			Resources.Register(SpecialFolders.Materials + "/TrajectoryLineMaterial", new Material());
 		}
@@ -107,30 +107,25 @@ namespace peldador.Player
 		}
 
 		/// <summary>
-		/// A pooled prefab holding these components, in this order.
+		/// A pooled prefab holding these components, registered under the path.
 		/// </summary>
 		static GameObject Pooled(string path, params Type[] components) {
-			var prefab = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-			prefab.SetActive(false);
-			sButtons = 0;
-			sInLayer = false;
-			Pooled(prefab);
-			foreach (Type component in components) {
-				Wire(prefab.AddComponent(component), prefab);
-			}
+			GameObject prefab = Pooled(Piece(path.Substring(path.LastIndexOf('/') + 1), components));
 			Register(path, prefab);
 			return prefab;
 		}
 
 		/// <summary>
-		/// A prefab with the component and what it binds.
+		/// A prefab holding these components, in this order, and what they bind.
 		/// </summary>
-		static GameObject Piece(Type component) {
-			var prefab = new GameObject(component.Name);
+		static GameObject Piece(string name, params Type[] components) {
+			var prefab = new GameObject(name);
 			prefab.SetActive(false);
 			sButtons = 0;
 			sInLayer = false;
-			Wire(prefab.AddComponent(component), prefab);
+			foreach (Type component in components) {
+				Wire(prefab.AddComponent(component), prefab);
+			}
 			return prefab;
 		}
 
@@ -139,9 +134,7 @@ namespace peldador.Player
 		/// front of the camera holding the content.
 		/// </summary>
 		static GameObject Layer(Type view) {
-			var root = new GameObject(view.Name);
-			root.SetActive(false);
-			sButtons = 0;
+			GameObject root = Piece(view.Name);
 			sInLayer = true;
 			root.AddComponent<Camera>().enabled = false;
 			GameObject slice = Child(root, "Slice", typeof(LayerSlice));
