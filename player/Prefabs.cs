@@ -75,7 +75,7 @@ namespace peldador.Player
 			foreach (Type ammunition in new[] { typeof(RockAmmunition), typeof(BombAmmunition), typeof(FireBombAmmunition) }) {
 				GameObject prefab = Pooled(SpecialFolders.Ammunitions + "/" + ammunition.Name, ammunition, typeof(BoxCollider));
 				prefab.GetComponent<BoxCollider>().size = new Vector3(0.08f, 0.08f, 0.08f);
-				Set(prefab.GetComponent<ExplosiveAmmunition>(), typeof(ExplosiveAmmunition), "_explosionRadius", 0.2f);
+				Set(prefab.GetComponent<ExplosiveAmmunition>(), "_explosionRadius", 0.2f);
 			}
 			foreach (DemoAmmunitionsPrefabs demo in Enum.GetValues(typeof(DemoAmmunitionsPrefabs))) {
 				Pooled(SpecialFolders.Ammunitions + "/" + demo, typeof(DemoAmmunition));
@@ -147,13 +147,22 @@ namespace peldador.Player
 				GameObject bar = root.GetComponentsInChildren<ConsumablesBar>(true)[0].gameObject;
 				Field(typeof(ConsumableIcon), "ShieldIcon", bar);
 				Field(typeof(ConsumableIcon), "CompleteProjectileTrajectoryIcon", bar);
-				Set(root.GetComponentsInChildren<CurrencyCounter>(true)[0], typeof(CurrencyCounter), "_updateAutomatically", true);
+				Set(root.GetComponentsInChildren<CurrencyCounter>(true)[0], "_updateAutomatically", true);
 			}
 			return root;
 		}
 
-		static void Set(Component component, Type type, string field, object value) {
-			type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, value);
+		/// <summary>
+		/// Sets a field as the editor does, private ones and those of a base class too.
+		/// </summary>
+		public static void Set(object target, string field, object value) {
+			Type type = target.GetType();
+			FieldInfo fieldInfo = null;
+			while (fieldInfo == null && type != null) {
+				fieldInfo = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+				type = type.BaseType;
+			}
+			fieldInfo.SetValue(target, value);
 		}
 
 		public static GameObject Child(GameObject parent, string name, params Type[] components) {

@@ -96,10 +96,10 @@ namespace peldador.Tests
 			var turret = Prefabs.Child(cannonObject, "Turret").AddComponent<tk2dBaseSprite>();
 			turret.transform.localPosition = new Vector3(0.3f, 0.2f, -0.01f);
 			var cannonBase = Prefabs.Child(cannonObject, "Base").AddComponent<tk2dBaseSprite>();
-			TestPrefabs.Set(cannonObject.AddComponent<Cannon>(), "_turret", turret);
+			Prefabs.Set(cannonObject.AddComponent<Cannon>(), "_turret", turret);
 			var receiver = cannonObject.AddComponent<CannonSkinReceiver>();
-			TestPrefabs.Set(receiver, "_base", cannonBase);
-			TestPrefabs.Set(receiver, "_turretTransform", turret.transform);
+			Prefabs.Set(receiver, "_base", cannonBase);
+			Prefabs.Set(receiver, "_turretTransform", turret.transform);
 			cannonObject.SetActive(true);
 			Engine.RunFrames(1, FRAME);
 

@@ -177,7 +177,7 @@ namespace peldador.Tests
 			cannonObject.transform.position = CANNON;
 			var turret = Prefabs.Child(cannonObject, "Turret").AddComponent<tk2dBaseSprite>();
 			Cannon = cannonObject.AddComponent<Cannon>();
-			TestPrefabs.Set(Cannon, "_turret", turret);
+			Prefabs.Set(Cannon, "_turret", turret);
 			Soldier = Character<Soldier>(slice, "Soldier", SOLDIER, ENEMY);
 			Villager = Character<Villager>(slice, "Villager", VILLAGER, ALLY);
 
@@ -196,8 +196,8 @@ namespace peldador.Tests
 			GameObject shield = Prefabs.Child(characterObject, "Shield");
 			T character = characterObject.AddComponent<T>();
 			characterObject.GetComponent<BoxCollider>().size = new Vector3(0.2f, 0.3f, 1f);
-			TestPrefabs.Set(character, "_faction", faction);
-			TestPrefabs.Set(character, "_shieldRoot", shield);
+			Prefabs.Set(character, "_faction", faction);
+			Prefabs.Set(character, "_shieldRoot", shield);
 			return character;
 		}
 

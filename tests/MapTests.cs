@@ -201,14 +201,14 @@ namespace peldador.Tests
 			GameObject scrollingRoot = Prefabs.Child(slice, "ScrollingRoot", typeof(BoxCollider), typeof(ScrollingArea));
 			scrollingRoot.GetComponent<BoxCollider>().size = new Vector3(100, 100, 0.1f);
 			scrollingRoot.transform.localPosition = new Vector3(0, 0, 1);
-			TestPrefabs.Set(mMapView, "_rootScrollingArea", scrollingRoot.GetComponent<ScrollingArea>());
-			TestPrefabs.Set(mMapView, "_boundsOfMap", new Bounds(Vector3.zero, new Vector3(100, 100, 0)));
+			Prefabs.Set(mMapView, "_rootScrollingArea", scrollingRoot.GetComponent<ScrollingArea>());
+			Prefabs.Set(mMapView, "_boundsOfMap", new Bounds(Vector3.zero, new Vector3(100, 100, 0)));
 
 			int i = 0;
 			foreach (LevelIdentification level in ChaptersDatabase.GetAllChapters().SelectMany(chapter => chapter.GetAllLevels())) {
 				GameObject flag = Touchable(scrollingRoot, LevelNameProcessor.GetLevelShortcutName(level), new Vector3(-2f + 0.25f * (i % 16), -1.5f + 0.25f * (i / 16), -0.5f));
 				i++;
-				TestPrefabs.Set(flag.AddComponent<LevelShortcut>(), "_levelIdentification", level);
+				Prefabs.Set(flag.AddComponent<LevelShortcut>(), "_levelIdentification", level);
 				GameObject sprite = Prefabs.Child(flag, "Flag", typeof(tk2dBaseSprite), typeof(tk2dSpriteAnimator));
 				sprite.GetComponent<tk2dSpriteAnimator>().Library = Library(sprite, Enum.GetNames(typeof(FlagAnimations)));
 			}
@@ -233,17 +233,17 @@ namespace peldador.Tests
 			mineObject.AddComponent<tk2dBaseSprite>();
 			mineObject.AddComponent<tk2dSpriteAnimator>().Library = Library(mineObject, Enum.GetNames(typeof(MineAnimations)));
 			var mine = mineObject.AddComponent<Mine>();
-			TestPrefabs.Set(mine, "_identification", MINE);
+			Prefabs.Set(mine, "_identification", MINE);
 			var generator = mineObject.AddComponent<CurrencyGenerator>();
-			TestPrefabs.Set(generator, "_currencyToGenerate", TypeOfCurrencies.Diamonds.ToString());
-			TestPrefabs.Set(generator, "_amountToGenerate", 20f);
-			TestPrefabs.Set(generator, "_minutesToGenerate", 60);
+			Prefabs.Set(generator, "_currencyToGenerate", TypeOfCurrencies.Diamonds.ToString());
+			Prefabs.Set(generator, "_amountToGenerate", 20f);
+			Prefabs.Set(generator, "_minutesToGenerate", 60);
 			GameObject balloonObject = Prefabs.Child(mineObject, "MineBalloon");
 			var balloon = balloonObject.AddComponent<MineBalloon>();
-			TestPrefabs.Set(balloon, "_textMesh", Prefabs.Child(balloonObject, "Text").AddComponent<tk2dTextMesh>());
-			TestPrefabs.Set(balloon, "_balloon01", Prefabs.Child(balloonObject, "Balloon01").AddComponent<tk2dBaseSprite>());
-			TestPrefabs.Set(balloon, "_balloon02", Prefabs.Child(balloonObject, "Balloon02").AddComponent<tk2dBaseSprite>());
-			TestPrefabs.Set(mine, "_mineBalloon", balloon);
+			Prefabs.Set(balloon, "_textMesh", Prefabs.Child(balloonObject, "Text").AddComponent<tk2dTextMesh>());
+			Prefabs.Set(balloon, "_balloon01", Prefabs.Child(balloonObject, "Balloon01").AddComponent<tk2dBaseSprite>());
+			Prefabs.Set(balloon, "_balloon02", Prefabs.Child(balloonObject, "Balloon02").AddComponent<tk2dBaseSprite>());
+			Prefabs.Set(mine, "_mineBalloon", balloon);
 			return mine;
 		}
 
@@ -253,10 +253,10 @@ namespace peldador.Tests
 		static Gate GateElement(GameObject scrollingRoot) {
 			GameObject gateObject = Touchable(scrollingRoot, "Gate_2", new Vector3(-1f, 1f, -0.5f));
 			var gate = gateObject.AddComponent<Gate>();
-			TestPrefabs.Set(gate, "_identification", GATE);
+			Prefabs.Set(gate, "_identification", GATE);
 			GameObject padlock = Prefabs.Child(gateObject, "Padlock", typeof(tk2dBaseSprite), typeof(tk2dSpriteAnimator));
 			padlock.GetComponent<tk2dSpriteAnimator>().Library = Library(padlock, Enum.GetNames(typeof(PadlockAnimations)));
-			TestPrefabs.Set(gate, "_padlock", padlock.AddComponent<Padlock>());
+			Prefabs.Set(gate, "_padlock", padlock.AddComponent<Padlock>());
 			return gate;
 		}
 
@@ -335,7 +335,7 @@ namespace peldador.Tests
 			var level = new GameObject("Level", typeof(Camera), typeof(BoxCollider), typeof(BoxCollider), typeof(BoxCollider), typeof(BoxCollider), typeof(AimListener));
 			level.SetActive(false);
 			GameObject cannon = Prefabs.Child(level, "Cannon");
-			TestPrefabs.Set(cannon.AddComponent<Cannon>(), "_turret", Prefabs.Child(cannon, "Turret").AddComponent<tk2dBaseSprite>());
+			Prefabs.Set(cannon.AddComponent<Cannon>(), "_turret", Prefabs.Child(cannon, "Turret").AddComponent<tk2dBaseSprite>());
 			AmmunitionFactory.AmmunitionGenerator = PoolAmmunitionGenerator.Instance;
 			level.AddComponent<BallisticLevelController>();
 			// The interstitial waits for every other message of a level's finish.
@@ -421,8 +421,8 @@ namespace peldador.Tests
 		public void AnAdvertisedChapterBoughtWithGemsOpensItsGate() {
 			Game(() => LevelStateManager.SetLevelState(new LevelIdentification(0, 5, 4), LevelStates.Accomplished, NumberOfStars.Three));
 			var advertise = new AdvertiseChapterAction();
-			TestPrefabs.Set(advertise, "_constraint", GATE_CONSTRAINT);
-			TestPrefabs.Set(advertise, "_focusOnNextAvailableLevel", true);
+			Prefabs.Set(advertise, "_constraint", GATE_CONSTRAINT);
+			Prefabs.Set(advertise, "_focusOnNextAvailableLevel", true);
 			BaseMessage advert = Assert.Single(advertise.TryCreateMessage(new LevelIdentification(0, 5, 4), LevelFinishResult.Accomplish));
 			Assert.Equal(GATE_CONSTRAINT, Assert.IsType<AdvertiseChapterMessage>(advert).LevelConstraint);
 			MapMessageCentral.Instance.Add(advert);

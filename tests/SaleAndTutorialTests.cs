@@ -153,7 +153,7 @@ namespace peldador.Tests
 			Level level = LevelsDatabase.GetLevel(LEVEL);
 			var action = new PlayTutorialAction { TutorialToPlay = Tutorials.Rock };
 			ILevelStartedAction[] actions = level.OnLevelStartedActions ?? new ILevelStartedAction[0];
-			TestPrefabs.Set(level, "_onLevelStartedActions", actions.Concat(new ILevelStartedAction[] { action }).ToArray());
+			Prefabs.Set(level, "_onLevelStartedActions", actions.Concat(new ILevelStartedAction[] { action }).ToArray());
 			Resources.Register(Folders.ScriptableObjects + "/" + Folders.Levels + "/0/0/0", level);
 		}
 

@@ -1,29 +1,14 @@
-using System;
 using System.Linq;
-using System.Reflection;
-using peldador.MedievalToyWars;
-using peldador.MedievalToyWars.Views;
-using peldador.NewToyWars;
 using peldador.Utils.LayerSystem;
 using UnityEngine;
 
 namespace peldador.Tests
 {
 	/// <summary>
-	/// What a scene's editor sets on its objects, and a player's touches on the project's layouts.
+	/// A player's touches on the project's layouts.
 	/// </summary>
 	public static class TestPrefabs
 	{
-		public static void Set(object target, string field, object value) {
-			Type type = target.GetType();
-			FieldInfo fieldInfo = null;
-			while (fieldInfo == null && type != null) {
-				fieldInfo = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-				type = type.BaseType;
-			}
-			fieldInfo.SetValue(target, value);
-		}
-
 		public static GameObject Find(GameObject layer, string name) {
 			return layer.GetComponentsInChildren<Transform>(true).First(child => child.name == name).gameObject;
 		}
