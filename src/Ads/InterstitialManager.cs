@@ -40,6 +40,7 @@ namespace peldador.Ads {
         static void sInterstitialNetwork_OnFailToGetInterstitialAd() {
             // Reinitializes the network and resets the failure count once the count reaches the
             // threshold.
+            sActualNumberOfFailures++;
             if (sActualNumberOfFailures >= sNumberOfFailsToRetry) {
                 sActualNumberOfFailures = 0;
                 sInterstitialNetwork.Initialize();
