@@ -164,11 +164,14 @@ namespace peldador.MedievalToyWars.Analytics
         {
             if (levelFinishResult == LevelFinishResult.Accomplish)
             {
-                SaveManagerAdditions.SetNeedsToCountTriesToBeatLevel(sCurrentLevelIdentification, false);
-                LogEventWithParameters(
-                    new NumberOfTriesNeededToBeatLevelForTheFirstTime(sCurrentLevelIdentification,
-                                                                      GetNumberOfDaysSinceFirstSession())
-                );
+                if (SaveManagerAdditions.NeedsToCountTriesToBeatLevel(sCurrentLevelIdentification))
+                {
+                    SaveManagerAdditions.SetNeedsToCountTriesToBeatLevel(sCurrentLevelIdentification, false);
+                    LogEventWithParameters(
+                        new NumberOfTriesNeededToBeatLevelForTheFirstTime(sCurrentLevelIdentification,
+                                                                          GetNumberOfDaysSinceFirstSession())
+                    );
+                }
 
                 if (FinishedLevel.NeedsToBroadcast(sCurrentLevelIdentification))
                 {
