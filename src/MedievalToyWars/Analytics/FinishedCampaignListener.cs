@@ -32,12 +32,14 @@ namespace peldador.MedievalToyWars.Analytics
 		}
 		
 		/// <summary>
-		/// The listener is not destroyed here, so every later level click is logged again until a
-		/// pause destroys it.
+		/// The listener is destroyed after logging the opened level, so only the next action is
+		/// logged.
 		/// </summary>
 		override protected void OnLevelShortcutClick(BaseMapView mapView, NewToyWars.Levels.LevelShortcut levelShortcut)
 		{
 			AnalyticsController.LogEventWithParameters(FinishedCampaign.CreateFromOpenedLevel(mFinishedLevelIdentification, levelShortcut.Identification));
+			
+			Destroy(gameObject);
 		}
 		
 		/// <summary>

@@ -7,7 +7,7 @@ namespace peldador.MedievalToyWars.Messaging
 
 	/// <summary>
 	/// This message starts, on the map, the report of what the player does after finishing a
-	/// campaign with the given level: the FinishedCampaignListener logs each level opened next, or
+	/// campaign with the given level: the FinishedCampaignListener logs the level opened next, or
 	/// the game being closed.
 	/// </summary>
 	public class FinishLevelEventBroadcasterMessage : BaseMessage
