@@ -31,6 +31,10 @@ namespace peldador.MedievalToyWars.Finance.Shopping
 		{
 			// Returns the first diamond price found; any later diamond entries are ignored.
 			Price[] prices = ShoppingManager.GetLocalPrices(itemAlias);
+			if (prices == null)
+			{
+				return null;
+			}
 			foreach (var price in prices)
 			{
 				if (price.CurrencyAlias == DIAMONDS_CURRENCY)
@@ -49,6 +53,10 @@ namespace peldador.MedievalToyWars.Finance.Shopping
 			Price[] prices = ShoppingManager.GetLocalPrices(itemAlias);
 
 			List<Price> nonGemPrices = new List<Price>();
+			if (prices == null)
+			{
+				return nonGemPrices.ToArray();
+			}
 			foreach (var price in prices)
 			{
 				if (price.CurrencyAlias != DIAMONDS_CURRENCY)
