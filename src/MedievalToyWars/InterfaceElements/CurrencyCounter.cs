@@ -249,7 +249,7 @@ namespace peldador.MedievalToyWars.InterfaceElements
         	else
         	{
             	// Counts from the number currently shown rather than from the real balance.
-            	_marqueeBehaviour.StartRunning(float.Parse(mTextMeshContainer.Text), value, time);
+            	_marqueeBehaviour.StartRunning(float.Parse(mTextMeshContainer.Text.Split('/')[0]), value, time);
         	}
     	}
     }
