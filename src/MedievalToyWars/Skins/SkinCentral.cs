@@ -25,7 +25,7 @@ namespace peldador.MedievalToyWars.Skins
             SaveManagerAdditions.SetActualCannon(cannonName);
 
             // Achievement and event fire only when the alias changes; re-equipping the same skin
-            // does nothing. Throws if no cannon was saved before.
+            // does nothing. With no cannon saved, the old one reads as NORMAL.
             if (!oldCannon.Equals(cannonName))
             {
                 SocialNetwork.ReportAchievement(
@@ -59,7 +59,7 @@ namespace peldador.MedievalToyWars.Skins
             string oldHat = GetActualHat();
             SaveManagerAdditions.SetActualHat(hatName);
 
-            // Same rule as cannons; throws if no hat was saved before.
+            // Same rule as cannons; with no hat saved, the old one reads as NORMAL.
             if (!oldHat.Equals(hatName))
             {
                 SocialNetwork.ReportAchievement(Achievements.DressedToKill);
