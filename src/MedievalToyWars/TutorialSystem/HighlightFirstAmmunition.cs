@@ -50,7 +50,7 @@ namespace peldador.MedievalToyWars.TutorialSystem
             ammunitionSelector.transform.position = new Vector3(
                 ammunitionSelector.transform.position.x,
                 ammunitionSelector.transform.position.y,
-                transform.position.z - ammunitionSeparation
+                transform.position.z + ammunitionSeparation
             );
 
             ammunitionSelector.SetSelected(true);
