@@ -255,7 +255,7 @@ namespace peldador.MedievalToyWars.Views {
 			TryToUseConsumableBuying(consumableType
 									 ,true
 								     ,!offerVideo
-								     ,!consumableIsLocked
+								     ,offerVideo
 								     ,(Action)null
 									 ,()=> {
 										  	ShoppingManagerExtensions.ShowDefaultCantBuyMessage();
