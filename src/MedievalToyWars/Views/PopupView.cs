@@ -237,16 +237,32 @@ namespace peldador.MedievalToyWars.Views
             // added.
             float newBackgroundHeight = newTextSize.y + textOffset;
 
+            float topHeightAdded = 0;
+
             if (popupDataPack.HasSubview(SubviewPosition.Top))
             {
                 float heightAdded = AddSubview(popupDataPack.GetSubview(SubviewPosition.Top), SubviewPosition.Top, newTextSize.y);
+                topHeightAdded = heightAdded;
                 newBackgroundHeight += heightAdded;
             }
 
             if (popupDataPack.HasSubview(SubviewPosition.Bottom))
             {
+                float textYBeforeBottom = _text.transform.localPosition.y;
                 float heightAdded = AddSubview(popupDataPack.GetSubview(SubviewPosition.Bottom), SubviewPosition.Bottom, newTextSize.y);
                 newBackgroundHeight += heightAdded;
+
+                if (popupDataPack.HasSubview(SubviewPosition.Top))
+                {
+                    // With both subviews, the text and bottom subview move down by half the top block
+                    // and the top subview keeps its offset above the text, so the whole block is centred.
+                    GameObject topView = popupDataPack.GetSubview(SubviewPosition.Top).View;
+                    GameObject bottomView = popupDataPack.GetSubview(SubviewPosition.Bottom).View;
+                    float topOffset = topView.transform.localPosition.y - textYBeforeBottom;
+                    _text.transform.localPosition -= new Vector3(0, topHeightAdded / 2, 0);
+                    bottomView.transform.localPosition -= new Vector3(0, topHeightAdded / 2, 0);
+                    topView.transform.localPosition = new Vector3(topView.transform.localPosition.x, _text.transform.localPosition.y + topOffset, topView.transform.localPosition.z);
+                }
             }
 
             newBackgroundHeight = newBackgroundHeight / _popupBackground.GetCurrentSpriteDef().texelSize.y / _popupBackground.scale.y;
