@@ -130,6 +130,14 @@ namespace peldador.Tests
 				Assert.False(SaleManager.TryToShowSale(hat, onClose));
 				Assert.Null(TopSaleView());
 				Assert.Equal(2, closed);
+
+				// A cannon's sale is titled with its name alone.
+				var cannon = new BuyableCannonStoreItem("VICTORIAN", 1);
+				Assert.True(SaleManager.TryToShowSale(cannon, onClose));
+				Engine.RunFrames(60, FRAME);
+				Assert.Equal(cannon.Name.ToUpperInvariant(), TopSaleView().transform.GetChild(0).Find("SkinTitle").GetComponent<tk2dTextMesh>().text);
+				TopSaleView().OnEscapeKeyDown();
+				Engine.RunFrames(60, FRAME);
 			} finally {
 				Application.internetReachability = reachability;
 				pluginField.SetValue(null, previousPlugin);

@@ -143,13 +143,13 @@ namespace peldador.MedievalToyWars.Views
             mOnClose = saleDatapack.OnClose;
 
             string titleTranslationKey = null;
-            // Only hats get a title key; other items look up a null key.
+            // Only hats get a title key; other items show their name alone.
             if (mStoreItem is HatStoreItem)
             {
                 titleTranslationKey = HELM_TITLE_KEY;
             }
 
-            string titleFormat = LocalizationManager.GetText("INTERFACE", titleTranslationKey);
+            string titleFormat = (titleTranslationKey != null) ? LocalizationManager.GetText("INTERFACE", titleTranslationKey) : "{0}";
 
             TextMeshFormatter.FormatTextMeshFollowingTemplate(new Tk2dTextMeshContainer(_saleText), LocalizationManager.GetText("INTERFACE", (saleDatapack.IsFirstTime) ? "SALE_FIRST_TIME_TEXT" : "SALE_LAST_TIME_TEXT").ToUpperInvariant(), true);
             TextMeshFormatter.FormatTextMeshFollowingTemplate(new Tk2dTextMeshContainer(_skinTitle), string.Format(titleFormat, mStoreItem.Name).ToUpperInvariant(), true);
