@@ -283,19 +283,19 @@ namespace peldador.MedievalToyWars.Views {
                 MonoBehaviour itemToFocus = null;
                 // Chapter and gem lists are never filled here, so focus is found only among hat
                 // and cards.
-                var foundChapterCard = mChapterCards.First(chapterCard => chapterCard.StoreItem.Alias.Equals(aliasToFocus));
+                var foundChapterCard = mChapterCards.Find(chapterCard => chapterCard.StoreItem.Alias.Equals(aliasToFocus));
                 if(foundChapterCard != null) {
                     itemToFocus = foundChapterCard;
                 } else {
-                    var foundGemCard = mGemCards.First(gemCard => gemCard.StoreItem.Alias.Equals(aliasToFocus));
+                    var foundGemCard = mGemCards.Find(gemCard => gemCard.StoreItem.Alias.Equals(aliasToFocus));
                     if(foundGemCard != null) {
                         itemToFocus = foundGemCard;
                     } else {
-                        var foundHatCard = mHatCards.First(hatCard => hatCard.StoreItem.Alias.Equals(aliasToFocus));
+                        var foundHatCard = mHatCards.Find(hatCard => hatCard.StoreItem.Alias.Equals(aliasToFocus));
                         if(foundHatCard != null) {
                             itemToFocus = foundHatCard;
                         } else {
-                            var foundCannonCard = mCannonCards.First(cannonCard => cannonCard.StoreItem.Alias.Equals(aliasToFocus));
+                            var foundCannonCard = mCannonCards.Find(cannonCard => cannonCard.StoreItem.Alias.Equals(aliasToFocus));
                             if(foundCannonCard != null) {
                                 itemToFocus = foundCannonCard;
                             }
