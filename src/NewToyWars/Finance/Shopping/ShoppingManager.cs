@@ -114,6 +114,10 @@ namespace peldador.NewToyWars.Finance.Shopping {
         public static void Buy(string alias, string currency, bool onlyDurable = false, object additionalData = null)
         {
             var shopPackage = GetShopPackage(alias);
+            if (shopPackage == null)
+            {
+                return;
+            }
             Price[] prices = GetLocalPrices(shopPackage);
             Price? usedPrice = null;
             if (prices != null)
@@ -151,6 +155,10 @@ namespace peldador.NewToyWars.Finance.Shopping {
         public static void Use(this string alias, bool onlyDurable = false, object additionalData = null)
         {
             var shopPackage = GetShopPackage(alias);
+            if (shopPackage == null)
+            {
+                return;
+            }
             Use(shopPackage, null, onlyDurable, additionalData);
         }
 
