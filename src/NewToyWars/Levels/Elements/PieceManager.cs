@@ -41,7 +41,7 @@ namespace peldador.NewToyWars.Levels.Elements
 		/// </summary>
 		public void UndoPiecesFiltering(Predicate<BasePiece> filter)
 		{
-			foreach (var basePiece in FilterPieces(filter))
+			foreach (var basePiece in GetComponentsInChildren<BasePiece>(true).Where(filter.Invoke))
 			{
 				UndoPiece(basePiece);
 			}
