@@ -31,6 +31,7 @@ namespace peldador.NewToyWars.Levels.Elements.Pieces
 			// The position is saved before any force is applied so Undo can restore it.
 			mOriginalPosition = transform.position;
 			var explosionData = actionPayload.ExplosionData;
+			if (GetComponent<Rigidbody>() == null) gameObject.AddComponent<Rigidbody>();
 
 			GetComponent<Rigidbody>().isKinematic = false;
 			GetComponent<Rigidbody>().mass = actionPayload.Mass;
