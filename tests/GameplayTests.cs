@@ -73,6 +73,23 @@ namespace peldador.Tests
 		}
 
 		[Fact]
+		public void AWallRightInFrontOfTheCannonsMouthCutsTheDrawnTrajectoryToItsFirstPoint() {
+			using (var level = new LevelScene()) {
+				// The wall's near face stands 0.01 past the mouth, so the first stretch of the aim hits it.
+				Vector2 mouth = level.Cannon.BombExitPosition;
+				var wall = new GameObject("Wall").AddComponent<BoxCollider>();
+				wall.size = new Vector3(1f, 4f, 20f);
+				wall.transform.position = new Vector3(mouth.x + 0.51f, 0f, 0f);
+
+				Input.mousePosition = level.Camera.WorldToScreenPoint(level.Soldier.transform.position);
+				Input.SetMouseButton(0, true);
+				Engine.RunFrames(1, 0.02f);
+
+				Assert.Equal(1, UnityEngine.Object.FindObjectOfType<LineRenderer>().positionCount);
+			}
+		}
+
+		[Fact]
 		public void AShotKillingTheLastEnemyWinsTheLevelWithItsStarsSavedAndTheNextLevelOpen() {
 			using (var level = new LevelScene()) {
 				level.Shoot(level.Soldier.transform.position);

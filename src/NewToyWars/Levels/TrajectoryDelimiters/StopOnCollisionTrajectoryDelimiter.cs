@@ -88,7 +88,7 @@ namespace peldador.NewToyWars.Levels.TrajectoryDelimiters {
                         var finalIndex = MakeBinaryCollisionTest(timeAndPoints);
                         // Keeps the points before the hit, so the drawn path stops short of the
                         // collider.
-                        timeAndPoints = new List<TimeAndVector2>(timeAndPoints.Take(finalIndex));
+                        timeAndPoints = new List<TimeAndVector2>(timeAndPoints.Take(points.Count == 0 ? Math.Max(finalIndex, 1) : finalIndex));
                     }
                     previousPoint = actualPoint;
 
