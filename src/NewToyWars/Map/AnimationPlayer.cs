@@ -49,6 +49,7 @@ namespace peldador.NewToyWars.Map
 		
 		public void Play()
 		{
+			_mIsPlayingAnimations = true;
 			PlayNextLevelAction ();
 		}
 		
@@ -82,6 +83,10 @@ namespace peldador.NewToyWars.Map
 				// Handed to the running action; when called it schedules the next item, or
 				// finishes if the queue is empty.
 				Action dropHangUpAction = delegate {
+					if (!_mIsPlayingAnimations)
+					{
+						return;
+					}
 					if (!TryScheduleNextItem ())
 					{
 						Finish ();
