@@ -304,6 +304,7 @@ namespace peldador.Tests
 
 			NotificationsCentral.ClearLocalNotifications();
 			Assert.Empty(NativeToolkit.ScheduledNotifications);
+			Assert.Empty(NotificationsCentral.ScheduledLocalNotifications);
 		}
 
 		#endregion

@@ -65,9 +65,10 @@ namespace peldador.NotificationServices.NativeToolkit
 		
 		public void ClearLocalNotifications()
 		{
-			// The local map is not emptied here, so ScheduledLocalNotifications still lists the
+			// The local map is emptied too, so ScheduledLocalNotifications no longer lists the
 			// cleared items.
 			global::NativeToolkit.ClearAllLocalNotifications();
+			mNotifications.Clear();
 		}
 		
 		public LocalNotificationPayload[] ScheduledLocalNotifications {
