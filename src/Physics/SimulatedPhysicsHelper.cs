@@ -66,11 +66,11 @@ namespace peldador.Physics
 		{
 			float a = aceleration;
 			float b = 2 * initialVelocity;
-			// Quadratic a t^2 + 2 v0 t + 2(s0 - s) = 0. Only the root with the minus sign is
-			// returned.
+			// Quadratic a t^2 + 2 v0 t + 2(s0 - s) = 0. Only the later root is returned, whatever
+			// the sign of the acceleration.
 			float c = 2 * intialSpace - 2 * finalSpace;
 			float d = b * b - 4 * a * c;
-			float x1 = (-b - Mathf.Sqrt (d)) / (2 * a);
+			float x1 = (-b + Mathf.Sign (a) * Mathf.Sqrt (d)) / (2 * a);
 			
 			return x1;
 		}
