@@ -28,12 +28,11 @@ namespace peldador.Utils.Animations
             {
                 for (int i = 0; i < mGameobjects.Length; i++)
                 {
-                    float newX = mGameobjects[i].transform.position.x;
-                    float newY = mGameobjects[i].transform.position.y;
-                    float newZ = mGameobjects[i].transform.position.z;
+                    float newX = mOriginalPositions[i].x + resultVector.x;
+                    float newY = mOriginalPositions[i].y + resultVector.y;
+                    float newZ = mOriginalPositions[i].z + resultVector.z;
 
-                    // A zero component leaves that axis at its current position, so the animation
-                    // cannot move an axis back to exactly its original value.
+                    // A zero component puts that axis back at its activation position.
                     if (resultVector.x != 0)
                     {
                         // Offset is from the activation position, not the current one, so offsets
