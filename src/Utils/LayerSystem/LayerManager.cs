@@ -342,14 +342,6 @@ namespace peldador.Utils.LayerSystem
 				slice.Init (removing, unstacking);
 			});
 			
-			if (removing) {
-				children.ForEach (slice => {
-					// After removal has been set up, every order is reset to 1, so the next entry,
-					// which sorts again, starts from equal values.
-					slice.InsertionOrder = 1;
-				});
-			}
-			
 			// Add throws if the same layer is already transitioning in the same direction.
 			this.mTransitioningLayers.Add (new KeyValuePair<GameObject, bool> (layerObj, removing), children);
 			
