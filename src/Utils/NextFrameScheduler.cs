@@ -57,12 +57,12 @@ namespace peldador.Utils
         {
             List<NextFrameSchedulePayload> markedToRemove = new List<NextFrameSchedulePayload>();
             int currentFrameCount = Time.frameCount;
-            foreach (var schedule in sSchedules)
+            foreach (var schedule in new List<NextFrameSchedulePayload>(sSchedules))
             {
                 // Actions scheduled during this frame's earlier code wait until the next frame.
                 if (currentFrameCount != schedule.RegisteredFrameCount)
                 {
-                    // An action that calls Schedule modifies the list during foreach and throws.
+                    // An action that calls Schedule adds to the list, not to the copy being enumerated.
                     schedule.Action();
                     markedToRemove.Add(schedule);
                 }
