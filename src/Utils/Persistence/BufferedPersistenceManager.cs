@@ -97,7 +97,9 @@ namespace peldador.Utils.Persistence
 
 			// A value read from storage is cached as clean, so later reads do not go back to the
 			// file interface.
-			AddValueInBuffer(key, value, false);
+			if (value != null) {
+				AddValueInBuffer(key, value, false);
+			}
 
 			return value;
 		}
