@@ -74,9 +74,12 @@ namespace peldador.Utils.Persistence
 		{
 			// The default is encrypted so a missing key goes through the same decrypt-and-salt
 			// path as a stored one.
-			string defaultValueString = defaultValue.ToString();
-			string defaultValueStringEncrypted = EncryptValue(defaultValueString);
+			string defaultValueString = defaultValue != null ? defaultValue.ToString() : null;
+			string defaultValueStringEncrypted = defaultValueString != null ? EncryptValue(defaultValueString) : null;
 			string stringValue = base.GetString(key, defaultValueStringEncrypted);
+			if (stringValue == null) {
+				return defaultValueString;
+			}
 
 			try {
 				string stringValueDecrypted = mCryptoProcessor.Decrypt(stringValue);
