@@ -76,7 +76,7 @@ namespace peldador.MedievalToyWars.ChapterDecoration
 		{
 			// The chapter id is used directly as the array index, so only chapter ids 0 and 1 have
 			// a colour.
-			int chapterId = (int)chapterIdentification.ChapterId;
+			int chapterId = chapterIdentification.ChapterId;
 			return FLAG_NUMBER_INDICATOR_COLOR_PER_CHAPTER[chapterId];
 		}
 		

@@ -345,7 +345,7 @@ namespace peldador.MedievalToyWars.Store
 					var diamondPrice = ShoppingManagerExtensions.GetPriceInDiamonds(alias);
 					// Amounts are rounded to whole numbers for display, e.g. 12.5 becomes 12
 					// because RoundToInt rounds halves to even.
-					int roundedDiamondAmount = (int)Mathf.RoundToInt(diamondPrice.Amount);
+					int roundedDiamondAmount = Mathf.RoundToInt(diamondPrice.Amount);
 					TextMeshFormatter.FormatTextMeshFollowingTemplate(mDiamondPriceTextMesh, roundedDiamondAmount.ToString(), mDiamondPriceTemplate);
 				}
 
@@ -353,7 +353,7 @@ namespace peldador.MedievalToyWars.Store
 				{
 					var price = ShoppingManagerExtensions.GetNonGemPrice(alias);
 					nonDiamondPriceCurrencyAlias = price.CurrencyAlias;
-					int roundedPriceAmount = (int)Mathf.RoundToInt(price.Amount);
+					int roundedPriceAmount = Mathf.RoundToInt(price.Amount);
 					string priceText = roundedPriceAmount.ToString();
 					TextMeshFormatter.FormatTextMeshFollowingTemplate(mNonDiamondPriceTextMesh, priceText, mNonDiamondPriceTemplate);
 				}

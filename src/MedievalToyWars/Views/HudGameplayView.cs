@@ -383,7 +383,7 @@ namespace peldador.MedievalToyWars.Views {
 				var ammunition				= availableAmmunitions[i];
 				var nextPosition			= containerWidthDimension + extraSpace.x/2;
 				var y 						= 0f;
-				var demoAmmunition			= PoolAmmunitionGenerator.Instance.CreateDemoAmmunition((ammunition as object).GetType());
+				var demoAmmunition			= PoolAmmunitionGenerator.Instance.CreateDemoAmmunition(ammunition.GetType());
 				demoAmmunition.SetSelected(false);				
 				demoAmmunition.transform.parent 		= _bombsBackground.transform;				
 				demoAmmunition.transform.localPosition 	= new Vector3(nextPosition								 					
@@ -568,7 +568,7 @@ namespace peldador.MedievalToyWars.Views {
 			breakingStar.transform.position			= new Vector3(_bombSelector.transform.position.x
 																  ,_bombSelector.transform.position.y
 																  ,_bombsBackground.transform.position.z);												
-			breakingStar.PlayFadeout((ChapterIdentification)mBallisticLevelController.LevelIdentification);
+			breakingStar.PlayFadeout(mBallisticLevelController.LevelIdentification);
 		}
 
 		private void StopRunningAnimations ()

@@ -267,7 +267,7 @@ namespace peldador.MedievalToyWars.Views
 
             newBackgroundHeight = newBackgroundHeight / _popupBackground.GetCurrentSpriteDef().texelSize.y / _popupBackground.scale.y;
            
-            _popupBackground.dimensions = new Vector2((float)popupDataPack.Width, newBackgroundHeight);
+            _popupBackground.dimensions = new Vector2(popupDataPack.Width, newBackgroundHeight);
 
             Vector3 newBackgroundSize = _popupBackground.gameObject.GetSize();
 

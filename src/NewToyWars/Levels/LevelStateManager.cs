@@ -103,7 +103,7 @@ namespace peldador.NewToyWars.Levels {
             NumberOfStars? numberOfStars = null;
             if(levelState == LevelStates.Accomplished) {
                 var numberOfStarsKey = GetNumberOfStarsInLevelKey(levelIdentification);
-                var defaultValue = (int) 0;
+                var defaultValue = 0;
                 var numberOfStarsInt = PersistenceManager.GetInt32(numberOfStarsKey, defaultValue);
                 // Stored zero means no stars, so it comes back as null rather than
                 // NumberOfStars.Zero.

@@ -160,7 +160,7 @@ namespace peldador.NewToyWars.Serializables
 
             // Constraints are walked from highest to lowest, so the nearest constraint at or below
             // the level wins; a level below every constraint gets null.
-            foreach (var levelConstraint  in GetAllConstraints().NewOrderBy(levelConstraint => (LevelIdentification)levelConstraint).Reverse())
+            foreach (var levelConstraint  in GetAllConstraints().NewOrderBy(levelConstraint => levelConstraint).Reverse())
             {
                 if (levelIdentification >= levelConstraint)
                 {

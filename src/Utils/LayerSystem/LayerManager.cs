@@ -286,7 +286,7 @@ namespace peldador.Utils.LayerSystem
 		public void RemoveLayerInstantly (GameObject layer, bool removeAndDestroy = false)
 		{
 			IInputReceivable layerReceivable = layer.GetComponent<IInputReceivable> ();
-			((Component)layerReceivable).GetComponent<Camera> ().enabled = false;
+			layerReceivable.GetComponent<Camera> ().enabled = false;
 			
 			this.mLayersList.Remove (layer);
 			this.mInputManager.UnregisterInputReceivable (layerReceivable);
@@ -391,7 +391,7 @@ namespace peldador.Utils.LayerSystem
 							receivable.OnBeforeLayerDestroyed ();
 							GameObject.Destroy (layerObj);
 						} else {
-							foreach (LayerSlice slice in ((Component)receivable).GetComponentsInChildren<LayerSlice>()) {
+							foreach (LayerSlice slice in receivable.GetComponentsInChildren<LayerSlice>()) {
 								slice.Reset ();
 							}
 						}

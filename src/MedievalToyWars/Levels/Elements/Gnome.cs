@@ -147,7 +147,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
             var inputReceivable = this.GetComponentInParent<IInputReceivable>();
             // The input receiver must be a Component; the box is placed relative to it, slightly
             // in front of the gnome in z.
-            var inputReceivableTransform = ((Component)inputReceivable).transform;
+            var inputReceivableTransform = inputReceivable.transform;
             var diamondBoxPosition =
                 new Vector2(this.transform.position.x - inputReceivableTransform.position.x,
                             this.transform.position.y - inputReceivableTransform.position.y);
