@@ -13,7 +13,7 @@ namespace UnityEngine
 		// so the host or a test can build what the scene would hold (no scene files exist).
 		public static event Action<string> LevelLoaded;
 
-		// Raised for each message the game logs, as Unity does; the host counts exceptions through it.
+		// Raised for each exception the game logs (Debug.LogException), as Unity does for every message; the host counts exceptions through it.
 		public static event Action<string, string, LogType> logMessageReceived;
 
 		internal static void RaiseLogMessage(string condition, string stackTrace, LogType type) {
