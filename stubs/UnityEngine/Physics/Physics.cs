@@ -100,18 +100,18 @@ namespace UnityEngine
 				}
 			}
 			// A stable sort, so colliders at the same distance keep their order.
-			RaycastHit[] sorted = hits.ToArray();
-			int[] order = new int[sorted.Length];
+			RaycastHit[] unsorted = hits.ToArray();
+			int[] order = new int[unsorted.Length];
 			for (int i = 0; i < order.Length; i++) {
 				order[i] = i;
 			}
 			Array.Sort(order, (a, b) => {
-				int byDistance = sorted[a].distance.CompareTo(sorted[b].distance);
+				int byDistance = unsorted[a].distance.CompareTo(unsorted[b].distance);
 				return byDistance != 0 ? byDistance : a.CompareTo(b);
 			});
-			RaycastHit[] result = new RaycastHit[sorted.Length];
+			RaycastHit[] result = new RaycastHit[unsorted.Length];
 			for (int i = 0; i < order.Length; i++) {
-				result[i] = sorted[order[i]];
+				result[i] = unsorted[order[i]];
 			}
 			return result;
 		}
