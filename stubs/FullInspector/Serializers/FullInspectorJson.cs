@@ -212,8 +212,7 @@ namespace FullInspector.Internal
 				if (name == "$type") {
 					continue;
 				}
-				object key = KeyFromName(name, keyType, reader.Path);
-				store(key, serializer.Deserialize(reader, valueType));
+				store(KeyFromName(name, keyType, reader.Path), serializer.Deserialize(reader, valueType));
 			}
 			return dictionary;
 		}
