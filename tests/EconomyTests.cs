@@ -53,7 +53,7 @@ namespace peldador.Tests
 		}
 
 		/// <summary>
-		/// What Main sets going for the shop, the store and the ads, on a fresh save holding the
+		/// What Main sets going for the shop and the store, on a fresh save holding the
 		/// given diamonds (TestScene.Shop, and the popup prefab).
 		/// </summary>
 		MonetaryCurrencyType Game(float diamonds) {

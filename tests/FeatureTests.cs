@@ -27,8 +27,8 @@ using Assert = Xunit.Assert;
 namespace peldador.Tests
 {
 	/// <summary>
-	/// The smaller jobs: skins in the level, the review prompt, sound and mute, the map menu, the
-	/// gnome's appearance rules and sales.
+	/// The smaller jobs: skins in the level, the review prompt, sound and mute, the map menu and the
+	/// gnome's appearance rules.
 	/// </summary>
 	public class FeatureTests : IDisposable
 	{
@@ -76,11 +76,10 @@ namespace peldador.Tests
 			return LayerManager.Instance.GetCurrentTopLayer();
 		}
 
-		#region J28 Skins in the level
+		#region Skins in the level
 
 		static tk2dBaseSprite Hat() {
-			var hat = new GameObject("Hat", typeof(tk2dBaseSprite), typeof(HatReceiver));
-			return hat.GetComponent<tk2dBaseSprite>();
+			return new GameObject("Hat", typeof(tk2dBaseSprite), typeof(HatReceiver)).GetComponent<tk2dBaseSprite>();
 		}
 
 		[Fact]
@@ -123,7 +122,7 @@ namespace peldador.Tests
 
 		#endregion
 
-		#region J18 Review prompt
+		#region Review prompt
 
 		static void DeliverReviewAfterWinning(LevelIdentification level) {
 			new ShowReviewMessageAction().Run(level, LevelFinishResult.Accomplish);
@@ -224,7 +223,7 @@ namespace peldador.Tests
 
 		#endregion
 
-		#region J20 Sound and mute
+		#region Sound and mute
 
 		// A new SoundManager's music volume, read by SoundController when the manager starts.
 		internal const float STARTING_VOLUME = 1f;
@@ -311,7 +310,7 @@ namespace peldador.Tests
 
 		#endregion
 
-		#region J26 Map menu
+		#region Map menu
 
 		/// <summary>
 		/// The map's HUD layer from its prefab, added on top.
@@ -390,7 +389,7 @@ namespace peldador.Tests
 
 		#endregion
 
-		#region J25 Gnome appearance
+		#region Gnome appearance
 
 		static void GnomeNeverAppeared() {
 			typeof(GnomeAppearanceManager).GetField("sLastTimeAppeared", STATIC).SetValue(null, null);

@@ -63,7 +63,7 @@ namespace peldador.Tests
 
 		#endregion
 
-		#region J3 Retry and return to the map
+		#region Retry and return to the map
 
 		[Fact]
 		public void TheResultScreensRetryReloadsTheLevelCountingARetryAndItsMapButtonLoadsTheMap() {
@@ -120,7 +120,7 @@ namespace peldador.Tests
 
 		#endregion
 
-		#region J27 Cheats
+		#region Cheats
 
 		[Fact]
 		public void TheHiddenKillAllEnemiesButtonOfTheHudWinsTheLevel() {
@@ -148,7 +148,7 @@ namespace peldador.Tests
 
 		#endregion
 
-		#region J25 Diamond chests
+		#region Diamond chests
 
 		[Fact]
 		public void AnEnemysDroppedDiamondChestTappedPaysItsDiamondsIntoTheCounter() {
@@ -194,7 +194,7 @@ namespace peldador.Tests
 
 		#endregion
 
-		#region J11 Interstitials
+		#region Interstitials
 
 		[Fact]
 		public void AnInterstitialIsShownOnlyAfterTheMediatorsCooldown() {

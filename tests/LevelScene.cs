@@ -233,7 +233,7 @@ namespace peldador.Tests
 			Xunit.Assert.Empty(mExceptions);
 		}
 
-		#region Prefabs
+		#region Result screen
 
 		public static LevelEndedView ResultScreen() {
 			GameObject top = LayerManager.Instance.GetCurrentTopLayer();

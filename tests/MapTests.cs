@@ -53,8 +53,8 @@ namespace peldador.Tests
 		static readonly MapElementIdentification GATE = new MapElementIdentification(2);
 
 		/// <summary>
-		/// Process-wide state the map uses and Engine.Reset does not reach (as GameplayTests sets
-		/// its registries aside): each test starts from none and puts back what was there.
+		/// Process-wide state the map uses and Engine.Reset does not reach (as ProcessRegistries sets
+		/// a level test's aside): each test starts from none and puts back what was there.
 		/// </summary>
 		static readonly Tuple<Type, string>[] SINGLETONS = {
 			Tuple.Create(typeof(PoolManager), "mPools"),
@@ -186,8 +186,7 @@ namespace peldador.Tests
 		/// </summary>
 		void Map() {
 			Application.loadedLevelName = Scenes.Map.ToString();
-			var atlasObject = new GameObject("Atlas");
-			sAtlas = atlasObject.AddComponent<tk2dSpriteCollectionData>();
+			sAtlas = new GameObject("Atlas").AddComponent<tk2dSpriteCollectionData>();
 			sAtlas.spriteDefinitions = Enumerable.Range(0, 8).Select(index => new tk2dSpriteDefinition { name = "sprite" + index, boundsSize = new Vector3(32, 32, 0), untrimmedBoundsSize = new Vector3(32, 32, 0), texelSize = new Vector2(0.01f, 0.01f) }).ToArray();
 
 			var root = new GameObject("MapView");
@@ -410,7 +409,7 @@ namespace peldador.Tests
 
 			// Ready again, collected with notifications not allowed: none more.
 			SaveManagerAdditions.SetIsNotificationAllowed(false);
-			SaveManager.SetLastTimeUsedCurrencyGenerator(MINE, 0L);
+			SaveManager.SetLastTimeUsedCurrencyGenerator(MINE, Constants.CURRENCY_GENERATOR_EMPTY_LAST_TIME_USED);
 			generator.Load();
 			TestPrefabs.Press(mMapView.gameObject, mMine.gameObject);
 			Assert.False(generator.CanProduceCurrency);

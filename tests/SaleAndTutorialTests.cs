@@ -26,8 +26,8 @@ using static peldador.Tests.LevelScene;
 namespace peldador.Tests
 {
 	/// <summary>
-	/// J13: a sale offered through SaleManager under its rules, with prices from a test-side store
-	/// plugin. J17: a level whose Level asset holds a PlayTutorialAction, started as LevelScene
+	/// A sale offered through SaleManager under its rules, with prices from a test-side store
+	/// plugin. A level whose Level asset holds a PlayTutorialAction, started as LevelScene
 	/// builds level 0-0-0.
 	/// </summary>
 	public class SaleAndTutorialTests
