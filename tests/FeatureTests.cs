@@ -132,7 +132,7 @@ namespace peldador.Tests
 
 		static void PressPopupButton(int index) {
 			GameObject popup = Top();
-			TestPrefabs.Press(popup, TestPrefabs.Find(popup, "Buttons" + index));
+			Touches.Press(popup, Touches.Find(popup, "Buttons" + index));
 			Engine.RunFrames(60, FRAME);
 		}
 
@@ -151,7 +151,7 @@ namespace peldador.Tests
 			PopupView popup = Top().GetComponent<PopupView>();
 			Assert.True(IsReviewText(popup.Text));
 			Assert.Equal(new[] { "NEVER_TEXT", "LATER_TEXT", "SURE_TEXT" }.Select(key => Text("INTERFACE", key).ToUpperInvariant()),
-				Enumerable.Range(0, 3).Select(i => TestPrefabs.Find(popup.gameObject, "Buttons" + i).GetComponent<PopupButton>().TextMesh.text));
+				Enumerable.Range(0, 3).Select(i => Touches.Find(popup.gameObject, "Buttons" + i).GetComponent<PopupButton>().TextMesh.text));
 			// The interstitial waits behind the prompt.
 			Assert.True(MapMessageCentral.Instance.ContainsAny(message => message == interstitial));
 
@@ -202,12 +202,12 @@ namespace peldador.Tests
 			SaveManagerAdditions.SetNeedsToInstructReviewButton(true);
 			int opened = StoreReviewPage.TimesOpened;
 			GameObject map = GuiMap();
-			GameObject reviewButton = TestPrefabs.Find(map, "ReviewButton");
-			GameObject badge = TestPrefabs.Find(map, "ReviewNotificationIcon");
+			GameObject reviewButton = Touches.Find(map, "ReviewButton");
+			GameObject badge = Touches.Find(map, "ReviewNotificationIcon");
 			Assert.True(reviewButton.activeSelf);
 			Assert.True(badge.activeSelf);
 
-			TestPrefabs.Press(map, reviewButton);
+			Touches.Press(map, reviewButton);
 			Engine.RunFrames(30, FRAME);
 			PopupView popup = Top().GetComponent<PopupView>();
 			Assert.True(IsReviewText(popup.Text));
@@ -253,7 +253,7 @@ namespace peldador.Tests
 			Assert.Equal(0.9f, SoundManager.GetVolumeMusic());
 			GameObject pause = ViewLoader.Instance.LoadView(ViewsNames.PauseView);
 			LayerManager.Instance.AddLayerOnTop(pause, true);
-			tk2dBaseSprite icon = TestPrefabs.Find(pause, "MuteButton").GetComponentInChildren<tk2dBaseSprite>();
+			tk2dBaseSprite icon = Touches.Find(pause, "MuteButton").GetComponentInChildren<tk2dBaseSprite>();
 			Assert.Equal(34, icon.spriteId);
 
 			// 0.5 a second down to the 0.1 floor.
@@ -261,16 +261,16 @@ namespace peldador.Tests
 			Assert.Equal(0.1f, SoundManager.GetVolumeMusic());
 			Assert.Contains("sfx-slide-in", SoundManager.PlayedSFX);
 
-			TestPrefabs.Press(pause, TestPrefabs.Find(pause, "MuteButton"));
+			Touches.Press(pause, Touches.Find(pause, "MuteButton"));
 			Assert.False(SoundManager.IsMuted());
 			Assert.False(SaveManager.IsMuted());
 			Assert.Equal(32, icon.spriteId);
-			TestPrefabs.Press(pause, TestPrefabs.Find(pause, "MuteButton"));
+			Touches.Press(pause, Touches.Find(pause, "MuteButton"));
 			Assert.True(SoundManager.IsMuted());
 			Assert.True(SaveManager.IsMuted());
 			Assert.Equal(34, icon.spriteId);
 
-			TestPrefabs.Press(pause, TestPrefabs.Find(pause, "PlayButton"));
+			Touches.Press(pause, Touches.Find(pause, "PlayButton"));
 			Engine.RunFrames(150, FRAME);
 			Assert.False(LayerManager.Instance.IsLayerAdded(pause));
 			// Back up to the volume the manager had before the game set 0.9 (SoundController's
@@ -326,16 +326,16 @@ namespace peldador.Tests
 		public void TheMapMenuOpensTheSettingsAndTheHotsiteAndHidesTheCheatAndTheReviewButton() {
 			Game();
 			GameObject map = GuiMap();
-			Assert.False(TestPrefabs.Find(map, "CheatButton").activeSelf);
-			Assert.False(TestPrefabs.Find(map, "MoreDiamondsButton").activeSelf);
-			Assert.False(TestPrefabs.Find(map, "AmethystsCurrencyCounter").activeSelf);
+			Assert.False(Touches.Find(map, "CheatButton").activeSelf);
+			Assert.False(Touches.Find(map, "MoreDiamondsButton").activeSelf);
+			Assert.False(Touches.Find(map, "AmethystsCurrencyCounter").activeSelf);
 			// No level asked for the review button yet.
-			Assert.False(TestPrefabs.Find(map, "ReviewButton").activeSelf);
+			Assert.False(Touches.Find(map, "ReviewButton").activeSelf);
 
-			string output = TestScene.Capture(() => TestPrefabs.Press(map, TestPrefabs.Find(map, "HotsiteButton")));
+			string output = TestScene.Capture(() => Touches.Press(map, Touches.Find(map, "HotsiteButton")));
 			Assert.Contains("Application.OpenURL: http://hotsite.example", output);
 
-			TestPrefabs.Press(map, TestPrefabs.Find(map, "SettingsButton"));
+			Touches.Press(map, Touches.Find(map, "SettingsButton"));
 			Engine.RunFrames(30, FRAME);
 			Assert.NotNull(Top().GetComponent<SettingsView>());
 		}
@@ -344,20 +344,20 @@ namespace peldador.Tests
 		public void TheSettingsOpenTheCreditsAndCloseBackToTheMap() {
 			Game();
 			GameObject map = GuiMap();
-			TestPrefabs.Press(map, TestPrefabs.Find(map, "SettingsButton"));
+			Touches.Press(map, Touches.Find(map, "SettingsButton"));
 			Engine.RunFrames(30, FRAME);
 			GameObject settings = Top();
 
-			TestPrefabs.Press(settings, TestPrefabs.Find(settings, "CreditsButton"));
+			Touches.Press(settings, Touches.Find(settings, "CreditsButton"));
 			Engine.RunFrames(30, FRAME);
 			GameObject credits = Top();
 			Assert.NotNull(credits.GetComponent<CreditsView>());
-			Assert.False(TestPrefabs.Find(credits, "PublishedText").activeSelf);
-			TestPrefabs.Press(credits, TestPrefabs.Find(credits, "CloseButton"));
+			Assert.False(Touches.Find(credits, "PublishedText").activeSelf);
+			Touches.Press(credits, Touches.Find(credits, "CloseButton"));
 			Engine.RunFrames(60, FRAME);
 			Assert.Same(settings, Top());
 
-			TestPrefabs.Press(settings, TestPrefabs.Find(settings, "CloseButton"));
+			Touches.Press(settings, Touches.Find(settings, "CloseButton"));
 			Engine.RunFrames(60, FRAME);
 			Assert.Same(map, Top());
 		}
@@ -383,7 +383,7 @@ namespace peldador.Tests
 			Input.SetKey(KeyCode.Escape, false);
 			Engine.RunFrames(30, FRAME);
 			GameObject confirmation = Top();
-			TestPrefabs.Press(confirmation, TestPrefabs.Find(confirmation, "Buttons1"));
+			Touches.Press(confirmation, Touches.Find(confirmation, "Buttons1"));
 			Assert.True(Engine.QuitRequested);
 		}
 

@@ -150,13 +150,13 @@ namespace peldador.Tests
 		public void PlayInThePauseViewResumesTheLevelAndTheNextShotEndsIt() {
 			using (var level = new LevelScene()) {
 				GameObject hud = level.Hud.gameObject;
-				TestPrefabs.Press(hud, hud.transform.GetChild(0).Find("PauseButton").gameObject);
+				Touches.Press(hud, hud.transform.GetChild(0).Find("PauseButton").gameObject);
 				Engine.RunFrames(30, 0.02f);
 				GameObject pause = LayerManager.Instance.GetCurrentTopLayer();
 				Assert.NotNull(pause.GetComponent<PauseView>());
 				Assert.True(level.Root.GetComponent<PausableBehaviour>().IsPaused);
 
-				TestPrefabs.Press(pause, pause.transform.GetChild(0).Find("PlayButton").gameObject);
+				Touches.Press(pause, pause.transform.GetChild(0).Find("PlayButton").gameObject);
 				Engine.RunFrames(30, 0.02f);
 				Assert.True(pause == null);
 				Assert.False(level.Root.GetComponent<PausableBehaviour>().IsPaused);
@@ -190,7 +190,7 @@ namespace peldador.Tests
 		/// </summary>
 		static ConsumableIcon Press(LevelScene level, Consumables consumable) {
 			ConsumableIcon icon = level.Hud.GetComponentsInChildren<ConsumableIcon>(true).Single(candidate => candidate.ConsumableType == consumable);
-			TestPrefabs.Press(level.Hud.gameObject, icon.gameObject);
+			Touches.Press(level.Hud.gameObject, icon.gameObject);
 			return icon;
 		}
 

@@ -57,7 +57,7 @@ namespace peldador.Tests
 			Engine.RunFrames(60, FRAME);
 			LevelEndedView result = ResultScreen();
 			Assert.NotNull(result);
-			TestPrefabs.Press(result.gameObject, TestPrefabs.Find(result.gameObject, button));
+			Touches.Press(result.gameObject, Touches.Find(result.gameObject, button));
 			Engine.RunFrames(60 * 3, FRAME);
 		}
 
@@ -104,13 +104,13 @@ namespace peldador.Tests
 			using (var level = new LevelScene(setAsideLoadingManager: true)) {
 				LiveLoadingManager();
 				FeatureTests.Sound();
-				TestPrefabs.Press(level.Hud.gameObject, TestPrefabs.Find(level.Hud.gameObject, "PauseButton"));
+				Touches.Press(level.Hud.gameObject, Touches.Find(level.Hud.gameObject, "PauseButton"));
 				Engine.RunFrames(150, FRAME);
 				GameObject pause = LayerManager.Instance.GetCurrentTopLayer();
 				Assert.NotNull(pause.GetComponent<PauseView>());
 				Assert.Equal(0.1f, SoundManager.GetVolumeMusic());
 
-				TestPrefabs.Press(pause, TestPrefabs.Find(pause, "MapButton"));
+				Touches.Press(pause, Touches.Find(pause, "MapButton"));
 				Engine.RunFrames(60 * 4, FRAME);
 
 				Assert.Equal(Scenes.Map.ToString(), Application.loadedLevelName);
@@ -126,15 +126,15 @@ namespace peldador.Tests
 		public void TheHiddenKillAllEnemiesButtonOfTheHudWinsTheLevel() {
 			using (var level = new LevelScene(setAsideLoadingManager: true)) {
 				GameObject hud = level.Hud.gameObject;
-				GameObject cheat = TestPrefabs.Find(hud, "KillAllEnemiesButton");
+				GameObject cheat = Touches.Find(hud, "KillAllEnemiesButton");
 				Assert.False(cheat.activeSelf);
-				Assert.False(TestPrefabs.Find(hud, "KillAllAlliesButton").activeSelf);
-				Assert.False(TestPrefabs.Find(hud, "KillGnomesButton").activeSelf);
-				Assert.False(TestPrefabs.Find(hud, "ShowInterstitialButton").activeSelf);
+				Assert.False(Touches.Find(hud, "KillAllAlliesButton").activeSelf);
+				Assert.False(Touches.Find(hud, "KillGnomesButton").activeSelf);
+				Assert.False(Touches.Find(hud, "ShowInterstitialButton").activeSelf);
 
 				// Shown, as a debug build would.
 				cheat.SetActive(true);
-				TestPrefabs.Press(hud, cheat);
+				Touches.Press(hud, cheat);
 				level.RunUntilTheEnd();
 
 				Assert.Equal(CharacterState.Dead, level.Soldier.CurrentCharacterState);
@@ -178,7 +178,7 @@ namespace peldador.Tests
 				Assert.Same(GameplayView.DynamicLayer.UniqueLayer.transform, box.transform.parent);
 				Assert.Equal(before, diamonds.GetValue());
 
-				TestPrefabs.Press(GameplayView.DynamicLayer.gameObject, box.gameObject);
+				Touches.Press(GameplayView.DynamicLayer.gameObject, box.gameObject);
 
 				Assert.Equal(before + DROP, diamonds.GetValue());
 				Assert.Equal(fromEnemies + (int)DROP, SaveManagerAdditions.GetTotalDiamondsEarnedFromEnemies());

@@ -219,7 +219,7 @@ namespace peldador.Tests
 			for (GameObject top = LayerManager.Instance.GetCurrentTopLayer(); top != null && top.GetComponent<KingChatView>() != null; top = LayerManager.Instance.GetCurrentTopLayer()) {
 				Engine.RunFrames(60 * 5, FRAME);
 				sDelivered.Add("King: " + top.GetComponentInChildren<KingChat>().GetComponentInChildren<tk2dTextMesh>().text.Replace('\n', ' '));
-				TestPrefabs.Press(top, TestPrefabs.Find(top, "OkButton"));
+				Touches.Press(top, Touches.Find(top, "OkButton"));
 				Engine.RunFrames(60, FRAME);
 			}
 		}
@@ -310,7 +310,7 @@ namespace peldador.Tests
 			LoadingManager.Initialize(LoadingView.Create, 1f);
 			Map();
 
-			TestPrefabs.Press(mMapView.gameObject, Flag(LEVEL).gameObject);
+			Touches.Press(mMapView.gameObject, Flag(LEVEL).gameObject);
 			Engine.RunFrames(60 * 3, FRAME);
 
 			Assert.Equal(LevelNameProcessor.GetSceneNameOfLevel(LEVEL), Application.loadedLevelName);
@@ -356,10 +356,10 @@ namespace peldador.Tests
 			Assert.True(MapMessageCentral.Instance.ContainsAny(message => message == interstitial));
 			PopupView review = LayerManager.Instance.GetCurrentTopLayer().GetComponent<PopupView>();
 			Assert.NotNull(review);
-			GameObject later = TestPrefabs.Find(review.gameObject, "Buttons0");
+			GameObject later = Touches.Find(review.gameObject, "Buttons0");
 			Assert.Equal(LocalizationManager.GetText("INTERFACE", "LATER_TEXT").ToUpperInvariant(), later.GetComponent<PopupButton>().TextMesh.text);
 
-			TestPrefabs.Press(review.gameObject, later);
+			Touches.Press(review.gameObject, later);
 			Engine.RunFrames(60 * 3, FRAME);
 
 			Assert.True(SaveManagerAdditions.OfferedReviewInLevel(LEVEL));
@@ -376,7 +376,7 @@ namespace peldador.Tests
 			Assert.True(generator.CanProduceCurrency);
 			Assert.True(mMine.transform.Find("MineBalloon/Balloon02").gameObject.activeSelf);
 
-			TestPrefabs.Press(mMapView.gameObject, mMine.gameObject);
+			Touches.Press(mMapView.gameObject, mMine.gameObject);
 
 			Assert.Equal(before + 20f, diamonds.GetValue());
 			Assert.False(generator.CanProduceCurrency);
@@ -385,7 +385,7 @@ namespace peldador.Tests
 			Assert.Equal(1, SaveManagerAdditions.GetTotalMinesEverTouched());
 
 			// A touch while the timer runs pays nothing.
-			TestPrefabs.Press(mMapView.gameObject, mMine.gameObject);
+			Touches.Press(mMapView.gameObject, mMine.gameObject);
 			Assert.Equal(before + 20f, diamonds.GetValue());
 		}
 
@@ -397,7 +397,7 @@ namespace peldador.Tests
 			NotificationsCentral.Initialize(new NativeToolkitNotificationsService());
 			var generator = mMine.GetComponent<CurrencyGenerator>();
 
-			TestPrefabs.Press(mMapView.gameObject, mMine.gameObject);
+			Touches.Press(mMapView.gameObject, mMine.gameObject);
 
 			LocalNotificationPayload notification = Assert.Single(NotificationsCentral.ScheduledLocalNotifications);
 			Assert.Equal(generator.UnlockedDate.Value, notification.fireDate);
@@ -411,7 +411,7 @@ namespace peldador.Tests
 			SaveManagerAdditions.SetIsNotificationAllowed(false);
 			SaveManager.SetLastTimeUsedCurrencyGenerator(MINE, Constants.CURRENCY_GENERATOR_EMPTY_LAST_TIME_USED);
 			generator.Load();
-			TestPrefabs.Press(mMapView.gameObject, mMine.gameObject);
+			Touches.Press(mMapView.gameObject, mMine.gameObject);
 			Assert.False(generator.CanProduceCurrency);
 			Assert.Single(NotificationsCentral.ScheduledLocalNotifications);
 		}

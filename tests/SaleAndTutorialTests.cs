@@ -103,7 +103,7 @@ namespace peldador.Tests
 				Assert.NotNull(view);
 				Assert.Equal("$1.99", view.transform.GetChild(0).Find("SkinNormalPrice").GetComponent<tk2dTextMesh>().text);
 				Assert.Equal("$0.99", view.transform.GetChild(0).Find("SkinSalePrice").GetComponent<tk2dTextMesh>().text);
-				TestPrefabs.Press(view.gameObject, view.transform.GetChild(0).Find("CloseButton").gameObject);
+				Touches.Press(view.gameObject, view.transform.GetChild(0).Find("CloseButton").gameObject);
 				Engine.RunFrames(60, FRAME);
 				Assert.Equal(1, closed);
 				Assert.Null(TopSaleView());
@@ -172,10 +172,10 @@ namespace peldador.Tests
 		static int TutorialsShown() {
 			string title = TutorialManager.GetTutorial(Tutorials.Rock).Title.ToUpperInvariant();
 			TutorialView[] views = Object.FindObjectsOfType<TutorialView>();
-			int shown = views.Count(view => TestPrefabs.Find(view.gameObject, "TutorialTitleTextMesh").GetComponent<tk2dTextMesh>().text == title);
+			int shown = views.Count(view => Touches.Find(view.gameObject, "TutorialTitleTextMesh").GetComponent<tk2dTextMesh>().text == title);
 			foreach (TutorialView view in views) {
 				Engine.RunFrames(60 * 5, 0.02f);
-				TestPrefabs.Press(view.gameObject, TestPrefabs.Find(view.gameObject, "OkButton"));
+				Touches.Press(view.gameObject, Touches.Find(view.gameObject, "OkButton"));
 				Engine.RunFrames(60, 0.02f);
 			}
 			return shown;

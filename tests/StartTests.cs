@@ -91,7 +91,7 @@ namespace peldador.Tests
 			Assert.True(group.IsPaused);
 			Assert.True(ball.GetComponent<Rigidbody>().isKinematic);
 
-			TestPrefabs.Press(pauseView, TestPrefabs.Find(pauseView, "MapButton"));
+			Touches.Press(pauseView, Touches.Find(pauseView, "MapButton"));
 			Engine.RunFrames(60 * 2, 1f / 60f);
 			Assert.Equal(Scenes.Map.ToString(), LoadingManager.LastLoadedScene);
 			Assert.Equal(Scenes.Map.ToString(), Application.loadedLevelName);
@@ -116,7 +116,7 @@ namespace peldador.Tests
 			Engine.RunFrames(30, 1f / 60f);
 
 			for (int opening = 0; opening < 2; opening++) {
-				TestPrefabs.Press(gui, TestPrefabs.Find(gui, "StoreButton"));
+				Touches.Press(gui, Touches.Find(gui, "StoreButton"));
 				Engine.RunFrames(60, 1f / 60f);
 				GameObject store = LayerManager.Instance.GetCurrentTopLayer();
 				Assert.NotNull(store.GetComponent<StoreView>());
@@ -124,16 +124,16 @@ namespace peldador.Tests
 				Assert.Equal(12, store.GetComponentsInChildren<HatCard>().Length);
 				Assert.Equal(7, store.GetComponentsInChildren<CannonCard>(true).Length);
 				if (opening == 0) {
-					TestPrefabs.Press(store, TestPrefabs.Find(store, "BuyWithGems_HatCardCENTURIAN"));
+					Touches.Press(store, Touches.Find(store, "BuyWithGems_HatCardCENTURIAN"));
 					Engine.RunFrames(60, 1f / 60f);
 					GameObject popup = LayerManager.Instance.GetCurrentTopLayer();
-					TestPrefabs.Press(popup, TestPrefabs.Find(popup, "Buttons1"));
+					Touches.Press(popup, Touches.Find(popup, "Buttons1"));
 					Engine.RunFrames(60, 1f / 60f);
 					Assert.Equal(50f, diamonds.GetValue());
 					Assert.Equal("CENTURIAN", SkinCentral.GetActualHat());
 					Assert.False(ShoppingManager.CanBuy("CENTURIAN_Hat", TypeOfCurrencies.Diamonds.ToString()));
 				}
-				TestPrefabs.Press(store, TestPrefabs.Find(store, "CloseButton"));
+				Touches.Press(store, Touches.Find(store, "CloseButton"));
 				Engine.RunFrames(60, 1f / 60f);
 				Assert.True(store == null);
 				Assert.False(physics.IsPaused);

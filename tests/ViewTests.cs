@@ -33,7 +33,7 @@ namespace peldador.Tests
 			GameObject yesButton = slice.Find("Buttons1").gameObject;
 			Assert.Equal("YES", yesButton.GetComponent<PopupButton>().TextMesh.text);
 
-			TestPrefabs.Press(popup, yesButton);
+			Touches.Press(popup, yesButton);
 			Engine.RunFrames(3, 0.02f);
 			Assert.Equal(1, yes);
 			Assert.Equal(0, no);

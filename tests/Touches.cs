@@ -7,7 +7,7 @@ namespace peldador.Tests
 	/// <summary>
 	/// A player's touches on the project's layouts.
 	/// </summary>
-	public static class TestPrefabs
+	public static class Touches
 	{
 		public static GameObject Find(GameObject layer, string name) {
 			return layer.GetComponentsInChildren<Transform>(true).First(child => child.name == name).gameObject;
