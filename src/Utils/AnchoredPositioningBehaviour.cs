@@ -52,8 +52,9 @@ namespace peldador.Utils
 		
 		/// <summary>
 		/// The object is measured with its children, inactive ones too, and taken to be centred on
-		/// its position. Example: a 1 unit high object with Top under a 2 unit high view centred at
-		/// y = 210, internal anchor Top and an offset y of -0.1 goes to y = 211 - 0.5 - 0.1 = 210.4.
+		/// its position. Example: a 1 unit high object with a Free external anchor under a 2 unit
+		/// high view centred at y = 210, internal anchor Top and an offset y of -0.1 goes to
+		/// y = 211 - 0.5 - 0.1 = 210.4.
 		/// </summary>
 		public void Commit ()
 		{

@@ -68,7 +68,7 @@ namespace peldador.Utils
                 }
             }
 
-            // Removal happens after the loop because changing the list inside foreach throws.
+            // Removal happens after the loop, once every due action has run.
             foreach (var remove in markedToRemove)
             {
                 sSchedules.Remove(remove);

@@ -99,7 +99,7 @@ namespace peldador.MedievalToyWars.Views
                 // balanced.
                 SoundController.RemoveLowerVolumeLock ();
 
-                // Refreshes coin counters on screen, although this screen animates diamonds.
+                // Refreshes the diamond counters on screen.
                 CurrencyCounter[] allCounters = FindObjectsOfType<CurrencyCounter>();
                 foreach(CurrencyCounter currencyCounter in allCounters) {
                     if (currencyCounter.Currency == TypeOfCurrencies.Diamonds) {
