@@ -32,9 +32,9 @@ namespace peldador.MedievalToyWars
 
         public static void Initialize()
         {
-            AdsMediator.Instance.Init(new List<IAdProvider> { new AdNetworkProvider() }, 120);
+            AdsMediator.Instance.Init(new List<IAdProvider> { new AdNetworkProvider() }, GameConstants.INTERSTITIAL_COOLDOWN);
             AdsMediator.Instance.SetVideoCooldownManager(new SlotVideoCooldownManager(
-                10, GameConstants.VIDEO_COOLDOWN_IN_TICKS, PersistenceBridge.PersistenceManager));
+                GameConstants.NUMBER_OF_VIDEOS_IN_SLOT, GameConstants.VIDEO_COOLDOWN_IN_TICKS, PersistenceBridge.PersistenceManager));
             // VideoStarted and VideoFinished are passed in as the mediator's start and finish
             // hooks, so the mute and the popup follow the video's lifetime.
             AdsMediator.Instance.SetVideoActions(VideoStarted, VideoFinished, OnVideoSuccess);

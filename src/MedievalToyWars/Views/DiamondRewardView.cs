@@ -131,7 +131,7 @@ namespace peldador.MedievalToyWars.Views
 
             mRemainingRewardAmount = diamondRewardDatapack.RewardingAmount;
             // Splits the reward into 25 equal parts, for example 100 gems gives 4 per gem.
-            mDiamondQuantityIncrement = mRemainingRewardAmount / 25f;
+            mDiamondQuantityIncrement = mRemainingRewardAmount / GameConstants.NUMBER_OF_DIAMONDS_TO_SPAWN;
             BaseCurrencyType currencyDiamonds = CurrencyManager.Instance.GetCurrency(TypeOfCurrencies.Diamonds.ToString());
             // The stored total already includes the reward, so the counter starts at total minus
             // reward and climbs back to it.
