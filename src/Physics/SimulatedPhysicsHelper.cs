@@ -70,9 +70,7 @@ namespace peldador.Physics
 			// the sign of the acceleration.
 			float c = 2 * intialSpace - 2 * finalSpace;
 			float d = b * b - 4 * a * c;
-			float x1 = (-b + Mathf.Sign (a) * Mathf.Sqrt (d)) / (2 * a);
-			
-			return x1;
+			return (-b + Mathf.Sign (a) * Mathf.Sqrt (d)) / (2 * a);
 		}
 		
 		public static float CalculateStartVelocityTorricelli(float finalVelocity, float acceleration, float spaceDislocation)
