@@ -67,7 +67,7 @@ namespace peldador.NewToyWars
         /// <summary>
         /// This is compared against squared distances: 0.01 corresponds to a real distance of 0.1.
         /// </summary>
-        public const float TRAEJCTORY_DELIMITER_DISTANCE_TO_CALCULATE_COLLISION_SQUARED = 0.01f;
+        public const float TRAJECTORY_DELIMITER_DISTANCE_TO_CALCULATE_COLLISION_SQUARED = 0.01f;
 
         public const float Z_COORDINATE_TO_TEST_LINECASTS = 8.75f;
 

@@ -17,7 +17,7 @@ namespace peldador.NewToyWars.Levels.TrajectoryDelimiters {
         /// apart (squared 0.01), stop below y -1.35.
         /// </summary>
         public CompleteTrajectoryDelimiter()
-            : this(0.01f, 8.75f, 0.01f, -1.35f) {
+            : this(Constants.TRAJECTORY_DELIMITER_TIME_INCREMENT, Constants.Z_COORDINATE_TO_TEST_LINECASTS, Constants.TRAJECTORY_DELIMITER_DISTANCE_TO_CALCULATE_COLLISION_SQUARED, Constants.COMPLETE_TRAJECTORY_MINIMUM_Y) {
         }
 
         public override bool ShouldStop(float currentTime, Vector2 actualPoint, float vertexArriveTime) {

@@ -24,7 +24,7 @@ namespace peldador.NewToyWars.Levels.TrajectoryDelimiters {
         }
 
         public StopOnCollisionTrajectoryDelimiter()
-            : this(0.01f, 8.75f, 0.01f) {
+            : this(Constants.TRAJECTORY_DELIMITER_TIME_INCREMENT, Constants.Z_COORDINATE_TO_TEST_LINECASTS, Constants.TRAJECTORY_DELIMITER_DISTANCE_TO_CALCULATE_COLLISION_SQUARED) {
         }
 
         private bool TestSegmentCollision(Vector3 startingPoint, Vector3 endingPoint) {
