@@ -487,14 +487,14 @@ namespace peldador.MedievalToyWars.Views {
 				// Distance the remaining bombs must slide left so the new head lands on the first
 				// slot. With slots one extra-space width apart, this is one slot width, for
 				// example 0.4 world units if extraSpace.x is 0.4.
-				var bombIslotsMovement 										= mDemoAmmunitions.FirstOrDefault().transform.localPosition.x - mFirstBombPosition.x;				
+				var bombSlotsMovement 										= mDemoAmmunitions.FirstOrDefault().transform.localPosition.x - mFirstBombPosition.x;				
 				mBombsMovementAnimation	= new GameobjectPositionIncrementAnimation(new float[]{0.3f}, 
-																					   new ValueType[]{new Vector3(-bombIslotsMovement, 0, 0)}, 
+																					   new ValueType[]{new Vector3(-bombSlotsMovement, 0, 0)}, 
 																					   Vector3.zero);
 				mBombsMovementAnimation.AnimationEnded 						+= BombsMovementAnimationEnded;
 				
 				mBombsBackgroundDimensionAnimation							= new Tk2dSlicedSpriteDimensionAnimation(new float[]{0.3f},
-																									         new ValueType[]{new Vector2(_bombsBackground.dimensions.x - _bombsBackground.GetWidthDimensionFromWorldWidthDimension(bombIslotsMovement),_bombsBackground.dimensions.y)},
+																									         new ValueType[]{new Vector2(_bombsBackground.dimensions.x - _bombsBackground.GetWidthDimensionFromWorldWidthDimension(bombSlotsMovement),_bombsBackground.dimensions.y)},
 																									         _bombsBackground.dimensions,
 																									         false);
 				CodeAnimationManager.Instance.StopAndRemoveAnimation(mBombsMovementAnimation);

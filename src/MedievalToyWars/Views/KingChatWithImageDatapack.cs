@@ -16,7 +16,7 @@ namespace peldador.MedievalToyWars.Views
 		private string _mLocalizedKeyTitle;
 		private string _mLocalizedSessionMessage;
 		private string _mLocalizedKeyMessage;
-    private string _mMapOnlyArtorkSpriteAlias;
+    private string _mMapOnlyArtworkSpriteAlias;
 		private Action _mOkAction;
 		private Action _mCloseAction;
 		private Color _mStripColor;
@@ -27,7 +27,7 @@ namespace peldador.MedievalToyWars.Views
 			this._mLocalizedKeyTitle = localizedKeyTitle;
 			this._mLocalizedSessionMessage = localizedSessionMessage;
 			this._mLocalizedKeyMessage = localizedKeyMessage;
-      this._mMapOnlyArtorkSpriteAlias = mapOnlyArtworkSpriteAlias;
+      this._mMapOnlyArtworkSpriteAlias = mapOnlyArtworkSpriteAlias;
 			this._mOkAction = okAction;
 			this._mCloseAction = closeAction;
 			this._mStripColor = stripColor;
@@ -69,7 +69,7 @@ namespace peldador.MedievalToyWars.Views
     {
       get
       {
-        return _mMapOnlyArtorkSpriteAlias;
+        return _mMapOnlyArtworkSpriteAlias;
       }
     }
 

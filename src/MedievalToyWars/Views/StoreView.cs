@@ -117,7 +117,7 @@ namespace peldador.MedievalToyWars.Views {
                 viewCurrencyCounters.Add(currencyCounter.Currency, currencyCounter);
             }
 
-            var loidedCurrencyCounters = new Dictionary<TypeOfCurrencies, CurrencyCounter>();
+            var loadedCurrencyCounters = new Dictionary<TypeOfCurrencies, CurrencyCounter>();
             foreach(var currencyCounter in FindObjectsOfType<CurrencyCounter>()) {
                 var currency = currencyCounter.Currency;
 
@@ -128,12 +128,12 @@ namespace peldador.MedievalToyWars.Views {
                 // Indexing throws KeyNotFoundException if a counter in the scene has a currency
                 // this view has no counter for.
                 if(!viewCurrencyCounters[currency].Equals(currencyCounter)) {
-                    loidedCurrencyCounters.Add(currency, currencyCounter);
+                    loadedCurrencyCounters.Add(currency, currencyCounter);
                 }
             }
 
             // With no counters from other layers the view's counters keep their prefab positions.
-            if(loidedCurrencyCounters.Count > 0) {
+            if(loadedCurrencyCounters.Count > 0) {
                 foreach(var currency in viewCurrencyCounters.Keys) {
                     var viewCurrencyCounter = viewCurrencyCounters[currency];
                     var viewPosition = viewCurrencyCounter.transform.position;
@@ -143,18 +143,18 @@ namespace peldador.MedievalToyWars.Views {
 
                     // A matching counter elsewhere gives both x and y: its offset from its owning
                     // layer is reapplied relative to this view, so the two line up on screen.
-                    if(loidedCurrencyCounters.ContainsKey(currency)) {
-                        var loidedCurrencyCounter = loidedCurrencyCounters[currency];
-                        var loidedParentInputReceivable = loidedCurrencyCounter.GetComponentInParent<IInputReceivable>();
-                        var loidedParentPosition = loidedParentInputReceivable.transform.position;
-                        viewX = transform.position.x + (loidedCurrencyCounter.transform.position.x - loidedParentPosition.x);
-                        viewY = transform.position.y + (loidedCurrencyCounter.transform.position.y - loidedParentPosition.y);
+                    if(loadedCurrencyCounters.ContainsKey(currency)) {
+                        var loadedCurrencyCounter = loadedCurrencyCounters[currency];
+                        var loadedParentInputReceivable = loadedCurrencyCounter.GetComponentInParent<IInputReceivable>();
+                        var loadedParentPosition = loadedParentInputReceivable.transform.position;
+                        viewX = transform.position.x + (loadedCurrencyCounter.transform.position.x - loadedParentPosition.x);
+                        viewY = transform.position.y + (loadedCurrencyCounter.transform.position.y - loadedParentPosition.y);
                     } else {
                         // Without a match only y is aligned, taken from the first other counter,
                         // so the row sits at the same height while keeping its own x.
-                        var firstLoidedCurrencyCounter = loidedCurrencyCounters[loidedCurrencyCounters.Keys.First()];
-                        var parentInputReceivable = firstLoidedCurrencyCounter.GetComponentInParent<IInputReceivable>();
-                        viewY = transform.position.y + (firstLoidedCurrencyCounter.transform.position.y - parentInputReceivable.transform.position.y);
+                        var firstLoadedCurrencyCounter = loadedCurrencyCounters[loadedCurrencyCounters.Keys.First()];
+                        var parentInputReceivable = firstLoadedCurrencyCounter.GetComponentInParent<IInputReceivable>();
+                        viewY = transform.position.y + (firstLoadedCurrencyCounter.transform.position.y - parentInputReceivable.transform.position.y);
                     }
 
                     viewCurrencyCounter.transform.position = new Vector3(viewX, viewY, viewZ);

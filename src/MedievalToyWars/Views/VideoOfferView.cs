@@ -40,10 +40,10 @@ namespace peldador.MedievalToyWars.Views
             base.OnDataPackReceived(dataPack);
             // The cast throws if the pack is any other type, and that happens after the base
             // handler has already processed it.
-            var typedDataPcak = (VideoOfferWithCustomTextDatapack)dataPack;
+            var typedDataPack = (VideoOfferWithCustomTextDatapack)dataPack;
             var text = LocalizationManager.GetText(
-                typedDataPcak.LocalizedSession.ToString(),
-                typedDataPcak.LocalizedKey).ToUpper();
+                typedDataPack.LocalizedSession.ToString(),
+                typedDataPack.LocalizedKey).ToUpper();
             TextMeshFormatter.FormatTextMeshFollowingTemplate(
                 new Tk2dTextMeshContainer(_text),
                 text,

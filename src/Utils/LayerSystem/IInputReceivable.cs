@@ -114,7 +114,7 @@ namespace peldador.Utils.LayerSystem
     /// picks the first hit with an ITouchable and the first hit with a ScrollingArea, which may be
     /// the same object.
     /// </summary>
-    private void RascastAndGetData(Vector3 position,
+    private void RaycastAndGetData(Vector3 position,
                                    out RaycastHit[] hitInfo,
                                    out GameObject buttonObj,
                                    out ITouchable buttonScript,
@@ -142,7 +142,7 @@ namespace peldador.Utils.LayerSystem
       ScrollingArea scrollScript;
 
       RaycastHit[] hitInfos;
-      RascastAndGetData(screenPosition, out hitInfos, out buttonObj, out buttonScript, out scrollObj, out scrollScript);
+      RaycastAndGetData(screenPosition, out hitInfos, out buttonObj, out buttonScript, out scrollObj, out scrollScript);
 
       if (hitInfos.Length > 0)
       {
@@ -178,7 +178,7 @@ namespace peldador.Utils.LayerSystem
       GameObject scrollObj;
       ScrollingArea scrollScript;
       RaycastHit[] hitInfo;
-      RascastAndGetData(screenPosition, out hitInfo, out buttonObj, out buttonScript, out scrollObj, out scrollScript);
+      RaycastAndGetData(screenPosition, out hitInfo, out buttonObj, out buttonScript, out scrollObj, out scrollScript);
 
       // Dragging off the pressed button releases it visually but keeps it as "previous". Dragging
       // back onto it presses it again, so the release action can still fire.
@@ -220,7 +220,7 @@ namespace peldador.Utils.LayerSystem
       GameObject scrollObj;
       ScrollingArea scrollScript;
       RaycastHit[] hitInfo;
-      RascastAndGetData(screenPosition, out hitInfo, out buttonObj, out buttonScript, out scrollObj, out scrollScript);
+      RaycastAndGetData(screenPosition, out hitInfo, out buttonObj, out buttonScript, out scrollObj, out scrollScript);
 
       if (hitInfo.Length > 0)
       {

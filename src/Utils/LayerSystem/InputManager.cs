@@ -36,7 +36,7 @@ namespace peldador.Utils.LayerSystem
         iir.ResetFingerId();
       }
 
-      int indexToIsert = 0;
+      int indexToInsert = 0;
       foreach (ReceivablePriorityPair receivablePair in mReceivablesList)
       {
         // Uses >= so a new layer is placed before existing ones of equal priority, and the newest
@@ -45,9 +45,9 @@ namespace peldador.Utils.LayerSystem
         {
           break;
         }
-        indexToIsert++;
+        indexToInsert++;
       }
-      mReceivablesList.Insert(indexToIsert, new ReceivablePriorityPair(receivable, priority, inputShallNotPass, listenOnEffects));
+      mReceivablesList.Insert(indexToInsert, new ReceivablePriorityPair(receivable, priority, inputShallNotPass, listenOnEffects));
     }
 
     public void UnregisterInputReceivable(IInputReceivable receivable)

@@ -16,7 +16,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
     [RequireComponent(typeof(RandomTimeActionMaker))]
     public class AlliedBalloon : FlyingCharacter
     {
-        private const string CHANGE_COLLIDER_TRRIGER_INFO = "CHANGE_COLLIDER";
+        private const string CHANGE_COLLIDER_TRIGGER_INFO = "CHANGE_COLLIDER";
 
         private tk2dSpriteAnimator mSpriteAnimator;
         private Shielded mShielded;
@@ -68,7 +68,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
         {
             // Colliders are rebuilt on frames tagged in the clip, so collision follows the drawn
             // shape.
-            if(clip.frames[frameIndex].eventInfo.Equals(CHANGE_COLLIDER_TRRIGER_INFO))
+            if(clip.frames[frameIndex].eventInfo.Equals(CHANGE_COLLIDER_TRIGGER_INFO))
             {    
                 mAdvancedColliderBuilder.RefreshAdvancedColliders();
             }

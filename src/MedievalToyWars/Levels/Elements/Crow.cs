@@ -15,7 +15,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
     [RequireComponent(typeof(RandomTimeActionMaker))]
     public class Crow : FlyingCharacter
     {
-        private const string CHANGE_COLLIDER_TRRIGER_INFO = "CHANGE_COLLIDER";
+        private const string CHANGE_COLLIDER_TRIGGER_INFO = "CHANGE_COLLIDER";
 
         private tk2dSpriteAnimator mSpriteAnimator;
         private Tk2dAdvancedColliderBuilder mAdvancedColliderBuilder;
@@ -53,7 +53,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
        private void OnAnimationEventTriggered(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip, int frameIndex)
         {
             // Colliders are rebuilt on frames tagged in the clip, so hits match the current pose.
-            if(clip.frames[frameIndex].eventInfo.Equals(CHANGE_COLLIDER_TRRIGER_INFO))
+            if(clip.frames[frameIndex].eventInfo.Equals(CHANGE_COLLIDER_TRIGGER_INFO))
             {
                 mAdvancedColliderBuilder.RefreshAdvancedColliders();
             }

@@ -19,7 +19,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
     [RequireComponent(typeof(tk2dSpriteAnimator))]
     public class MageWithEagle : FlyingCharacter
     {
-        private const string CHANGE_COLLIDER_TRRIGER_INFO = "CHANGE_COLLIDER";
+        private const string CHANGE_COLLIDER_TRIGGER_INFO = "CHANGE_COLLIDER";
 
         private tk2dSpriteAnimator mSpriteAnimator;
         private Shielded mShielded;
@@ -51,7 +51,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
 
         private void OnAnimationEventTriggered(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip, int frameIndex)
         {
-            if (clip.frames[frameIndex].eventInfo.Equals(CHANGE_COLLIDER_TRRIGER_INFO))
+            if (clip.frames[frameIndex].eventInfo.Equals(CHANGE_COLLIDER_TRIGGER_INFO))
             {
                 mAdvancedColliderBuilder.RefreshAdvancedColliders();
             }
