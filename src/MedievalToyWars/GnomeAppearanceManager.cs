@@ -55,7 +55,7 @@ namespace peldador.MedievalToyWars
         /// </summary>
         public static void SetOnKillCooldown()
         {
-            UpdateGnomeCooldownTime(18000);
+            UpdateGnomeCooldownTime(GameConstants.GNOME_COOLDOWN_IN_SECONDS_ON_KILL);
         }
 
         public static bool CanAppear()
@@ -71,7 +71,7 @@ namespace peldador.MedievalToyWars
                     // A successful roll saves the time and a 60 s cooldown immediately, so no
                     // second gnome can appear within a minute, even across a restart.
                     UpdateGnomeLastTimeShown();
-                    UpdateGnomeCooldownTime(60);
+                    UpdateGnomeCooldownTime(GameConstants.GNOME_COOLDOWN_IN_SECONDS_ON_APPEARANCE);
                     
                     sSpawnedGnomeInThisPlayThrough = true;
                     

@@ -59,7 +59,7 @@ namespace peldador.MedievalToyWars
         /// </summary>
         private static void RestoreCrossfade()
         {
-            SoundManager.SetCrossDuration(1.5f);
+            SoundManager.SetCrossDuration(GameConstants.DEFAULT_CROSSFADE_DURATION);
         }
 
         /// <summary>
@@ -82,11 +82,11 @@ namespace peldador.MedievalToyWars
             // SoundManager.Mute is called directly and not this class's Mute.
             SoundManager.Mute(SaveManager.IsMuted());
 
-            SoundManager.SetCrossDuration(1.5f);
+            SoundManager.SetCrossDuration(GameConstants.DEFAULT_CROSSFADE_DURATION);
             // Presumably keeps SoundManager from reacting to scene changes, which is why the music
             // callbacks below check the loaded scene themselves.
             SoundManager.SetIgnoreLevelLoad(true);
-            SoundManager.SetVolumeMusic(0.9f);
+            SoundManager.SetVolumeMusic(GameConstants.DEFAULT_MUSIC_VOLUME);
 
             // Create a GameObject only for Update method which will invoke the Operation update method.
             // This GameObject is needed to handle volume fade operation.

@@ -46,11 +46,11 @@ namespace peldador.MedievalToyWars.InterfaceElements
             {
                 _mCanUse = value;
                 _icon.Sprite.color = new Color(_icon.Sprite.color.r, _icon.Sprite.color.g,
-                    _icon.Sprite.color.b, value ? 1f : 0.2745f);
+                    _icon.Sprite.color.b, value ? 1f : GameConstants.DISABLED_CONSUMABLE_ALPHA);
                 _gemIcon.color = new Color(_gemIcon.color.r, _gemIcon.color.g,
-                    _gemIcon.color.b, value ? 1f : 0.2745f);
+                    _gemIcon.color.b, value ? 1f : GameConstants.DISABLED_CONSUMABLE_ALPHA);
                 _price.color = new Color(_price.color.r, _price.color.g,
-                    _price.color.b, value ? 1f : 0.2745f);
+                    _price.color.b, value ? 1f : GameConstants.DISABLED_CONSUMABLE_ALPHA);
             }
         }
 

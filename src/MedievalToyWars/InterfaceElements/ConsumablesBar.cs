@@ -89,7 +89,7 @@ namespace peldador.MedievalToyWars.InterfaceElements
                     totalWidth += size.size.x;
 
                     if (i < actives.Length - 1)
-                        totalWidth += 0.03f;
+                        totalWidth += GameConstants.SPACING_BETWEEN_CONSUMABLES;
                 }
 
                 totalWidth += right;

@@ -232,7 +232,7 @@ namespace peldador.MedievalToyWars.InterfaceElements
         /// <summary>
         /// In widget mode this only plays the talking animation and sound.
         /// </summary>
-        public void StartSaying(float delayToWrite = 0.0125f)
+        public void StartSaying(float delayToWrite = GameConstants.DEFAULT_TYPING_DELAY)
 		{		
 			_mAlreadyStartedTyping = true;
 

@@ -283,7 +283,7 @@ namespace peldador.MedievalToyWars.InterfaceElements
 						Vector2 size = mSizeWithArrows[arrowPosition];
 						
 						// The collider covers icon plus arrow, with 0.05 extra on each axis.
-						mBoxCollider.size = new Vector3 ( size.x + 0.05f, size.y + 0.05f, mBoxCollider.size.z );
+						mBoxCollider.size = new Vector3 ( size.x + GameConstants.MAP_INDICATOR_COLLIDER_INCREMENT_X, size.y + GameConstants.MAP_INDICATOR_COLLIDER_INCREMENT_Y, mBoxCollider.size.z );
 						
 						float xCollider = 0f;
 						float yCollider = 0f;
@@ -340,7 +340,7 @@ namespace peldador.MedievalToyWars.InterfaceElements
 			mHalfCameraSize = ( Vector2 ) mTrackObjectCamera.GetOrtographicDrawingSize() / 2;
 			
 			// The top edge is 0.32 units closer to the centre than the other edges.
-			mCameraTopDistance = mHalfCameraSize.y - 0.32f;
+			mCameraTopDistance = mHalfCameraSize.y - GameConstants.MAP_INDICATOR_TOP_OFFSET;
 			mCameraBottomDistance = mHalfCameraSize.y;
 			
 			mCameraRightDistance = mHalfCameraSize.x;

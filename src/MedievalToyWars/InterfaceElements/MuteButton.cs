@@ -22,7 +22,7 @@ namespace peldador.MedievalToyWars.InterfaceElements
 		public void UpdateState()
 		{
 			// Sprite 34 is shown while muted and 32 otherwise.
-			_icon.SetSprite( SoundController.IsMuted() ? 34 : 32 );
+			_icon.SetSprite( SoundController.IsMuted() ? GameConstants.BERRANTE_OFF_INDEX : GameConstants.BERRANTE_ON_INDEX );
 		}
 
 		public void EvaluateMute()

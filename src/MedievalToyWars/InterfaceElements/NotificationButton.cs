@@ -18,7 +18,7 @@ namespace peldador.MedievalToyWars.InterfaceElements
 		public void UpdateState()
 		{
 			// Sprite 55 is shown when notifications are allowed and 56 otherwise.
-			_icon.SetSprite( SaveManagerAdditions.IsNotificationAllowed() ? 55 : 56 );
+			_icon.SetSprite( SaveManagerAdditions.IsNotificationAllowed() ? GameConstants.NOTIFICATION_ON_INDEX : GameConstants.NOTIFICATION_OFF_INDEX );
 		}
 
 		public void EvaluateMute()

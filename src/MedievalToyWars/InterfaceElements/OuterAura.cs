@@ -35,7 +35,7 @@ namespace peldador.MedievalToyWars.InterfaceElements
 				// Grows past the stored scale to 1.2 times, then settles back, for an overshoot
 				// pop; the z scale is left alone.
 				GameobjectAbsoluteScaleAnimation simpleScaleAnimation = new GameobjectAbsoluteScaleAnimation(GameConstants.OUTER_AURA_SCALE_ANIMATION_TIMES,
-					new ValueType[] { new Vector3(mOriginalScale.x * 1.2f, mOriginalScale.y * 1.2f, mOriginalScale.z), mOriginalScale },
+					new ValueType[] { new Vector3(mOriginalScale.x * GameConstants.OUTER_AURA_MAXIMUM_SCALE_MULTIPLIER, mOriginalScale.y * GameConstants.OUTER_AURA_MAXIMUM_SCALE_MULTIPLIER, mOriginalScale.z), mOriginalScale },
 					Vector3.zero);
 				simpleScaleAnimation.AnimationEnded += ScaleAnimationEnded;
 

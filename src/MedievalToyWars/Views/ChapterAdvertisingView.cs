@@ -66,7 +66,7 @@ namespace peldador.MedievalToyWars.Views
     {
       if (!removing)
       {
-        KingChat.StartSaying(0.0125f);
+        KingChat.StartSaying(GameConstants.DEFAULT_TYPING_DELAY);
       }
       else
       {

@@ -55,7 +55,7 @@ namespace peldador.MedievalToyWars.Views
         {
             // Runs SpawnDiamond 25 times at 0.08 s intervals; the 25 must match the divisor in
             // OnDataPackReceived or the reward is not fully transferred.
-            GameTimeScheduler.Schedule (GameTimeScheduler.ScheduleType.Normal, SpawnDiamond, 25, 0.08f);
+            GameTimeScheduler.Schedule (GameTimeScheduler.ScheduleType.Normal, SpawnDiamond, GameConstants.NUMBER_OF_DIAMONDS_TO_SPAWN, 0.08f);
         }
         private void SetRemainingRewardAmount (float amount)
         {
@@ -71,7 +71,7 @@ namespace peldador.MedievalToyWars.Views
             diamond.transform.position = new Vector3 (_diamondIcon.transform.position.x, _diamondIcon.transform.position.y, _diamondIcon.transform.position.z - 0.05f);
             // Each gem adds one increment when it arrives, not when it spawns, so the counter
             // trails the panel by the 0.6 s flight.
-            diamond.MoveTo (_diamondCounter.CurrencyIconPosition, 0.6f, delegate(DiamondEffect arrivedDiamond) {
+            diamond.MoveTo (_diamondCounter.CurrencyIconPosition, GameConstants.DIAMOND_HUD_PARTICLE_MOVE_TIME, delegate(DiamondEffect arrivedDiamond) {
                 mCurrentQuantity += mDiamondQuantityIncrement;
                 // The clamp keeps accumulated float error from pushing the counter above the
                 // stored total.

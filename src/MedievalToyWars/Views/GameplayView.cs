@@ -93,7 +93,7 @@ namespace peldador.MedievalToyWars.Views
             mAimListener.TrajectoryDelimiter = new BasicTrajectoryDelimiter ();
             // Scales the bomb exit offset into a touch offset, with the vertical part kept between
             // 0.5 and 0.7; for example y 0.4 gives 0.9, clamped to 0.7.
-            mAimListener.TouchOffsetGenerator = (bombExitOffset) => new Vector2 (bombExitOffset.x * 2.025f, Mathf.Clamp (bombExitOffset.y * 2.25f, 0.5f, 0.7f));
+            mAimListener.TouchOffsetGenerator = (bombExitOffset) => new Vector2 (bombExitOffset.x * GameConstants.X_TOUCH_POINT_MULTIPLIER, Mathf.Clamp (bombExitOffset.y * GameConstants.Y_TOUCH_POINT_MULTIPLIER, GameConstants.Y_TOUCH_POINT_MINIMUM, GameConstants.Y_TOUCH_POINT_MAXIMUM));
 
             RestartAdvisor.ClearAdvise ();
 

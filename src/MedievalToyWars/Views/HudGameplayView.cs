@@ -432,7 +432,7 @@ namespace peldador.MedievalToyWars.Views {
                                             					 		  ,bombContainerWordPosition.y
                                             					 		  ,_bombSelector.transform.position.z);
 			var animationOvershootPosition					= new Vector3(_bombSelector.transform.position.x
-																		  ,position.y - 0.03f
+																		  ,position.y - GameConstants.Y_DISLOCATION_FOR_BOMB_SELECTOR_ENTER
 																		  ,_bombSelector.transform.position.z);
 			// The target position is repeated so the animation holds at rest for its last time
 			// step.
@@ -467,7 +467,7 @@ namespace peldador.MedievalToyWars.Views {
 				// background.
 				demoAmmunition.ActiveSprite.transform.localPosition = new Vector3(demoAmmunition.ActiveSprite.transform.localPosition.x
 																			      ,demoAmmunition.ActiveSprite.transform.localPosition.y
-																			      ,-0.03f);
+																			      ,GameConstants.Z_POSITION_OF_SELECTED_BOMB);
 				// Both pulse animations are stopped before restarting, so re-selecting after each
 				// shot resets them instead of stacking.
 				CodeAnimationManager.Instance.StopAndRemoveAnimation(mBombSelectorSpriteScaleAnimation);
@@ -551,7 +551,7 @@ namespace peldador.MedievalToyWars.Views {
 			// The container first dips 0.05 down, then leaves upward fully above the camera's top
 			// edge.
 			var exitPositionStart		= new Vector3(_bombsBackground.transform.position.x
-														     ,_bombsBackground.transform.position.y - 0.05f
+														     ,_bombsBackground.transform.position.y - GameConstants.Y_DISLOCATION_FOR_BOMB_CONTAINER_EXIT
 														     ,_bombsBackground.transform.position.z);
 			var exitPositionEnd			= new Vector3(_bombsBackground.transform.position.x
 													 ,GetComponent<Camera>().transform.position.y + world2DOrtographicSize.y/2 + worldSize.y/2

@@ -104,7 +104,7 @@ namespace peldador.MedievalToyWars.Views
 			// finished, not during it.
 			if(!removing)
             {
-                KingChat.StartSaying(0.0125f);
+                KingChat.StartSaying(GameConstants.DEFAULT_TYPING_DELAY);
                 _outerAura.Show();
             }
         }

@@ -144,7 +144,7 @@ namespace peldador.MedievalToyWars.Views
             Vector2 kingSize = _king.gameObject.GetSize();
 
             // Puts the king half outside the left edge, overlapping it by 0.12 units.
-            _king.transform.localPosition = new Vector3(-backgroundSize.x / 2 - kingSize.x / 2 + 0.12f,
+            _king.transform.localPosition = new Vector3(-backgroundSize.x / 2 - kingSize.x / 2 + GameConstants.KING_X_DISLOCATION,
                                                         0,
                                                         _king.transform.localPosition.z);
         }

@@ -222,7 +222,7 @@ namespace peldador.MedievalToyWars.Views {
                 });
                 // Next card starts after this one's width plus a 0.08 gap, e.g. widths of 1.0 give
                 // centres at 0.5, 1.58, 2.66 from the start.
-                x += hatCardSize.x + 0.08f;
+                x += hatCardSize.x + GameConstants.SPACE_BETWEEN_STORE_ITEMS;
             }
             // Cannons live in their own area, so the layout restarts from the same origin.
             x = xInitValue;
@@ -238,7 +238,7 @@ namespace peldador.MedievalToyWars.Views {
                         lCannonCard.CheckUsageState();
                     });
                 });
-                x += cannonCardSize.x + 0.08f;
+                x += cannonCardSize.x + GameConstants.SPACE_BETWEEN_STORE_ITEMS;
             }
         }
 

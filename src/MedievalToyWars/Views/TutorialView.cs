@@ -85,7 +85,7 @@ namespace peldador.MedievalToyWars.Views {
                 // Paper widens from its shrunk size to the opened size over 0.333 s; the lesson
                 // waits for this to end.
                 var paperBackgroundWidthAnimation = new Tk2dSlicedSpriteDimensionAnimation(
-                    new [] { 0.333f },
+                    new [] { GameConstants.TUTORIAL_PAPER_OPEN_TIME },
                     new ValueType[] { mTutorialPaperOpenedSize },
                     _paperBackground.dimensions
                 );
@@ -119,13 +119,12 @@ namespace peldador.MedievalToyWars.Views {
             mTutorialAnimation.transform.parent = _tutorialBoard.transform;
             mTutorialAnimation.transform.localPosition = new Vector3(
                     0,
-                    -0.0765208f,
-                    -0.02f
+                    GameConstants.TUTORIAL_ANIMATION_Y_POSITION,
+                    GameConstants.TUTORIAL_ANIMATION_Z_POSITION
                 );
             mTutorialAnimation.Play();
 
-            var diluitionTime = 0.0125f;
-            KingChat.StartSaying(diluitionTime);
+            KingChat.StartSaying(GameConstants.DEFAULT_TYPING_DELAY);
         }
 
         public override void OnLayerEffectStarted(bool removing) {

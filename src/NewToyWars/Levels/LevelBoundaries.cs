@@ -45,10 +45,10 @@ namespace peldador.NewToyWars.Levels
 			mTopCollider.center = new Vector3 (0, yPosition, GetComponent<Camera>().farClipPlane / 2);
 
 			// Thin walls, 1.8 longer than the view so the corners overlap.
-			mLeftCollider.size = new Vector3 (0.15f, drawingSize.y + 1.8f, GetComponent<Camera>().farClipPlane);
-			mRightCollider.size = new Vector3 (0.15f, drawingSize.y + 1.8f, GetComponent<Camera>().farClipPlane);
-			mBottomCollider.size = new Vector3 (drawingSize.x + 1.8f, 0.15f, GetComponent<Camera>().farClipPlane);
-			mTopCollider.size = new Vector3 (drawingSize.x + 1.8f, 0.15f, GetComponent<Camera>().farClipPlane);
+			mLeftCollider.size = new Vector3 (Constants.LEVEL_BOUNDARY_DIMENSION, drawingSize.y + 1.8f, GetComponent<Camera>().farClipPlane);
+			mRightCollider.size = new Vector3 (Constants.LEVEL_BOUNDARY_DIMENSION, drawingSize.y + 1.8f, GetComponent<Camera>().farClipPlane);
+			mBottomCollider.size = new Vector3 (drawingSize.x + 1.8f, Constants.LEVEL_BOUNDARY_DIMENSION, GetComponent<Camera>().farClipPlane);
+			mTopCollider.size = new Vector3 (drawingSize.x + 1.8f, Constants.LEVEL_BOUNDARY_DIMENSION, GetComponent<Camera>().farClipPlane);
 		}
 	}
 }

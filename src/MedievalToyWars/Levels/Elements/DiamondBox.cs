@@ -73,7 +73,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
             this.mInitialDiamondPosition = this.mShinningDiamond.transform.localPosition;
 
             // Initialize animations
-            var diamondFloatingPosition = new Vector3(this.mInitialDiamondPosition.x, this.mInitialDiamondPosition.y + 0.02f, this.mInitialDiamondPosition.z);
+            var diamondFloatingPosition = new Vector3(this.mInitialDiamondPosition.x, this.mInitialDiamondPosition.y + GameConstants.DIAMOND_BOX_DIAMOND_OFFSET, this.mInitialDiamondPosition.z);
 
             // Box animations
             this.mBoxScaleAnimation = new GameobjectRelativeScaleAnimation(GameConstants.DIAMOND_BOX_APPEAR_ANIMATION_TIMES.GetTimes(), GameConstants.DIAMOND_BOX_APPEAR_ANIMATION_TIMES.GetScales(), GameConstants.DIAMOND_BOX_APPEAR_ANIMATION_TIMES.GetFirstScale());
@@ -306,7 +306,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
             dynamicLayer.SetInputStateOnComponent(this.gameObject.name, true);
 
             // Make the diamond box animation
-            var initialBoxPosition = new Vector3(localPosition.x, localPosition.y + 0.134f, localPosition.z);
+            var initialBoxPosition = new Vector3(localPosition.x, localPosition.y + GameConstants.DIAMOND_BOX_Y_DROP_OFFSET, localPosition.z);
             var fallingTimes = GameConstants.DIAMOND_BOX_DROP_TIMES;
             // The box starts 0.134 above the target, bounces back up to 0.067 above it, then
             // settles on the target position.

@@ -105,7 +105,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
                     // falling plane.
                     this.gameObject.AddComponent<Rigidbody>();
                     this.gameObject.GetComponent<Rigidbody>().Set2DMode();
-                    this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y, 8.3f); //Game Constant
+                    this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y, GameConstants.Z_POSITION_ON_DIE);
 
                     this.OnExplode(point);
 

@@ -32,7 +32,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
         /// <summary>
         /// The same amount is rewarded in the box and counted toward gnome diamond statistics.
         /// </summary>
-        public int RewardingAmount { get { return 30; } }
+        public int RewardingAmount { get { return GameConstants.GNOME_NUMBER_OF_DIAMONDS_PER_KILL; } }
 
         protected override void Awake()
         {
@@ -76,13 +76,13 @@ namespace peldador.MedievalToyWars.Levels.Elements
             var comeInEffect = PoolManager.Instance.PopWithoutPoolElement<GnomeComeInEffect>();
             comeInEffect.Run(new Vector3(this.transform.position.x,
                                          this.transform.position.y + this.mAnimator.Sprite.CurrentSprite.GetUntrimmedBounds().extents.y,
-                                         this.transform.position.z - 0.0001f));
+                                         this.transform.position.z - GameConstants.GNOME_COME_IN_EFFECT_Z_OFFSET));
 
             SoundController.PlayGnomeIn ();
 
             // Timeline: sprite at 0.7 s, escape warning 4 s later, running 4 s after the warning
             // animation ends.
-            GameTimeScheduler.Schedule(GameTimeScheduler.ScheduleType.Normal, this.ShowSprite, 1, 0.7f);
+            GameTimeScheduler.Schedule(GameTimeScheduler.ScheduleType.Normal, this.ShowSprite, 1, GameConstants.GNOME_TIME_TO_SHOW_SPRITE);
         }
 
         private void ShowSprite()
@@ -154,7 +154,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
             
             this.mDiamondBox = PoolManager.Instance.PopWithoutPoolElement<DiamondBox>();
             this.mDiamondBox.Show(GameplayView.DynamicLayer,
-                                  new Vector3(diamondBoxPosition.x, diamondBoxPosition.y, this.transform.position.z - 0.0002f),
+                                  new Vector3(diamondBoxPosition.x, diamondBoxPosition.y, this.transform.position.z - GameConstants.DIAMOND_BOX_Z_OFFSET),
                                   this.RewardingAmount,
                                   this.OnCatchDiamonds,
                                   null);

@@ -79,7 +79,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
                     sIsInCooldown = true;
                     // The cooldown is set before scheduling its reset, so a second death in the
                     // same frame cannot drop again.
-                    GameTimeScheduler.Schedule(GameTimeScheduler.ScheduleType.Normal, RemoveCooldown, 1, 30);
+                    GameTimeScheduler.Schedule(GameTimeScheduler.ScheduleType.Normal, RemoveCooldown, 1, GameConstants.ORC_DIAMOND_DROP_COOLDOWN_IN_SECONDS);
                     var size = gameObject.GetSize(true, false);
                     var inputReceivable = GetComponentInParent<IInputReceivable>();
 
@@ -94,7 +94,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
                     diamond.Show(GameplayView.DynamicLayer,
                         new Vector3(relativePosition.x,
                         diamondY,
-                        transform.position.z - 0.0002f),
+                        transform.position.z - GameConstants.DIAMOND_BOX_Z_OFFSET),
                         DropQuantity, OnCatchDrop, OnLostDrop);
                 }
             });

@@ -63,7 +63,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
                 transform.localScale = new Vector3(Mathf.Abs(defaultScale.x), defaultScale.y, defaultScale.z);
             }
             // Moves the body to a fixed z depth while it dies.
-            transform.position = new Vector3(transform.position.x, transform.position.y, 8.3f);
+            transform.position = new Vector3(transform.position.x, transform.position.y, GameConstants.Z_POSITION_ON_DIE);
 
             Die();
         }
