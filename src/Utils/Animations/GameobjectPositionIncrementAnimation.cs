@@ -28,29 +28,13 @@ namespace peldador.Utils.Animations
             {
                 for (int i = 0; i < mGameobjects.Length; i++)
                 {
+                    // Offset is from the activation position, not the current one, so offsets
+                    // never accumulate across frames, and a zero component puts that axis back at
+                    // its activation position. Example: original x 2, result x 0.5 gives x 2.5.
                     float newX = mOriginalPositions[i].x + resultVector.x;
                     float newY = mOriginalPositions[i].y + resultVector.y;
                     float newZ = mOriginalPositions[i].z + resultVector.z;
 
-                    // A zero component puts that axis back at its activation position.
-                    if (resultVector.x != 0)
-                    {
-                        // Offset is from the activation position, not the current one, so offsets
-                        // never accumulate across frames. Example: original x 2, result x 0.5
-                        // gives x 2.5.
-                        newX = mOriginalPositions[i].x + resultVector.x;
-                    }
-                    
-                    if (resultVector.y != 0)
-                    {
-                        newY = mOriginalPositions[i].y + resultVector.y;
-                    }
-                    
-                    if (resultVector.z != 0)
-                    {
-                        newZ = mOriginalPositions[i].z + resultVector.z;
-                    }
-                    
                     mGameobjects[i].transform.position = new Vector3(newX, newY, newZ);
                 }
             }
