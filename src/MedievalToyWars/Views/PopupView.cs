@@ -241,9 +241,8 @@ namespace peldador.MedievalToyWars.Views
 
             if (popupDataPack.HasSubview(SubviewPosition.Top))
             {
-                float heightAdded = AddSubview(popupDataPack.GetSubview(SubviewPosition.Top), SubviewPosition.Top, newTextSize.y);
-                topHeightAdded = heightAdded;
-                newBackgroundHeight += heightAdded;
+                topHeightAdded = AddSubview(popupDataPack.GetSubview(SubviewPosition.Top), SubviewPosition.Top, newTextSize.y);
+                newBackgroundHeight += topHeightAdded;
             }
 
             if (popupDataPack.HasSubview(SubviewPosition.Bottom))
