@@ -225,8 +225,9 @@ namespace peldador.Tests
 
 		#region Sound and mute
 
-		// A new SoundManager's music volume, read by SoundController when the manager starts.
-		internal const float STARTING_VOLUME = 1f;
+		// The music volume SoundController sets when the manager starts (not the manager's own 1),
+		// which a fade up returns to.
+		internal const float STARTING_VOLUME = 0.9f;
 
 		/// <summary>
 		/// SoundController's subscription as Main makes it, once, on a new SoundManager (the
@@ -273,8 +274,7 @@ namespace peldador.Tests
 			Touches.Press(pause, Touches.Find(pause, "PlayButton"));
 			Engine.RunFrames(150, FRAME);
 			Assert.False(LayerManager.Instance.IsLayerAdded(pause));
-			// Back up to the volume the manager had before the game set 0.9 (SoundController's
-			// comment: an Increase fade returns to the starting volume).
+			// Back up to the 0.9 the game set at start.
 			Assert.Equal(STARTING_VOLUME, SoundManager.GetVolumeMusic());
 			Assert.Equal("sfx-slide-out", SoundManager.PlayedSFX.Last());
 		}

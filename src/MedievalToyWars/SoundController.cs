@@ -73,10 +73,6 @@ namespace peldador.MedievalToyWars
 
         private static void SoundManager_OnInitialized()
         {
-            // Captured before the music volume is set to 0.9 below, so an Increase fade returns to
-            // the volume the manager started with, not to 0.9.
-            sStartingMusicVolume = SoundManager.GetVolumeMusic();
-
             SoundManager.Instance.Init();
             // Applies the saved mute setting without writing it back, which is why
             // SoundManager.Mute is called directly and not this class's Mute.
@@ -87,6 +83,9 @@ namespace peldador.MedievalToyWars
             // callbacks below check the loaded scene themselves.
             SoundManager.SetIgnoreLevelLoad(true);
             SoundManager.SetVolumeMusic(GameConstants.DEFAULT_MUSIC_VOLUME);
+            // Captured after the music volume is set to 0.9 above, so an Increase fade returns to
+            // the volume the music started at.
+            sStartingMusicVolume = SoundManager.GetVolumeMusic();
 
             // Create a GameObject only for Update method which will invoke the Operation update method.
             // This GameObject is needed to handle volume fade operation.
