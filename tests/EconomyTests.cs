@@ -10,6 +10,7 @@ using peldador.Cloud;
 using peldador.MedievalToyWars;
 using peldador.MedievalToyWars.Analytics;
 using peldador.MedievalToyWars.Finance.Shopping;
+using peldador.MedievalToyWars.Finance.Shopping.Consumables;
 using peldador.MedievalToyWars.Finance.Shopping.Durables;
 using peldador.MedievalToyWars.Skins;
 using peldador.MedievalToyWars.Store;
@@ -91,6 +92,8 @@ namespace peldador.Tests
 			Assert.False(SkinCentral.IsHatAvailable("CENTURIAN"));
 			Assert.Equal("NORMAL", SkinCentral.GetActualHat());
 			Assert.Equal(Text("INSUFICIENT_GEMS_TEXT"), TopPopup().Text);
+			// The hat's package holds no coin pack: the search finds none rather than throwing.
+			Assert.Null(hat.StoreAlias.SearchBuyableGood<CoinPackGood>());
 		}
 
 		#endregion

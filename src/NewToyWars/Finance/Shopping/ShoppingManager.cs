@@ -222,7 +222,7 @@ namespace peldador.NewToyWars.Finance.Shopping {
         public static TBuyableGood SearchBuyableGood<TBuyableGood>(this string alias) where TBuyableGood: BuyableGood
         {
             BuyableGood[] buyableGoods = GetBuyableGoods(alias);
-            var buyableGood = buyableGoods.First(good => good is TBuyableGood);
+            var buyableGood = buyableGoods.FirstOrDefault(good => good is TBuyableGood);
             if (buyableGood != null)
             {
                 return (TBuyableGood)buyableGood;
